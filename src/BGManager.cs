@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BGManager : MonoBehaviour
+{
+    public SpriteRenderer bg;
+    public Sprite[] bg_sprites;
+}

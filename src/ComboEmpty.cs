@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// One slot of a VIP bundle, holding the shop data and prefab used to grant and display the item.
+/// </summary>
+public class ComboEmpty : MonoBehaviour {
+
+    public Text txt_name;
+    public RectTransform rootAvatar;
+    private DataItemShop dataItem;
+
+    private GameObject perfab;
+
+    public void initCombo(DataItemShop data,GameObject perfab)
+    {
+        dataItem = data;
+        this.perfab = perfab;
+        txt_name.text = dataItem.nameItem.ToUpper();
+
+        RectTransform obj = Instantiate(perfab, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        obj.transform.parent = rootAvatar;
+        obj.localScale = new Vector3(1f, 1f, 1f);
+        obj.localPosition = Vector3.zero;
+
+        // Scales the preview to the item category: pens at 0.6, pies and knives at 0.75, the other
+        // categories at 1.
+        switch (data.root_child_skin)
+        {
+            case UserObject.ROOT_SHOP_VALUE.CAT:
+            case UserObject.ROOT_SHOP_VALUE.DOG:
+                obj.localPosition = new Vector3(0f, 0f, 0f);
+                obj.localScale = new Vector3(1f, 1f, 1f);
+                break;
+            case UserObject.ROOT_SHOP_VALUE.PEN:
+                obj.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                break;
+            case UserObject.ROOT_SHOP_VALUE.PIE:
+            case UserObject.ROOT_SHOP_VALUE.KINIFE:
+                obj.localScale = new Vector3(0.75f, 0.75f, 0.75f);
+                break;
+            case UserObject.ROOT_SHOP_VALUE.BALL:
+                break;
+        }
+    }
+
+    public DataItemShop GetData()
+    {
+        return dataItem;
+    }
+
+    public GameObject GetPerfabs()
+    {
+        return perfab;
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections;
+using DG.Tweening;
+using Spine;
+using UnityEngine;
+
+public class TransferportManager : MonoBehaviour
+{
+    public ItemsController Item_In;
+    public ItemsController Item_Out;
+    private Coroutine coroutine;
+    /// <summary>
+    /// A new transfer cancels a pending one, so the earlier character can stay hidden.
+    /// </summary>
+    public void PullToTransferport(GameObject charater)
+    {
+        if (coroutine != null)
+        {
+            StopCoroutine(coroutine);
+        }
+        // After a 0.5 s delay, the character reappears at the exit and scales up over 0.2 s.
+        coroutine = StartCoroutine(TransTimer(charater,0.5f));
+    }
+    IEnumerator TransTimer(GameObject game, float timer)
+    {
+        yield return new WaitForSeconds(timer);
+        // Scale is reset to zero before activation so the character appears by growing, not with a
+        // pop.
+        game.transform.localScale = Vector3.zero;
+        game.SetActive(true);
+        game.transform.position = Item_Out.transform.position;
+        Debug.Log("NAME : " + game.name);
+        game.transform.DOScale(1,0.2f);
+    }
+}
