@@ -22,6 +22,14 @@ public class SoundManager : MonoBehaviour
     public const int STARTGAME = 14;
     public const int DROP = 15;
 
+    /// <summary>Channels (indexes of _SoundSource): 0 plays the clicks, EFFECT the effects, CAT and DOG the pets.</summary>
+    public static class TYPE_SOUND
+    {
+        public const int EFFECT = 1;
+        public const int CAT = 2;
+        public const int DOG = 3;
+    }
+
     public static SoundManager Instance;
     public AudioSource[] _SoundSource;
     public AudioClip[] _ClipSound;
@@ -88,9 +96,10 @@ public class SoundManager : MonoBehaviour
 
     /// <summary>
     /// Plays clip sound on source id; if it is busy, check drops the sound, otherwise the first
-    /// other idle source is used, and if none is idle nothing plays.
+    /// other idle source is used, and if none is idle nothing plays. With no clip given it plays the
+    /// click on channel id.
     /// </summary>
-    public void PlaySound(int id, int sound, bool check = false)
+    public void PlaySound(int id = 0, int sound = CLICK, bool check = false)
     {
         if (isSound() > 0)
         {

@@ -1,0 +1,9 @@
+/// <summary>
+/// State of a tutorial. End comes first so a tutorial that was never started counts as not
+/// running (UIHomeManager skips its start-up while any tutorial is at Start).
+/// </summary>
+public enum StateTutorial
+{
+    End,
+    Start
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts as a fresh run of the game: no objects, its own saved values, statics as at launch.</summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly Player player = new Player();
+        readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs.json");
+
+        protected GameTest()
+        {
+            Engine.Reset();
+            PlayerPrefs.FilePath = prefs;
+            foreach (Type t in typeof(SoundManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+                t.TypeInitializer?.Invoke(null, null);
+            }
+        }
+
+        /// <summary>Runs host commands, one a line, and fails on any exception the game threw.</summary>
+        protected void Play(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                player.Run(line);
+            }
+            Assert.Equal(0, player.Failures);
+            Assert.Empty(Engine.Errors);
+        }
+
+        protected static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        protected static GameObject Named(string name)
+        {
+            return Engine.LiveObjects().First(g => g.name == name);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(prefs);
+        }
+    }
+}
