@@ -46,16 +46,21 @@ namespace Host
             foreach (FieldInfo f in Serialized(target.GetType()))
             {
                 bool hidden = f.IsDefined(typeof(HideInInspector));
-                object value = f.GetValue(target);
-                object filled = FillValue(value, f.FieldType, f.Name, holder, hidden);
-                if (!ReferenceEquals(value, filled))
+                object value = f.GetValue(target), given = value;
+                Scenes.ArraySizes.TryGetValue(target.GetType().Name + "." + f.Name, out int size);
+                if (f.FieldType.IsArray && (value == null || ((Array)value).Length == 0) && size > 0)
+                {
+                    value = Array.CreateInstance(f.FieldType.GetElementType(), size);
+                }
+                object filled = FillValue(value, f.FieldType, f.Name, holder, hidden, size);
+                if (!ReferenceEquals(given, filled))
                 {
                     f.SetValue(target, filled);
                 }
             }
         }
 
-        static object FillValue(object value, Type type, string name, Transform holder, bool hidden)
+        static object FillValue(object value, Type type, string name, Transform holder, bool hidden, int size)
         {
             if (type == typeof(string))
             {
@@ -66,16 +71,21 @@ namespace Host
                 Array a = (Array)value ?? Array.CreateInstance(type.GetElementType(), 0);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    a.SetValue(FillValue(a.GetValue(i), type.GetElementType(), name + "_" + i, holder, hidden), i);
+                    a.SetValue(FillValue(a.GetValue(i), type.GetElementType(), name + "_" + i, holder, hidden, 0), i);
                 }
                 return a;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList list = (IList)value ?? (IList)Activator.CreateInstance(type);
+                Type item = type.GetGenericArguments()[0];
+                for (int i = list.Count; list.Count == 0 && i < size; i++)
+                {
+                    list.Add(item.IsValueType ? Activator.CreateInstance(item) : null);
+                }
                 for (int i = 0; i < list.Count; i++)
                 {
-                    list[i] = FillValue(list[i], type.GetGenericArguments()[0], name + "_" + i, holder, hidden);
+                    list[i] = FillValue(list[i], item, name + "_" + i, holder, hidden, 0);
                 }
                 return list;
             }
@@ -111,10 +121,15 @@ namespace Host
                 if (!asset)
                 {
                     go.transform.SetParent(holder, false);
+                    go.SetActive(!Scenes.Hidden.Contains(name));
                 }
                 if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform))
                 {
                     return type == typeof(GameObject) ? (UnityEngine.Object)go : go.transform;
+                }
+                if (type == typeof(UnityEngine.UI.Button))
+                {
+                    go.AddComponent<UnityEngine.UI.Image>();
                 }
                 Component c = go.AddComponent(type);
                 if (type.Assembly == game)
@@ -129,7 +144,7 @@ namespace Host
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                UnityEngine.Object data = Assets.Data(type) ?? (UnityEngine.Object)Activator.CreateInstance(type, true);
+                UnityEngine.Object data = Assets.Data(type, type.Name + "_" + name) ?? Assets.Data(type) ?? (UnityEngine.Object)Activator.CreateInstance(type, true);
                 if (type.Assembly == game)
                 {
                     FillFields(data, holder);

@@ -196,7 +196,8 @@ namespace Host
                 }
             }
             string details = Details(t.gameObject);
-            if (details.Length == 0 && inner.Length == 0)
+            bool panel = t.gameObject.GetComponents<Component>().Length == 1 && t.childCount == 0;
+            if (details.Length == 0 && inner.Length == 0 && !panel)
             {
                 return false;
             }

@@ -1,4 +1,3 @@
-using Gameplay.Characters;
 using UnityEngine;
 
 /// <summary>

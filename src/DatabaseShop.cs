@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Gameplay.Characters;
 
 /// <summary>
 /// Shop catalogue: fixed arrays for gold and boosters and a list for skins that grows.

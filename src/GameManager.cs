@@ -411,9 +411,7 @@ public class GameManager : MonoBehaviour
         if(stateGame == StateGame.Start)
         {
             firstDraw = true;
-            // Throws when nothing has subscribed, because the event is invoked without a null
-            // check; the same holds for the other static events.
-            event_OnStart();
+            event_OnStart?.Invoke();
 
             TimeSpan timeSpan = DateTime.Now - dateTime_Start;
             double value = timeSpan.TotalSeconds;
@@ -485,7 +483,7 @@ public class GameManager : MonoBehaviour
             drawingManager.SetDisActive_Pen();
         }
         startReTime = true;
-        event_OnReplay();
+        event_OnReplay?.Invoke();
         isReplay    = true;
         if (coroutine_TimeCountDown != null)
         {
@@ -660,7 +658,7 @@ public class GameManager : MonoBehaviour
     {
         if (stateGame == StateGame.Start)
         {
-            event_OnWin();
+            event_OnWin?.Invoke();
 
 
             if (coroutine_TimeCountDown != null)
@@ -681,7 +679,7 @@ public class GameManager : MonoBehaviour
     {
         if (stateGame == StateGame.Start)
         {
-            event_OnLose();
+            event_OnLose?.Invoke();
             if (coroutine_TimeCountDown != null)
             {
                 StopCoroutine(coroutine_TimeCountDown);

@@ -46,6 +46,7 @@ public class Maker : MonoBehaviour {
         if (newVerticies.Count == 0)
         {
             newVerticies = new List<Vector2>();
+            clone = gameObject;
             SetPoint(mousePos);
             return;
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Timeline;
 
 /// <summary>
 /// Holds a character's animation list and a cursor into it that cycles through the entries.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Com.LuisPedroFonseca.ProCamera2D;
 using DG.Tweening;
 using System;
 
@@ -54,7 +53,7 @@ public class ShopObject : MonoBehaviour {
         if (sequence != null) {
             sequence.Kill (false);
         }
-        if (itemShop.typeObject == ShopManager.TYPE_TAB.INGAP) {
+        if (itemShop.typeObject == ShopManager.TYPE_TAB.GOLD) {
 
             if (sale > 0) {
                 // Each root is optional, but when root_noSale is set, root_Sale and the price
@@ -177,7 +176,7 @@ public class ShopObject : MonoBehaviour {
                 }
                 if (itemShop.isSelected) {
                     btn_buy.sprite = sprites[ 2 ];
-                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                         txt_status_buy.text = " Equip";
                     } else
                         txt_status_buy.text = " Đã chọn";
@@ -191,7 +190,7 @@ public class ShopObject : MonoBehaviour {
                     sequence.Play ();
                 }else{
                     btn_buy.sprite = sprites[ 1 ];
-                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                         txt_status_buy.text = "Unequip";
                     } else
                         txt_status_buy.text = "Đã mua";
@@ -220,13 +219,13 @@ public class ShopObject : MonoBehaviour {
         if (itemShop.isUnlocked) {
             if (itemShop.isSelected) {
                 btn_buy.sprite = sprites[ 2 ];
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     txt_status_buy.text = " Equip";
                 } else
                     txt_status_buy.text = " Đã chọn";
             }else{
                 btn_buy.sprite = sprites[ 1 ];
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     txt_status_buy.text = "Unequip";
                 } else
                 txt_status_buy.text = "Đã mở";
@@ -262,13 +261,13 @@ public class ShopObject : MonoBehaviour {
        if (itemShop.isUnlocked) {
             if (isSelected) {
                 btn_buy.sprite = sprites[ 2 ];
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     txt_status_buy.text = " Equip";
                 } else
                     txt_status_buy.text = " Đã chọn";
             } else{
                 btn_buy.sprite = sprites[ 1 ];
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     txt_status_buy.text = "Unequip";
                 } else
                 txt_status_buy.text = "Đã mở";
@@ -297,7 +296,7 @@ public class ShopObject : MonoBehaviour {
 
         if (isBuy) {
             btn_buy.sprite = sprites[ 1 ];
-            if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+            if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                 txt_status_buy.text = "Bought";
             } else
                 txt_status_buy.text = "Đã mua";
@@ -324,7 +323,7 @@ public class ShopObject : MonoBehaviour {
         if (itemShop.typeObject==ShopManager.TYPE_TAB.BOOSTER) {
             switch (itemShop._chid_Skin) {
                 case UserObject.SHOP_VALUE.BOOSTER_INK:
-                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                         return "[Increase ink]: When used will increase 10% of the ink while playing " +
                             "and increase the ability to reach 3 stars." + "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
 
@@ -332,7 +331,7 @@ public class ShopObject : MonoBehaviour {
                         return "[Tăng mực]: Khi sử dụng sẽ tăng 10% mực trong khi chơi và tăng khả " +
                             "năng đạt 3 sao. " + "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
                 case UserObject.SHOP_VALUE.BOOSTER_TIMER:
-                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                         return "[Reduce motion time]: Will reduce 1/2 speed of falling objects in the screen during 15s. "
                             + "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
 
@@ -340,7 +339,7 @@ public class ShopObject : MonoBehaviour {
                         return "[Giảm Tốc độ ]: Sẽ giảm 1/2 tốc độ rơi cả các vật trong màn chơi trong thời gian 15s." +
                             "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
                 case UserObject.SHOP_VALUE.BOOSTER_CUT:
-                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                    if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                         return "[Increase the number of cuts]: Increased once was cut in the game screen." + "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
 
                     } else
@@ -351,7 +350,7 @@ public class ShopObject : MonoBehaviour {
                     return "";
             }
         } else if (itemShop.typeObject == ShopManager.TYPE_TAB.SKIN || itemShop.typeObject == ShopManager.TYPE_TAB.SKINFORREWARD) {
-            if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+            if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                 return "[" + itemShop.nameItem + "]" + ": When using a " + itemShop.pencentShop +
                     "% boost, Gold receives every level win. " + "[" + UsingtoMode () + "]" + " -" + "[" + userDay () + "]";
             } else
@@ -366,13 +365,13 @@ public class ShopObject : MonoBehaviour {
     /// </summary>
     private string userDay () {
         string s = "Limited: 48h";
-        if(itemShop.using_type ==UserObject.USING_TYPE.LIMIT ) {
-            if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+        if(itemShop.using_type ==UserObject.USING_TYPE.DAY ) {
+            if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                 s = "Limited: 48h";
             } else
                 s = "Thời gian sử dụng: 48h";
         }else{
-               if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+               if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                 s = "Unlimited";
             } else
                 s = "Thời gian sử dụng: 'Vĩnh Viễn'"; 
@@ -386,19 +385,19 @@ public class ShopObject : MonoBehaviour {
         string s = "";
         switch (itemShop.mode_item) {
             case UtilsGame.TYPE_MODE.ALL:
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     s = "Used in the whole game";
                 } else
                     s = "Sử dụng ở toàn trò chơi";
                 break;
             case UtilsGame.TYPE_MODE.TYPE_DRAW:
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     s = "Use for 'DRAW LOVE'";
                 } else
                     s = "Sử dụng ở thể loại 'DRAW LOVE'";
                 break;
             case UtilsGame.TYPE_MODE.TYPE_CUT:
-                if (UtilsGame.type_lang == UtilsGame.TYPE_LANG.ENGLISH) {
+                if (UtilsGame.type_lang == UtilsGame.TYPE_LANGUAGE.LANG_ENGLISH) {
                     s = "Use for 'CUT LOVE'";
                 } else
                     s = "Sử dụng ở thể loại 'CUT LOVE'";

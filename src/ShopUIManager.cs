@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Com.LuisPedroFonseca.ProCamera2D;
 
 /// <summary>
 /// Moves between home, the store and the prize wheel; typerHome records which screen is showing and

@@ -157,7 +157,7 @@ public class UIManager : MonoBehaviour
                 btnIncreaseNumberCut.gameObject.SetActive(false);
             }
         }
-        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK)
+        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             if (btnIncreaseInk != null && UserObject.nBooster_Incer_ink > 0)
             {
@@ -246,7 +246,7 @@ public class UIManager : MonoBehaviour
 
         // Ink levels start at the full three stars and lose them as ink runs out. Cut levels start
         // at zero and gain them.
-        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK)
+        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             SetInk();
             numStar = 3;
@@ -704,7 +704,7 @@ public class UIManager : MonoBehaviour
                 GameManager.showHint_Replay = false;
             }
         }
-        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK) //ko cắt
+        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW) //ko cắt
         {
             // Ink levels name the spawned objects after their resource path, which makes each hint
             // line easy to find in the hierarchy.
@@ -1268,7 +1268,7 @@ public class UIManager : MonoBehaviour
 
             DrawHint_Tutorial();
         }
-        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK)
+        else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             for (int i = 0; i < GameManager.instance.levelCreate_Controller.levelInfor.numberLine; i++)
             {
@@ -1828,7 +1828,7 @@ public class UIManager : MonoBehaviour
             SoundManager.Instance.PlaySound(1, 6);
 
         Time.timeScale = 1;
-        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK)
+        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             Set_CanvasGroup_Win_Active();
             imgWin.anchoredPosition = new Vector2(0, -1200f);
@@ -1969,7 +1969,7 @@ public class UIManager : MonoBehaviour
             SoundManager.Instance.PlaySound(1, 4);
 
         Time.timeScale = 1;
-        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_INK)
+        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             Set_CanvasGroup_Lose_Active();
             Set_CanvasGroup_Win_DisActive();

@@ -62,7 +62,7 @@ public class UIMapManager : MonoBehaviour
     {
         // Set before the load so the play scene reads the chosen level.
         UserObject.current_level = idLevel;
-        if (UtilsGame.type_mode == UtilsGame.MODE.MODE_CUT)
+        if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
         {
             LoadSceneGame("PlayGame_Mode1");            
         }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Reflection;
 using Host;
@@ -16,17 +19,34 @@ namespace Game.Tests
         protected readonly Player player = new Player();
         readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs.json");
 
+        static readonly Dictionary<FieldInfo, object> launch = new Dictionary<FieldInfo, object>();
+
+        /// <summary>The game's static fields as a launch leaves them (on empty saved values).</summary>
+        static GameTest()
+        {
+            PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-launch-" + Guid.NewGuid() + ".prefs.json");
+            foreach (Type t in typeof(SoundManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                {
+                    launch[f] = Copy(f.GetValue(null));
+                }
+            }
+        }
+
+        static object Copy(object value)
+        {
+            return value is Array a ? a.Clone() : value is ICollection c ? Activator.CreateInstance(c.GetType(), c) : value;
+        }
+
         protected GameTest()
         {
             Engine.Reset();
             PlayerPrefs.FilePath = prefs;
-            foreach (Type t in typeof(SoundManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            foreach (var pair in launch)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                {
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                }
-                t.TypeInitializer?.Invoke(null, null);
+                pair.Key.SetValue(null, Copy(pair.Value));
             }
         }
 
