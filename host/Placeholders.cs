@@ -29,6 +29,27 @@ namespace Host
             }
         }
 
+        /// <summary>Fills a prefab made by the host: its placeholders are part of the prefab.</summary>
+        public static void FillAsset(GameObject root)
+        {
+            foreach (Component c in Subtree(root.transform).SelectMany(t => t.gameObject.GetComponents<Component>()).Where(c => c.GetType().Assembly == game).ToList())
+            {
+                FillFields(c, c.transform);
+            }
+        }
+
+        static IEnumerable<Transform> Subtree(Transform t)
+        {
+            yield return t;
+            foreach (Transform child in t)
+            {
+                foreach (Transform d in Subtree(child))
+                {
+                    yield return d;
+                }
+            }
+        }
+
         static bool IsPrefabName(string name)
         {
             string n = name.ToLowerInvariant();
@@ -45,7 +66,7 @@ namespace Host
         {
             foreach (FieldInfo f in Serialized(target.GetType()))
             {
-                bool hidden = f.IsDefined(typeof(HideInInspector));
+                bool hidden = f.IsDefined(typeof(HideInInspector)) || Scenes.LeftEmpty.Contains(target.GetType().Name + "." + f.Name);
                 object value = f.GetValue(target), given = value;
                 Scenes.ArraySizes.TryGetValue(target.GetType().Name + "." + f.Name, out int size);
                 if (f.FieldType.IsArray && (value == null || ((Array)value).Length == 0) && size > 0)
@@ -104,7 +125,8 @@ namespace Host
         /// <summary>A blank placeholder of the field's type, named after the field.</summary>
         public static UnityEngine.Object Make(Type type, string name, Transform holder)
         {
-            bool asset = holder.gameObject.isAssetObject() || IsPrefabName(name);
+            bool loose = IsPrefabName(name);
+            bool asset = loose || holder.gameObject.isAssetObject();
             if (typeof(Component).IsAssignableFrom(type) && !asset && sceneInstances.TryGetValue(type, out Component existing))
             {
                 return existing;
@@ -118,7 +140,7 @@ namespace Host
                 Engine.AssetScope += asset ? 1 : 0;
                 GameObject go = new GameObject(name);
                 Engine.AssetScope -= asset ? 1 : 0;
-                if (!asset)
+                if (!loose)
                 {
                     go.transform.SetParent(holder, false);
                     go.SetActive(!Scenes.Hidden.Contains(name));
@@ -132,6 +154,10 @@ namespace Host
                     go.AddComponent<UnityEngine.UI.Image>();
                 }
                 Component c = go.AddComponent(type);
+                if (c is UnityEngine.UI.Image image)
+                {
+                    image.sprite = new Sprite { name = name };
+                }
                 if (type.Assembly == game)
                 {
                     if (!asset)
@@ -147,7 +173,9 @@ namespace Host
                 UnityEngine.Object data = Assets.Data(type, type.Name + "_" + name) ?? Assets.Data(type) ?? (UnityEngine.Object)Activator.CreateInstance(type, true);
                 if (type.Assembly == game)
                 {
-                    FillFields(data, holder);
+                    Engine.AssetScope++;
+                    FillFields(data, new GameObject(type.Name).transform);
+                    Engine.AssetScope--;
                 }
                 data.name = name;
                 return data;

@@ -2,6 +2,7 @@
 // hold them. What a scene leaves empty is filled by Placeholders.
 using System.Collections.Generic;
 using System.Linq;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,6 +48,15 @@ namespace Host
                 case "ScreenHome":
                     Home();
                     break;
+                case "ScreenMap":
+                    Map();
+                    break;
+                case "PlayGame_Mode1":
+                    Play(false);
+                    break;
+                case "PlayGame_Mode2":
+                    Play(true);
+                    break;
                 default:
                     return false;
             }
@@ -83,7 +93,7 @@ namespace Host
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0, 0, -10);
             SoundManager sound = Make<SoundManager>("SoundManager");
-            sound._SoundSource = new[] { Make<AudioSource>("SoundSource_0", sound.transform), Make<AudioSource>("SoundSource_1", sound.transform) };
+            sound._SoundSource = Enumerable.Range(0, 4).Select(i => Make<AudioSource>("SoundSource_" + i, sound.transform)).ToArray();
             string[] clips = { "CLICK", "COIN", "REWARD_COIN", "SPIN_ROTATE", "GAME_OVER", "STAR", "LEVEL_COMPLETE", "CAT", "PAGE_LEVEL", "FireWork_0", "FireWork_1", "FireWork_2", "CUT", "DOG", "STARTGAME", "DROP" };
             sound._ClipSound = clips.Select(c => new AudioClip { name = c }).ToArray();
             MusicManager music = Make<MusicManager>("MusicManager");
@@ -114,6 +124,13 @@ namespace Host
         {
             "rateGameDialog", "settingDialog", "bonusDialog", "teamsOfServies", "loadingGame", "changeNickName",
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
+            "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
+        };
+
+        /// <summary>References a scene leaves empty because the code finds or makes them itself ("Component.field").</summary>
+        public static readonly HashSet<string> LeftEmpty = new HashSet<string>
+        {
+            "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -131,16 +148,115 @@ namespace Host
             return new TextCoinEmpty { txt_coin = label, transCoin = label.transform };
         }
 
-        static void Home()
+        /// <summary>The managers each scene holds and the first one keeps (DontDestroyOnLoad), with the pets' animation sets.</summary>
+        static void Managers()
         {
-            Transform canvas = Common();
-            Make<RootManager>("RootManager");
+            RootManager root = Make<RootManager>("RootManager");
+            root.listDataAnimCharacter_Dog = Animations("Dog");
+            root.listDataAnimCharacter_Cat = Animations("Cat");
+            DatabaseShop shop = (DatabaseShop)Assets.Data(typeof(DatabaseShop));
+            root.databaseShop = shop;
+            root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
+            root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
-            Make<NotificationController>("NotificationController");
             Make<GPSManager>("GPSManager");
             Make<AdsManager>("AdsManager");
             Make<FacebookManager>("FacebookManager");
+        }
+
+        static ListDataAnimCharacter Animations(string pet)
+        {
+            return new ListDataAnimCharacter
+            {
+                listAnimCharacters = Enumerable.Range(1, 2).Select(i => new AnimCharacterData
+                {
+                    animCharacter = new AnimCharacter { animIdle = "Idel" + i, animFear = "Fear" + i, animHope = "Hope" + i, animRun = "Run", animCry = "Cry" + i, animWin = "Win" + i },
+                    animWin_World = Enumerable.Range(1, 3).Select(w => new AnimWinWorldMap { worldMap = (WorldMap)(w - 1), animWin = pet + "Win_World" + w }).ToList()
+                }).ToList()
+            };
+        }
+
+        /// <summary>The prefabs of the items the wheel and the bonuses give: one a catalogue skin of that tab.</summary>
+        static List<ItemSpinEmpty> SpinItems(DatabaseShop shop, ShopManager.TYPE_TAB tab)
+        {
+            Engine.AssetScope++;
+            List<ItemSpinEmpty> items = shop.dataItemSkin.Where(d => d.typeObject == tab && d.coinItem > 0 || tab == ShopManager.TYPE_TAB.SKINFORREWARD && d.typeObject == tab).Select(d =>
+            {
+                ItemSpinEmpty item = Make<ItemSpinEmpty>("Item_" + d._chid_Skin);
+                item.root_type = d.root_child_skin;
+                item.type_shop = d._chid_Skin;
+                item.dataItem = d;
+                return item;
+            }).ToList();
+            Engine.AssetScope--;
+            items.ForEach(i => Placeholders.FillAsset(i.gameObject));
+            return items;
+        }
+
+        /// <summary>The prefabs of a pet's skins: one with a skeleton for each skin number.</summary>
+        static T Skins<T>(int count) where T : ScriptableObject
+        {
+            T data = ScriptableObject.CreateInstance<T>();
+            Engine.AssetScope++;
+            List<GameObject> skins = Enumerable.Range(0, count).Select(i => Make<SkeletonAnimation>(typeof(T).Name + "_" + i).gameObject).ToList();
+            Engine.AssetScope--;
+            typeof(T).GetField("list_SkeletonObject").SetValue(data, skins);
+            return data;
+        }
+
+        static void Map()
+        {
+            Transform canvas = Common();
+            Managers();
+            UIMapManager map = Make<UIMapManager>("UIMapManager", canvas);
+            map.txt_Coin = new List<TextCoinEmpty> { CoinLabel("Coins", map.transform) };
+            map.setting = Dialog<SettingDialog>("SettingDialog", canvas);
+        }
+
+        static void Play(bool cut)
+        {
+            Transform canvas = Common();
+            Managers();
+            Camera.main.gameObject.AddComponent<CameraScreen>();
+            Make<BGManager>("BGManager");
+            CharacterManager pets = Make<CharacterManager>("CharacterManager");
+            pets.m_CatSkeleton = Skins<CatSkeleton>(6);
+            pets.m_DogSkeleton = Skins<DogSkeleton>(6);
+            pets.m_BallSkeleton = Skins<BallSkeleton>(5);
+            pets.m_CakeSkeleton = Skins<CakeSkeleton>(5);
+            UIManager ui = canvas.gameObject.AddComponent<UIManager>();
+            ui.txtCoin = new List<TextCoinEmpty> { CoinLabel("Coins", canvas) };
+            if (cut)
+            {
+                SpriteSlicer2DController slicer = Make<SpriteSlicer2DController>("SpriteSlicer2DController");
+                slicer.layerMask = LayerMask.GetMask("Slice");
+                slicer.layerMask_Rope = LayerMask.GetMask("Rope");
+                slicer.layerMask_UI = LayerMask.GetMask("UI");
+                slicer.clone = Make<LineRenderer>("CutPath", slicer.transform).gameObject;
+            }
+            else
+            {
+                DrawingManager drawing = Make<DrawingManager>("DrawingManager");
+                drawing.tag = GameConst.tag_DrawingManager;
+                Engine.AssetScope++;
+                Maker line = Make<Maker>("Line");
+                line.lineRenderer = line.gameObject.AddComponent<LineRenderer>();
+                line.lineRenderer.startWidth = 0.2f;
+                line.m_polygonCollider2D = line.gameObject.AddComponent<PolygonCollider2D>();
+                line.m_rigidbody2D = line.gameObject.AddComponent<Rigidbody2D>();
+                line.m_rigidbody2D.bodyType = RigidbodyType2D.Static;
+                Engine.AssetScope--;
+                drawing.linePrefab = line.gameObject;
+            }
+            Make<GameManager>("GameManager");
+        }
+
+        static void Home()
+        {
+            Transform canvas = Common();
+            Managers();
+            Make<NotificationController>("NotificationController");
             UIHomeManager home = Make<UIHomeManager>("UIHomeManager", canvas);
             home.textEmpties = new List<TextCoinEmpty> { CoinLabel("Coins", home.transform), CoinLabel("ShopCoins", home.transform) };
             home.canvasRootShop = Make<CanvasGroup>("Shop", canvas);

@@ -1,0 +1,110 @@
+// The level prefabs the host's Resources serve ("Levels/Mode_1/Level_N" draw, "Levels/Mode_2/Level_N" cut):
+// small levels with a dog, a cat and the ground, enough to win and to lose; the cut levels add a rope and a
+// sliceable block.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Levels
+    {
+        public const int PerMode = 2;
+        static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+
+        public static GameObject Load(string path)
+        {
+            string[] parts = path.Split('/');
+            if (parts.Length != 3 || parts[0] != "Levels" || !int.TryParse(parts[2].Replace("Level_", ""), out int number) || number < 1 || number > PerMode)
+            {
+                return null;
+            }
+            if (!made.TryGetValue(path, out GameObject level) || level == null)
+            {
+                Engine.AssetScope++;
+                level = parts[1] == "Mode_1" ? Draw(number) : parts[1] == "Mode_2" ? Cut(number) : null;
+                Engine.AssetScope--;
+                if (level != null)
+                {
+                    Placeholders.FillAsset(level);
+                }
+                made[path] = level;
+            }
+            return level;
+        }
+
+        static T Part<T>(string name, Transform parent, Vector2 position, string tag = "Untagged") where T : Component
+        {
+            T part = Scenes.Make<T>(name, parent);
+            part.transform.localPosition = position;
+            part.gameObject.tag = tag;
+            return part;
+        }
+
+        static void Pet(string name, UserObject.ROOT_SHOP_VALUE type, string tag, Transform level, Vector2 position)
+        {
+            CharacterController pet = Part<CharacterController>(name, level, position, tag);
+            pet.type_object = type;
+            pet.type_physic = CharacterController.TYPE_PHYSIC.PHYSIC;
+            pet.gameObject.AddComponent<Rigidbody2D>();
+            pet.gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
+            pet.gameObject.AddComponent<SpriteRenderer>();
+            pet.gameObject.layer = LayerMask.NameToLayer("Character");
+        }
+
+        static void Ground(Transform level)
+        {
+            BoxCollider2D ground = Part<BoxCollider2D>("Ground", level, new Vector2(0, -4), GameConst.tag_Ground);
+            ground.size = new Vector2(12, 1);
+        }
+
+        static GameObject Draw(int number)
+        {
+            LevelController level = Scenes.Make<LevelController>("Level_" + number);
+            level.levelInfor = new LevelInfor
+            {
+                levelNumber = number,
+                modeGame = UtilsGame.TYPE_MODE.TYPE_DRAW,
+                worldMap = WorldMap.WorldMap_1,
+                Ink_Sum = 100,
+                showHint = number > 1
+            };
+            Pet("Dog", UserObject.ROOT_SHOP_VALUE.DOG, GameConst.tag_Character_Dog, level.transform, new Vector2(-2, 1));
+            Pet("Cat", UserObject.ROOT_SHOP_VALUE.CAT, GameConst.tag_Character_Cat, level.transform, new Vector2(2, 1));
+            Ground(level.transform);
+            return level.gameObject;
+        }
+
+        static GameObject Cut(int number)
+        {
+            Level_Cut level = Scenes.Make<Level_Cut>("Level_" + number);
+            level.level_Cut_Infor = new Level_Cut_Infor { levelNumber = number, worldMap = WorldMap.WorldMap_1, line_Sum = 2 + number, numberLine = 2 + number, numStar = 3 };
+            Pet("Dog", UserObject.ROOT_SHOP_VALUE.DOG, GameConst.tag_Character_Dog, level.transform, new Vector2(-2, 2));
+            Pet("Cat", UserObject.ROOT_SHOP_VALUE.CAT, GameConst.tag_Character_Cat, level.transform, new Vector2(2, -3));
+            Ground(level.transform);
+
+            // The rope: an anchor and three links, each hanging from the one above by a hinge.
+            Rope rope = Part<Rope>("Rope", level.transform, new Vector2(-2, 4));
+            Rigidbody2D above = rope.gameObject.AddComponent<Rigidbody2D>();
+            above.bodyType = RigidbodyType2D.Static;
+            for (int i = 1; i <= 3; i++)
+            {
+                BoxCollider2D link = Part<BoxCollider2D>("Link_" + i, rope.transform, new Vector2(0, -0.5f * i), GameConst.tag_Rope);
+                link.size = new Vector2(0.2f, 0.5f);
+                link.gameObject.layer = LayerMask.NameToLayer("Rope");
+                link.gameObject.AddComponent<Rope>().chain = rope.transform;
+                link.gameObject.AddComponent<Rigidbody2D>();
+                link.gameObject.AddComponent<HingeJoint2D>().connectedBody = above;
+                above = link.GetComponent<Rigidbody2D>();
+            }
+            level.transform.Find("Dog").gameObject.AddComponent<HingeJoint2D>().connectedBody = above;
+
+            // The block a swipe can slice in two.
+            PolygonCollider2D block = Part<PolygonCollider2D>("Block", level.transform, new Vector2(2, -1.5f));
+            block.gameObject.layer = LayerMask.NameToLayer("Slice");
+            block.gameObject.AddComponent<SpriteRenderer>();
+            block.gameObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            return level.gameObject;
+        }
+    }
+}
