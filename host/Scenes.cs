@@ -278,6 +278,64 @@ namespace Host
             home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
             home.teamsOfServies = Panel("TermsDialog", canvas, false);
             Make<Text>("FPSCounter", canvas).gameObject.AddComponent<FPSCounter>();
+            Tutorials(home, canvas);
+        }
+
+        /// <summary>The home's tutorials: the hand between the two mode buttons after the intro, and one step tutorial
+        /// (the shop button, then a skin in the shop's skin list, which the shop scrolls to).</summary>
+        static void Tutorials(UIHomeManager home, Transform canvas)
+        {
+            home.centerHome = Make<RectTransform>("centerHome", home.transform);
+            home.bottomHome = Make<RectTransform>("bottomHome", home.transform);
+            RectTransform draw = (RectTransform)Make<SkeletonGraphic>("Mode_Draw", home.centerHome).transform;
+            RectTransform cut = (RectTransform)Make<SkeletonGraphic>("Mode_Cut", home.centerHome).transform;
+            home.tutorialAfterIntro = Make<TutorialAfterIntro>("TutorialAfterIntro", canvas);
+            TutorialAfterIntro afterIntro = home.tutorialAfterIntro;
+            afterIntro.pnTutorial_Parent = Panel("pnTutorial_Parent", afterIntro.transform, false);
+            afterIntro.objHand = Panel("Hand", afterIntro.transform, false);
+            afterIntro.obj_Mode_Draw = draw;
+            afterIntro.obj_Mode_Cut = cut;
+            afterIntro.tutorialElement_Draw = Step(draw.gameObject, afterIntro.pnTutorial_Parent);
+            afterIntro.tutorialElement_Cut = Step(cut.gameObject, afterIntro.pnTutorial_Parent);
+            afterIntro.gameObject.SetActive(false);
+
+            ShopManager shop = home.canvasRootShop.GetComponent<ShopManager>();
+            ScrollSnapShop list = Make<ScrollSnapShop>("TableSkin", shop.transform);
+            shop.TableSkin = (RectTransform)list.transform;
+            list.content = Make<RectTransform>("content", list.transform);
+            ShopObject skin = Make<ShopObject>("Skin_CAT_02", list.content);
+            skin.root_type = ShopManager.TYPE_TAB.SKIN;
+            skin.child_type = UserObject.SHOP_VALUE.CAT_02;
+            skin.transform.localPosition = new Vector3(600, 0, 0);
+            shop.dataSkin = new[] { skin };
+
+            home.tutorialManager = Make<TutorialManager>("TutorialManager", canvas);
+            TutorialManager steps = home.tutorialManager;
+            steps.isDone = true;
+            steps.pnTutorial_Parent = Panel("pnTutorial_Parent", steps.transform, false);
+            steps.objHand = Panel("Hand", steps.transform, false);
+            ScrollSnapShop copy = Make<ScrollSnapShop>("TableSkin_Tutorial", steps.pnTutorial_Parent.transform);
+            copy.content = Make<RectTransform>("content", copy.transform);
+            copy.gameObject.SetActive(false);
+            TutorialElement shopButton = Step(Make<Button>("btn_Shop", home.bottomHome).gameObject, steps.pnTutorial_Parent);
+            shopButton.isWait = true;
+            shopButton.timeWait = 1;
+            shopButton.hasScroll = true;
+            shopButton.tutorialScroll = new TutorialScroll { numberPager = 1, listParents_Tutorial = new List<GameObject> { copy.gameObject }, myScrollSnapShop_Par = list, myScrollSnapShop_Tut = copy };
+            TutorialElement skinStep = Step(skin.gameObject, copy.content.gameObject);
+            skinStep.listParents_Tutorial.Add(copy.gameObject);
+            skinStep.isLastStep = true;
+            steps.listTutorialController_Draw = new List<TutorialController>
+            {
+                new TutorialController { idTutorial = 1, level = 1, typeMode = UtilsGame.TYPE_MODE.ALL, isCheckUse = true, root_item = UserObject.ROOT_SHOP_VALUE.CAT, child_type = UserObject.SHOP_VALUE.CAT_02, tutorialList = new List<TutorialElement> { shopButton, skinStep } }
+            };
+            steps.gameObject.SetActive(false);
+        }
+
+        /// <summary>A tutorial step that lifts the object from where it sits onto the tutorial's overlay.</summary>
+        static TutorialElement Step(GameObject target, GameObject overlay)
+        {
+            return new TutorialElement { objChil = target, objParent = target.transform.parent.gameObject, objParent_Tutorial = overlay, listParents_Tutorial = new List<GameObject>() };
         }
     }
 }
