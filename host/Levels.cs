@@ -1,6 +1,6 @@
 // The level prefabs the host's Resources serve ("Levels/Mode_1/Level_N" draw, "Levels/Mode_2/Level_N" cut):
 // small levels with a dog, a cat and the ground, enough to win and to lose; the cut levels add a rope and a
-// sliceable block.
+// sliceable block, and the cut level 2 the items.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -104,7 +104,57 @@ namespace Host
             block.gameObject.layer = LayerMask.NameToLayer("Slice");
             block.gameObject.AddComponent<SpriteRenderer>();
             block.gameObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            if (number == 2)
+            {
+                Items(level.transform);
+            }
             return level.gameObject;
+        }
+
+        static ItemsController Item(string name, ItemsController.TYPE_ITEM_OBJECT type, Transform parent, Vector2 position, bool trigger, string tag = "Untagged")
+        {
+            ItemsController item = Part<ItemsController>(name, parent, position, tag);
+            item.type_object = type;
+            item.gameObject.AddComponent<BoxCollider2D>().isTrigger = trigger;
+            return item;
+        }
+
+        /// <summary>The cut level 2's items: a star, the four hazards, a teleport, a spring, a hand punch and a
+        /// conveyor with its wheels.</summary>
+        static void Items(Transform level)
+        {
+            Item("Star", ItemsController.TYPE_ITEM_OBJECT.STAR, level, new Vector2(0, 1), true, GameConst.star);
+            Item("Laser", ItemsController.TYPE_ITEM_OBJECT.LASER, level, new Vector2(-5, 0), true, GameConst.tag_Item_Laser);
+            Item("Saw", ItemsController.TYPE_ITEM_OBJECT.SAW, level, new Vector2(-5, -2), false, GameConst.tag_Item_Saw);
+            Item("Fire", ItemsController.TYPE_ITEM_OBJECT.FIRE, level, new Vector2(5, 0), true, GameConst.tag_Item_Fire);
+            Item("Thorn", ItemsController.TYPE_ITEM_OBJECT.THORN, level, new Vector2(5, -2), false, GameConst.tag_Item_Rectangle_Thorn);
+
+            TransferportManager teleport = Part<TransferportManager>("Teleport", level, Vector2.zero);
+            teleport.Item_In = Item("Teleport_In", ItemsController.TYPE_ITEM_OBJECT.TRANFESPORT_PORT, teleport.transform, new Vector2(-4, -3), true);
+            teleport.Item_In.isTranferport_In = true;
+            teleport.Item_Out = Item("Teleport_Out", ItemsController.TYPE_ITEM_OBJECT.TRANFESPORT_PORT, teleport.transform, new Vector2(4, 3), true);
+            teleport.Item_In.transferportManager = teleport.Item_Out.transferportManager = teleport;
+
+            Item_Springs_Controller spring = Part<Item_Springs_Controller>("Spring", level, new Vector2(0, -3), GameConst.tag_Item_Springs);
+            spring.animIdle = "Idle";
+            spring.animNhunxuong = "Press";
+            spring.animNaylen = "Release";
+            spring.gameObject.AddComponent<Item_Springs_Box>().springs_Controller = spring;
+            spring.gameObject.AddComponent<BoxCollider2D>();
+
+            // The fist moves out 10 units and back at a speed whose step does not divide the way.
+            Item_HandPunch_Controller punch = Part<Item_HandPunch_Controller>("HandPunch", level, new Vector2(5, 2));
+            punch.boneChange = "fist";
+            punch.animIdle = "Idle";
+            punch.animPunch = "Punch";
+            punch.speedPunch = 6;
+            Item_HandPunch_BoxController fist = Part<Item_HandPunch_BoxController>("Fist", punch.transform, Vector2.zero);
+            fist.item_HandPunch = punch;
+            fist.gameObject.AddComponent<BoxCollider2D>();
+
+            ItemsController belt = Item("Conveyor", ItemsController.TYPE_ITEM_OBJECT.CONVERYOR_BELT, level, new Vector2(0, -2.5f), false);
+            belt.gameObject.AddComponent<SurfaceEffector2D>();
+            belt.dataWheel = new[] { Part<Transform>("Wheel_1", belt.transform, new Vector2(-1, 0)), Part<Transform>("Wheel_2", belt.transform, new Vector2(1, 0)) };
         }
     }
 }

@@ -131,6 +131,7 @@ namespace Host
         public static readonly HashSet<string> LeftEmpty = new HashSet<string>
         {
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
+            "ItemsController.transferportManager",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -218,7 +219,7 @@ namespace Host
         {
             Transform canvas = Common();
             Managers();
-            Camera.main.gameObject.AddComponent<CameraScreen>();
+            Camera.main.gameObject.AddComponent<CameraScreen>().camSize = new CameraSize { xDefault = 5 };
             Make<BGManager>("BGManager");
             CharacterManager pets = Make<CharacterManager>("CharacterManager");
             pets.m_CatSkeleton = Skins<CatSkeleton>(6);
@@ -249,7 +250,17 @@ namespace Host
                 Engine.AssetScope--;
                 drawing.linePrefab = line.gameObject;
             }
-            Make<GameManager>("GameManager");
+            Make<GameManager>("GameManager").prefab_LineCut = cut ? LineCut() : null;
+        }
+
+        /// <summary>The prefab of a cut's line, drawn from the pool: a two-point line.</summary>
+        static LineCut_Controller LineCut()
+        {
+            Engine.AssetScope++;
+            LineCut_Controller line = Make<LineCut_Controller>("LineCut");
+            line.gameObject.AddComponent<LineRenderer>().positionCount = 2;
+            Engine.AssetScope--;
+            return line;
         }
 
         static void Home()

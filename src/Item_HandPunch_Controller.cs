@@ -95,10 +95,11 @@ public class Item_HandPunch_Controller : MonoBehaviour
 
         vector2OldCur = vector2New;
         distanceCur = distanceRoot;
-        // Returns to within 0.1 units, then snaps back to the rest position.
+        // Returns until less than 0.1 units of the way back are left (or the rest position is
+        // passed), then snaps back to the rest position.
         while (distanceCur > 0.1f)
         {
-            distanceCur = Vector2.Distance(vector2OldCur, vector2Old);
+            distanceCur = distanceRoot - Vector2.Distance(vector2OldCur, vector2New);
 
             yield return new WaitForFixedUpdate();
             vector2OldCur -= vector2Speed;

@@ -193,7 +193,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                     // firstPoint to lastPoint; ropes are checked first.
                     for (int i = 0; i < m_MousePositions.Count - 1; i++)
                     {
-                        SwipeCollisionDetect();
+                        bool ropeCut = SwipeCollisionDetect();
                         SpriteSlicer2D.SliceAllSprites(
                             m_MousePositions[i].m_WorldPosition, m_MousePositions[m_MousePositions.Count - 1].m_WorldPosition, true,
                             ref m_SlicedSpriteInfo, ref m_listVectorCuts);
@@ -201,10 +201,12 @@ public class SpriteSlicer2DController : MonoBehaviour
                         if (m_SlicedSpriteInfo.Count > 0)
                         {
                             // The drop event, cut count, sound and hint run at most once per swipe
-                            // for sliced sprites, because of the break below.
+                            // for sliced sprites, because of the break below; a swipe that also cut a
+                            // rope was counted there, so it counts once.
                             GameManager.instance.Event_StartDrop();
 
-                            GameManager.instance.Increase_NumCut(m_listVectorCuts);
+                            if (!ropeCut)
+                                GameManager.instance.Increase_NumCut(m_listVectorCuts);
                             if (SoundManager.Instance != null)
                             {
                                 SoundManager.Instance.PlaySound(0, 12, false);
@@ -391,7 +393,7 @@ public class SpriteSlicer2DController : MonoBehaviour
 
     }
 
-    private void SwipeCollisionDetect()
+    private bool SwipeCollisionDetect()
     {
         // Ropes are tested along the straight segment from firstPoint to lastPoint, not along the
         // actual finger path.
@@ -400,7 +402,7 @@ public class SpriteSlicer2DController : MonoBehaviour
         if (amount > 0)
         {
             GameManager.instance.Event_StartDrop();
-            GameManager.instance.Increase_NumCut(m_listVectorCuts);
+            GameManager.instance.Increase_NumCut(new List<VectorCut> { new VectorCut(firstPoint, lastPoint) });
             if (SoundManager.Instance != null)
             {
                 SoundManager.Instance.PlaySound(0, 12, false);
@@ -418,6 +420,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                 rope.Break(this.hits[i].point);
             }
         }
+        return amount > 0;
     }
 
     #region Hint Lines
