@@ -76,6 +76,9 @@ namespace Host
                 case "resume":
                     Engine.SendToAll("OnApplicationPause", name == "pause");
                     break;
+                case "set":
+                    Set(args[0], args[1]);
+                    break;
                 case "key":
                     Input.Press(Enum.Parse<KeyCode>(args[0]));
                     Engine.Tick(Frame);
@@ -115,8 +118,8 @@ namespace Host
         /// <summary>What a Button's OnClick would do: call the public method on the scene's active instance.</summary>
         public object Click(string target, params string[] args)
         {
-            string[] parts = target.Split('.');
-            Component instance = Engine.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == parts[0])
+            string[] parts = target.Split('.'), path = parts[0].Split('/');
+            Component instance = Engine.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == path[^1] && (path.Length == 1 || c.name == path[0]))
                 ?? throw new ArgumentException("no active " + parts[0] + " in the scene");
             MethodInfo method = instance.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length)
@@ -142,6 +145,20 @@ namespace Host
             GameObject go = Engine.LiveObjects().FirstOrDefault(g => g.name == arg)
                 ?? throw new ArgumentException("no object named " + arg);
             return type == typeof(GameObject) ? go : go.GetComponent(type);
+        }
+
+        /// <summary>What a player's drag or tap does to the named slider or toggle: its value changes.</summary>
+        static void Set(string name, string value)
+        {
+            GameObject g = Named(name);
+            if (g.GetComponent<Slider>() != null)
+            {
+                g.GetComponent<Slider>().value = Number(value);
+            }
+            else
+            {
+                g.GetComponent<Toggle>().isOn = bool.Parse(value);
+            }
         }
 
         void Pointer(string phase, float x, float y)

@@ -141,6 +141,23 @@ namespace Host
             return dialog;
         }
 
+        /// <summary>The settings dialog, its sliders and toggles calling it when they change.</summary>
+        static SettingDialog Settings(Transform canvas)
+        {
+            SettingDialog s = Dialog<SettingDialog>("SettingDialog", canvas);
+            s.sliderSound = Make<Slider>("sliderSound", s.transform);
+            s.sliderMusic = Make<Slider>("sliderMusic", s.transform);
+            s.tg_Sound = Make<Toggle>("tg_Sound", s.transform);
+            s.tg_Music = Make<Toggle>("tg_Music", s.transform);
+            s.toggleTutourial = Make<Toggle>("toggleTutourial", s.transform);
+            s.sliderSound.onValueChanged.AddListener(v => s.setSliderSound(s.sliderSound));
+            s.sliderMusic.onValueChanged.AddListener(v => s.setSliderMusic(s.sliderMusic));
+            s.tg_Sound.onValueChanged.AddListener(on => s.ToggleValueChanged_Sound());
+            s.tg_Music.onValueChanged.AddListener(on => s.ToggleValueChanged_Music());
+            s.toggleTutourial.onValueChanged.AddListener(on => s.ToggleTutorails());
+            return s;
+        }
+
         static TextCoinEmpty CoinLabel(string name, Transform parent)
         {
             Text label = Label(name, parent);
@@ -158,6 +175,9 @@ namespace Host
             root.databaseShop = shop;
             root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
             root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
+            Engine.AssetScope++;
+            root.prefabCoin2 = Make<MoveManager>("Coin").gameObject;
+            Engine.AssetScope--;
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
             Make<GPSManager>("GPSManager");
@@ -211,7 +231,7 @@ namespace Host
             Managers();
             UIMapManager map = Make<UIMapManager>("UIMapManager", canvas);
             map.txt_Coin = new List<TextCoinEmpty> { CoinLabel("Coins", map.transform) };
-            map.setting = Dialog<SettingDialog>("SettingDialog", canvas);
+            map.setting = Settings(canvas);
         }
 
         static void Play(bool cut)
@@ -271,12 +291,14 @@ namespace Host
             home.canvasSpin = Make<CanvasGroup>("Spin", canvas);
             home.spin = home.canvasSpin.gameObject.AddComponent<FortuneWheelManager>();
             home.canvasSpin.gameObject.AddComponent<DialogManager>();
-            home.settingDialog = Dialog<SettingDialog>("SettingDialog", canvas).gameObject;
+            home.settingDialog = Settings(canvas).gameObject;
             home.setting = home.settingDialog.GetComponent<SettingDialog>();
             home.bonusDialog = Dialog<DailyManager>("DailyBonus", canvas).gameObject;
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
             home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
-            home.teamsOfServies = Panel("TermsDialog", canvas, false);
+            home.teamsOfServies = Dialog<Canvas>("TermsDialog", canvas).gameObject;
+            Make<SkeletonGraphic>("ModeDraw", home.transform);
+            Make<SkeletonGraphic>("ModeCut", home.transform);
             Make<Text>("FPSCounter", canvas).gameObject.AddComponent<FPSCounter>();
         }
     }

@@ -945,8 +945,7 @@ public class UIHomeManager : MonoBehaviour
                 }
             }
         }
-        // With nothing selected, each category falls back to its _00 item. PIE falls back to
-        // PEN_00 and has no case of its own.
+        // With nothing selected, each category falls back to its _00 item.
         if (typer == UserObject.SHOP_VALUE.NODE)
         {
             switch (root_child)
@@ -970,7 +969,7 @@ public class UIHomeManager : MonoBehaviour
                     typer = UserObject.SHOP_VALUE.PEN_00;
                     break;
                 case UserObject.ROOT_SHOP_VALUE.PIE:
-                    typer = UserObject.SHOP_VALUE.PEN_00;
+                    typer = UserObject.SHOP_VALUE.PIE_00;
                     break;
             }
         }
@@ -1020,9 +1019,9 @@ public class UIHomeManager : MonoBehaviour
         }
         int mission_5 = UtilsGame.getValueMission (UtilsGame.id_lucky_spin_mission);
         int index_mission_5 = UtilsGame.GetIndexMission (UtilsGame.id_lucky_spin_mission);
-        if (index_mission_5 < UtilsGame.mission_05.Length)
+        if (index_mission_5 < UtilsGame.mission_04.Length)
         {
-            if (mission_5 >= UtilsGame.mission_05[index_mission_5])
+            if (mission_5 >= UtilsGame.mission_04[index_mission_5])
             {
                 amount++;
             }
@@ -1030,8 +1029,6 @@ public class UIHomeManager : MonoBehaviour
 
         int mission_4 = UtilsGame.getValueMission (UtilsGame.id_collect_mission);
         int index_mission_4 = UtilsGame.GetIndexMission (UtilsGame.id_collect_mission);
-        // The collect mission is checked against the mission_05 tier table, the same table the
-        // lucky-spin mission uses.
         if (index_mission_4 < UtilsGame.mission_05.Length)
         {
             if (mission_4 >= UtilsGame.mission_05[index_mission_4])

@@ -320,7 +320,8 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
         public string error { get { return "no network"; } }
-        public Texture2D texture { get { return null; } }
+        /// <summary>As in Unity, a failed download gives the small 8x8 question-mark texture.</summary>
+        public Texture2D texture { get { return new Texture2D { width = 8, height = 8 }; } }
     }
 
     public class Texture : Object
