@@ -308,8 +308,6 @@ namespace Host
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
             home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
             home.teamsOfServies = Dialog<Canvas>("TermsDialog", canvas).gameObject;
-            Make<SkeletonGraphic>("ModeDraw", home.transform);
-            Make<SkeletonGraphic>("ModeCut", home.transform);
             Make<Text>("FPSCounter", canvas).gameObject.AddComponent<FPSCounter>();
             Tutorials(home, canvas);
         }

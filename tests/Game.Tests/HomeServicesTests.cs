@@ -33,7 +33,7 @@ namespace Game.Tests
         {
             player.Start();
             UtilsGame.SetTutorial_After_Intro(1);
-            foreach (var (button, level, scene) in new[] { ("ClickDrawing ModeDraw", 1, "PlayGame_Mode1"), ("ClickLove ModeCut", 2, "PlayGame_Mode2") })
+            foreach (var (button, level, scene) in new[] { ("ClickDrawing Mode_Draw", 1, "PlayGame_Mode1"), ("ClickLove Mode_Cut", 2, "PlayGame_Mode2") })
             {
                 Play("load ScreenHome", "wait 1", "click UIHomeManager." + button, "wait 2", "click UIMapManager.Button_Level " + level, "wait 1");
                 Assert.Equal(scene, Engine.ActiveScene);

@@ -53,12 +53,12 @@ namespace Game.Tests
         public void ModeButtonsOpenTheFirstLevelOnceThenTheMapInTheirMode()
         {
             player.Start();
-            Play("load ScreenHome", "wait 1", "click UIHomeManager.ClickDrawing ModeDraw", "wait 2");
+            Play("load ScreenHome", "wait 1", "click UIHomeManager.ClickDrawing Mode_Draw", "wait 2");
             Assert.Equal("PlayGame_Mode1", Engine.ActiveScene);
             Assert.Equal("LV: 01", Find<UIManager>().txtLevel.text);
             Assert.Equal(1, UtilsGame.GetTutorial_After_Intro());
 
-            Play("load ScreenHome", "wait 1", "click UIHomeManager.ClickLove ModeCut", "wait 2");
+            Play("load ScreenHome", "wait 1", "click UIHomeManager.ClickLove Mode_Cut", "wait 2");
             Assert.Equal("ScreenMap", Engine.ActiveScene);
             Assert.Equal(UtilsGame.TYPE_MODE.TYPE_CUT, UtilsGame.type_mode);
         }
