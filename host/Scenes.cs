@@ -131,6 +131,7 @@ namespace Host
         public static readonly HashSet<string> LeftEmpty = new HashSet<string>
         {
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
+            "ShopManager.homeManager", "ShopManager.shopUIManager",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -158,10 +159,13 @@ namespace Host
             root.databaseShop = shop;
             root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
             root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
+            Engine.AssetScope++;
+            root.prefabCoin2 = Make<MoveManager>("prefabCoin2").gameObject;
+            Engine.AssetScope--;
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
             Make<GPSManager>("GPSManager");
-            Make<AdsManager>("AdsManager");
+            Make<AdsManager>("AdsManager").saleInapp = new[] { 0, 10, 10, 20, 20, 30 };
             Make<FacebookManager>("FacebookManager");
         }
 
@@ -250,6 +254,59 @@ namespace Host
                 drawing.linePrefab = line.gameObject;
             }
             Make<GameManager>("GameManager");
+            // The win panel's shop: WinCanvasGroupController on the win panel, ShopUIManager beside it.
+            ShopManager shop = Shop(canvas);
+            WinCanvasGroupController win = canvas.gameObject.AddComponent<WinCanvasGroupController>();
+            ui.canvasGroup_pnWin = win.canvasGroup_win = Make<CanvasGroup>("canvasGroup_pnWin", canvas);
+            ui.imgWin = win.imgWin = Make<RectTransform>("imgWin", win.canvasGroup_win.transform);
+            ui.messengeWaiting = win.messengerWaiting = Make<MessengWaiting>("MessengWaiting", canvas);
+            win.canvasRootShop = shop.GetComponent<CanvasGroup>();
+            win.comboDialog = Combo(canvas);
+            shop.shopUIManager = win;
+            ui.txtCoin.Add(CoinLabel("WheelCoins", canvas));
+            ui.txtCoin.Add(CoinLabel("ShopCoins", shop.transform));
+            ShopUIManager shopUI = canvas.gameObject.AddComponent<ShopUIManager>();
+            shopUI.canvasRootShop = win.canvasRootShop;
+            shopUI.comboDialog = win.comboDialog;
+            shopUI.messengerWaiting = win.messengerWaiting;
+        }
+
+        /// <summary>The shop canvas with its cards as the scene serializes them: gold packs and skins name their
+        /// catalogue entry (ShopManager.Awake binds them), a booster card holds its own item.</summary>
+        static ShopManager Shop(Transform canvas)
+        {
+            DatabaseShop data = (DatabaseShop)Assets.Data(typeof(DatabaseShop));
+            ShopManager shop = Make<CanvasGroup>("Shop", canvas).gameObject.AddComponent<ShopManager>();
+            shop.TableGold = Make<RectTransform>("TableGold", shop.transform);
+            shop.TableSkin = Make<RectTransform>("TableSkin", shop.transform);
+            shop.TableSkinForReward = Make<RectTransform>("TableSkinForReward", shop.transform);
+            shop.dataInapp = data.dataGold.Select(d => Card(d, shop.TableGold)).ToArray();
+            shop.dataSkin = data.dataItemSkin.Select(d => Card(d, d.typeObject == ShopManager.TYPE_TAB.SKIN ? shop.TableSkin : shop.TableSkinForReward)).ToArray();
+            foreach (DataItemShop d in data.dataBooster)
+            {
+                Card(d, shop.transform).itemShop = d;
+            }
+            data.dataBooster[1].saleValue = 20;
+            data.dataBooster[1].coinItemNew = 120;
+            return shop;
+        }
+
+        static ShopObject Card(DataItemShop d, Transform table)
+        {
+            ShopObject card = Make<ShopObject>("Shop_" + d._chid_Skin, table);
+            card.root_type = d.typeObject;
+            card.child_type = d._chid_Skin;
+            return card;
+        }
+
+        /// <summary>The VIP combo dialog, offering the first three coin skins.</summary>
+        static ComboManager Combo(Transform canvas)
+        {
+            ComboManager combo = Dialog<ComboManager>("ComboDialog", canvas);
+            combo.dialogManaager = combo.GetComponent<DialogManager>();
+            combo.comboEmpties = Enumerable.Range(1, 3).Select(i => Make<ComboEmpty>("ComboItem_" + i, combo.transform)).ToArray();
+            combo.perfabsPack03 = SpinItems((DatabaseShop)Assets.Data(typeof(DatabaseShop)), ShopManager.TYPE_TAB.SKIN).Take(3).ToArray();
+            return combo;
         }
 
         static void Home()
@@ -259,8 +316,9 @@ namespace Host
             Make<NotificationController>("NotificationController");
             UIHomeManager home = Make<UIHomeManager>("UIHomeManager", canvas);
             home.textEmpties = new List<TextCoinEmpty> { CoinLabel("Coins", home.transform), CoinLabel("ShopCoins", home.transform) };
-            home.canvasRootShop = Make<CanvasGroup>("Shop", canvas);
-            home.canvasRootShop.gameObject.AddComponent<ShopManager>();
+            ShopManager shop = Shop(canvas);
+            shop.homeManager = home;
+            home.canvasRootShop = shop.GetComponent<CanvasGroup>();
             home.cavasMission = Make<CanvasGroup>("Missions", canvas);
             home.cavasMission.gameObject.AddComponent<MissionManager>().missionEmpties =
                 Enumerable.Range(1, 5).Select(i => Make<MissionEmpty>("Mission_" + i, home.cavasMission.transform)).ToList();
@@ -275,7 +333,7 @@ namespace Host
             home.setting = home.settingDialog.GetComponent<SettingDialog>();
             home.bonusDialog = Dialog<DailyManager>("DailyBonus", canvas).gameObject;
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
-            home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
+            home.comboDialog = Combo(canvas);
             home.teamsOfServies = Panel("TermsDialog", canvas, false);
             Make<Text>("FPSCounter", canvas).gameObject.AddComponent<FPSCounter>();
         }

@@ -424,22 +424,13 @@ public class ShopManager : MonoBehaviour
                     {
                         HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_INK, "Click", 0.0f);
                     }
-                    // This second balance check runs after the coins have already been deducted.
-                    // The booster is therefore granted only if the balance still covers the price
-                    // a second time: with 150 coins and a price of 100, 50 remain and no ink is
-                    // added, although the coins are spent and the success message below is still
-                    // shown.
-                    if (UserObject.Coin >= v)
+                    if (HandleFireBase.THIS != null)
                     {
-                        if (HandleFireBase.THIS != null)
-                        {
-                            HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_INK, "Success", 1.0f);
-                        }
-                        UserObject.nBooster_Incer_ink += 1;
-                        txt_incer_ink.text = UserObject.nBooster_Incer_ink.ToString();
-                        UtilsGame.SetItemBooster("KEY_BOOSTER_INK", UserObject.nBooster_Incer_ink);
-
+                        HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_INK, "Success", 1.0f);
                     }
+                    UserObject.nBooster_Incer_ink += 1;
+                    txt_incer_ink.text = UserObject.nBooster_Incer_ink.ToString();
+                    UtilsGame.SetItemBooster("KEY_BOOSTER_INK", UserObject.nBooster_Incer_ink);
                 }
                 else if (shopObject.itemShop._chid_Skin == UserObject.SHOP_VALUE.BOOSTER_TIMER)
                 {
@@ -447,18 +438,12 @@ public class ShopManager : MonoBehaviour
                     {
                         HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_TIMER, "Click", 0.0f);
                     }
-                    if (UserObject.Coin >= v)
+                    UserObject.nBooster_Reduce_time += 1;
+                    txt_reduce_time.text = UserObject.nBooster_Reduce_time.ToString();
+                    UtilsGame.SetItemBooster("KEY_BOOSTER_TIMER", UserObject.nBooster_Reduce_time);
+                    if (HandleFireBase.THIS != null)
                     {
-
-                        UserObject.nBooster_Reduce_time += 1;
-                        txt_reduce_time.text = UserObject.nBooster_Reduce_time.ToString();
-                        UtilsGame.SetItemBooster("KEY_BOOSTER_TIMER", UserObject.nBooster_Reduce_time);
-                        if (HandleFireBase.THIS != null)
-                        {
-                            HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_TIMER, "Success", 1.0f);
-                        }
-                
-                    
+                        HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_TIMER, "Success", 1.0f);
                     }
                 }
                 else if (shopObject.itemShop._chid_Skin == UserObject.SHOP_VALUE.BOOSTER_CUT)
@@ -467,17 +452,13 @@ public class ShopManager : MonoBehaviour
                     {
                         HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_CUT, "Click", 0.0f);
                     }
-                    if (UserObject.Coin >= v)
+                    UserObject.nBooster_Incer_cut += 1;
+                    txt_incer_cut.text = UserObject.nBooster_Incer_cut.ToString();
+                    UtilsGame.SetItemBooster("KEY_BOOSTER_CUT", UserObject.nBooster_Incer_cut);
+
+                    if (HandleFireBase.THIS != null)
                     {
-
-                        UserObject.nBooster_Incer_cut += 1;
-                        txt_incer_cut.text = UserObject.nBooster_Incer_cut.ToString();
-                        UtilsGame.SetItemBooster("KEY_BOOSTER_CUT", UserObject.nBooster_Incer_cut);
-
-                        if (HandleFireBase.THIS != null)
-                        {
-                            HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_CUT, "Success", 1.0f);
-                        }
+                        HandleFireBase.THIS.LogEventWithFloat("Shop_Booster_" + UserObject.SHOP_VALUE.BOOSTER_CUT, "Success", 1.0f);
                     }
                 }
                 string ms = "Congratulation! You have successfully purchased Booster [" + shopObject.itemShop.nameItem+"].";
@@ -486,8 +467,7 @@ public class ShopManager : MonoBehaviour
                 {
                     RootManager.Instance.setCoinUser();
                 }
-                // The mission counter grows by the full price v, whether or not the booster was
-                // granted.
+                // The mission counter grows by the full price v.
                 int valueMiss = UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision);
                 UtilsGame.setValueMission(UtilsGame.id_spend_coin_mision, valueMiss + v);
                 if (homeManager != null)
@@ -619,6 +599,7 @@ public class ShopManager : MonoBehaviour
                             UtilsGame.SetBuyItemShop(shopObject.itemShop._chid_Skin);
                             break;
                     }
+                    UtilsGame.SetItemSelected(shopObject.itemShop.root_child_skin, shopObject.itemShop._chid_Skin);
                     // CheckedSkin must run before initSkin. It marks the new skin selected and
                     // clears its siblings, and initSkin then redraws from the saved flags.
                     CheckedSkin(shopObject);
@@ -780,8 +761,7 @@ public class ShopManager : MonoBehaviour
 
     /// <summary>
     /// While a reward skin is locked, each completed video advances its progress through
-    /// UpdateReward(false). Once unlocked, a tap equips it. The selection is set only on the
-    /// in-memory item, not saved through SetItemSelected.
+    /// UpdateReward(false). Once unlocked, a tap equips it.
     /// </summary>
     public void WatchVideoAdsReward(ShopObject shopObject)
     {
@@ -845,6 +825,7 @@ public class ShopManager : MonoBehaviour
                         break;
                    
                 }
+                UtilsGame.SetItemSelected(shopObject.itemShop.root_child_skin, shopObject.itemShop._chid_Skin);
                 CheckedSkin(shopObject);
                 initSkin();
             }

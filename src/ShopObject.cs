@@ -253,6 +253,7 @@ public class ShopObject : MonoBehaviour {
                 if(!itemShop.isUnlocked)
                    UtilsGame.SetDayItemUnlock(itemShop._chid_Skin, DateTime.Now.ToString("MM/dd/yyyy hh:mm tt"));
                 itemShop.isUnlocked = true;
+                UtilsGame.SetBuyItemShop(itemShop._chid_Skin);
                 itemShop.count_Reward = itemShop.maxVideo;
 
         }

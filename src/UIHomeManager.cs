@@ -893,11 +893,9 @@ public class UIHomeManager : MonoBehaviour
                         DateTime t2 = DateTime.Parse (day);
                         TimeSpan t3 = t1.Subtract(t2);
                         Debug.Log("DAY: " + t3.Days + "--- " + t3.Hours);
-                        // A timed item expires only when the time elapsed is exactly 2 whole days
-                        // and under one hour. For example, 2 days and 0 hours expires it, but 2
-                        // days and 1 hour does not. The check only runs at home start, so an item
-                        // first checked outside that window stays.
-                        if(Mathf.Abs (t3.Days) == 2 && t3.Hours == 0)
+                        // A timed item expires once 2 whole days have passed. The check only
+                        // runs at home start.
+                        if(Mathf.Abs (t3.Days) >= 2)
                         {
                             UtilsGame.setRemoveBuyItem (RootManager.Instance.databaseShop.dataItemSkin[i]._chid_Skin.ToString ());
                             // After expiry the category's selection is cleared, then moved to the
