@@ -286,6 +286,7 @@ namespace Host
             {
                 Card(d, shop.transform).itemShop = d;
             }
+            // The slow-motion card is serialized on sale.
             data.dataBooster[1].saleValue = 20;
             data.dataBooster[1].coinItemNew = 120;
             return shop;
