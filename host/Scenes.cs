@@ -132,6 +132,7 @@ namespace Host
         {
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
             "ItemsController.transferportManager",
+            "ShopManager.homeManager", "ShopManager.shopUIManager",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -177,12 +178,12 @@ namespace Host
             root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
             root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
             Engine.AssetScope++;
-            root.prefabCoin2 = Make<MoveManager>("Coin").gameObject;
+            root.prefabCoin2 = Make<MoveManager>("prefabCoin2").gameObject;
             Engine.AssetScope--;
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
             Make<GPSManager>("GPSManager");
-            Make<AdsManager>("AdsManager");
+            Make<AdsManager>("AdsManager").saleInapp = new[] { 0, 10, 10, 20, 20, 30 };
             Make<FacebookManager>("FacebookManager");
         }
 
@@ -271,6 +272,62 @@ namespace Host
                 drawing.linePrefab = line.gameObject;
             }
             Make<GameManager>("GameManager").prefab_LineCut = cut ? LineCut() : null;
+            // The win panel's shop: WinCanvasGroupController on the win panel, ShopUIManager beside it.
+            ShopManager shop = Shop(canvas);
+            WinCanvasGroupController win = canvas.gameObject.AddComponent<WinCanvasGroupController>();
+            ui.canvasGroup_pnWin = win.canvasGroup_win = Make<CanvasGroup>("canvasGroup_pnWin", canvas);
+            ui.imgWin = win.imgWin = Make<RectTransform>("imgWin", win.canvasGroup_win.transform);
+            ui.messengeWaiting = win.messengerWaiting = Make<MessengWaiting>("MessengWaiting", canvas);
+            win.canvasRootShop = shop.GetComponent<CanvasGroup>();
+            win.comboDialog = Combo(canvas);
+            shop.shopUIManager = win;
+            ui.txtCoin.Add(CoinLabel("WheelCoins", canvas));
+            ui.txtCoin.Add(CoinLabel("ShopCoins", shop.transform));
+            ShopUIManager shopUI = canvas.gameObject.AddComponent<ShopUIManager>();
+            shopUI.canvasRootShop = win.canvasRootShop;
+            shopUI.comboDialog = win.comboDialog;
+            shopUI.messengerWaiting = win.messengerWaiting;
+        }
+
+        /// <summary>The shop canvas with its cards as the scene serializes them: gold packs and skins name their
+        /// catalogue entry (ShopManager.Awake binds them), a booster card holds its own item.</summary>
+        static ShopManager Shop(Transform canvas)
+        {
+            DatabaseShop data = (DatabaseShop)Assets.Data(typeof(DatabaseShop));
+            ShopManager shop = Make<CanvasGroup>("Shop", canvas).gameObject.AddComponent<ShopManager>();
+            shop.TableGold = Make<RectTransform>("TableGold", shop.transform);
+            ScrollSnapShop skins = Make<ScrollSnapShop>("TableSkin", shop.transform);
+            skins.content = Make<RectTransform>("content", skins.transform);
+            shop.TableSkin = (RectTransform)skins.transform;
+            shop.TableSkinForReward = Make<RectTransform>("TableSkinForReward", shop.transform);
+            shop.dataInapp = data.dataGold.Select(d => Card(d, shop.TableGold)).ToArray();
+            shop.dataSkin = data.dataItemSkin.Select(d => Card(d, d.typeObject == ShopManager.TYPE_TAB.SKIN ? skins.content : shop.TableSkinForReward)).ToArray();
+            foreach (DataItemShop d in data.dataBooster)
+            {
+                Card(d, shop.transform).itemShop = d;
+            }
+            // The slow-motion card is serialized on sale.
+            data.dataBooster[1].saleValue = 20;
+            data.dataBooster[1].coinItemNew = 120;
+            return shop;
+        }
+
+        static ShopObject Card(DataItemShop d, Transform table)
+        {
+            ShopObject card = Make<ShopObject>("Shop_" + d._chid_Skin, table);
+            card.root_type = d.typeObject;
+            card.child_type = d._chid_Skin;
+            return card;
+        }
+
+        /// <summary>The VIP combo dialog, offering the first three coin skins.</summary>
+        static ComboManager Combo(Transform canvas)
+        {
+            ComboManager combo = Dialog<ComboManager>("ComboDialog", canvas);
+            combo.dialogManaager = combo.GetComponent<DialogManager>();
+            combo.comboEmpties = Enumerable.Range(1, 3).Select(i => Make<ComboEmpty>("ComboItem_" + i, combo.transform)).ToArray();
+            combo.perfabsPack03 = SpinItems((DatabaseShop)Assets.Data(typeof(DatabaseShop)), ShopManager.TYPE_TAB.SKIN).Take(3).ToArray();
+            return combo;
         }
 
         /// <summary>The prefab of a cut's line, drawn from the pool: a two-point line.</summary>
@@ -290,8 +347,9 @@ namespace Host
             Make<NotificationController>("NotificationController");
             UIHomeManager home = Make<UIHomeManager>("UIHomeManager", canvas);
             home.textEmpties = new List<TextCoinEmpty> { CoinLabel("Coins", home.transform), CoinLabel("ShopCoins", home.transform) };
-            home.canvasRootShop = Make<CanvasGroup>("Shop", canvas);
-            home.canvasRootShop.gameObject.AddComponent<ShopManager>();
+            ShopManager shop = Shop(canvas);
+            shop.homeManager = home;
+            home.canvasRootShop = shop.GetComponent<CanvasGroup>();
             home.cavasMission = Make<CanvasGroup>("Missions", canvas);
             home.cavasMission.gameObject.AddComponent<MissionManager>().missionEmpties =
                 Enumerable.Range(1, 5).Select(i => Make<MissionEmpty>("Mission_" + i, home.cavasMission.transform)).ToList();
@@ -306,7 +364,7 @@ namespace Host
             home.setting = home.settingDialog.GetComponent<SettingDialog>();
             home.bonusDialog = Dialog<DailyManager>("DailyBonus", canvas).gameObject;
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
-            home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
+            home.comboDialog = Combo(canvas);
             home.teamsOfServies = Dialog<Canvas>("TermsDialog", canvas).gameObject;
             Make<Text>("FPSCounter", canvas).gameObject.AddComponent<FPSCounter>();
             Tutorials(home, canvas);
@@ -331,14 +389,8 @@ namespace Host
             afterIntro.gameObject.SetActive(false);
 
             ShopManager shop = home.canvasRootShop.GetComponent<ShopManager>();
-            ScrollSnapShop list = Make<ScrollSnapShop>("TableSkin", shop.transform);
-            shop.TableSkin = (RectTransform)list.transform;
-            list.content = Make<RectTransform>("content", list.transform);
-            ShopObject skin = Make<ShopObject>("Skin_CAT_02", list.content);
-            skin.root_type = ShopManager.TYPE_TAB.SKIN;
-            skin.child_type = UserObject.SHOP_VALUE.CAT_02;
-            skin.transform.localPosition = new Vector3(600, 0, 0);
-            shop.dataSkin = new[] { skin };
+            ScrollSnapShop list = shop.TableSkin.GetComponent<ScrollSnapShop>();
+            ShopObject skin = shop.dataSkin.First(c => c.child_type == UserObject.SHOP_VALUE.CAT_02);
 
             home.tutorialManager = Make<TutorialManager>("TutorialManager", canvas);
             TutorialManager steps = home.tutorialManager;

@@ -46,7 +46,7 @@ namespace Game.Tests
             Assert.Equal(StateTutorial.Start, tutorial.stateTutorial);
 
             Play("click UIHomeManager.ClickShop", "wait 2");
-            Assert.Equal("Skin_CAT_02", tutorial.objHand.transform.parent.name);
+            Assert.Equal("Shop_CAT_02", tutorial.objHand.transform.parent.name);
             Assert.NotNull(home.bottomHome.Find("btn_Shop"));
             Assert.Equal(-600f, tutorial.pnTutorial_Parent.GetComponentInChildren<ScrollSnapShop>().content.anchoredPosition.x);
             Play("click ShopManager.SelectedTab 3", "wait 1");
