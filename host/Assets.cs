@@ -9,7 +9,7 @@ namespace Host
     {
         public static UnityEngine.Object Load(string path, Type type)
         {
-            return path.StartsWith("Levels/") ? Levels.Load(path) : Data(type, path);
+            return path.StartsWith("Levels/") || path.StartsWith("Hints/") ? Levels.Load(path) : Data(type, path);
         }
 
         /// <summary>A ScriptableObject filled from Resources/&lt;path or type name&gt;.json, or null when there is none.</summary>

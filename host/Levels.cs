@@ -1,6 +1,6 @@
 // The level prefabs the host's Resources serve ("Levels/Mode_1/Level_N" draw, "Levels/Mode_2/Level_N" cut):
 // small levels with a dog, a cat and the ground, enough to win and to lose; the cut levels add a rope and a
-// sliceable block.
+// sliceable block. "Hints/Mode_1/Level_N" is the draw level's hint line.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,19 +10,26 @@ namespace Host
     public static class Levels
     {
         public const int PerMode = 2;
+        /// <summary>The draw levels past the first two: 3 in world 2, 4 in world 3 (with a cake), 15 and 40 (the rate prompt's).</summary>
+        static readonly Dictionary<int, WorldMap> DrawWorlds = new Dictionary<int, WorldMap>
+        {
+            [3] = WorldMap.WorldMap_2, [4] = WorldMap.WorldMap_3, [15] = WorldMap.WorldMap_1, [40] = WorldMap.WorldMap_1,
+        };
         static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 
         public static GameObject Load(string path)
         {
             string[] parts = path.Split('/');
-            if (parts.Length != 3 || parts[0] != "Levels" || !int.TryParse(parts[2].Replace("Level_", ""), out int number) || number < 1 || number > PerMode)
+            if (parts.Length != 3 || parts[0] != "Levels" && parts[0] != "Hints" || !int.TryParse(parts[2].Replace("Level_", ""), out int number)
+                || number < 1 || number > PerMode && !(parts[1] == "Mode_1" && DrawWorlds.ContainsKey(number)))
             {
                 return null;
             }
             if (!made.TryGetValue(path, out GameObject level) || level == null)
             {
                 Engine.AssetScope++;
-                level = parts[1] == "Mode_1" ? Draw(number) : parts[1] == "Mode_2" ? Cut(number) : null;
+                level = parts[0] == "Hints" ? (parts[1] == "Mode_1" ? Hint(number) : null)
+                    : parts[1] == "Mode_1" ? Draw(number) : parts[1] == "Mode_2" ? Cut(number) : null;
                 Engine.AssetScope--;
                 if (level != null)
                 {
@@ -50,6 +57,7 @@ namespace Host
             pet.gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
             pet.gameObject.AddComponent<SpriteRenderer>();
             pet.gameObject.layer = LayerMask.NameToLayer("Character");
+            pet.gameObject.AddComponent<ReTime>();
         }
 
         static void Ground(Transform level)
@@ -65,14 +73,32 @@ namespace Host
             {
                 levelNumber = number,
                 modeGame = UtilsGame.TYPE_MODE.TYPE_DRAW,
-                worldMap = WorldMap.WorldMap_1,
+                worldMap = DrawWorlds.TryGetValue(number, out WorldMap world) ? world : WorldMap.WorldMap_1,
                 Ink_Sum = 100,
                 showHint = number > 1
             };
             Pet("Dog", UserObject.ROOT_SHOP_VALUE.DOG, GameConst.tag_Character_Dog, level.transform, new Vector2(-2, 1));
             Pet("Cat", UserObject.ROOT_SHOP_VALUE.CAT, GameConst.tag_Character_Cat, level.transform, new Vector2(2, 1));
             Ground(level.transform);
+            if (level.levelInfor.worldMap == WorldMap.WorldMap_3)
+            {
+                Pet("Cake", UserObject.ROOT_SHOP_VALUE.PIE, GameConst.tag_Character_Cake, level.transform, new Vector2(0, -2));
+                level.transform.Find("Cake").GetComponent<CharacterController>().type_physic = CharacterController.TYPE_PHYSIC.STATIC;
+            }
             return level.gameObject;
+        }
+
+        /// <summary>The level's hint: a line under the pets from the dog's side to the cat's.</summary>
+        static GameObject Hint(int number)
+        {
+            LineRenderer line = Scenes.Make<LineRenderer>("Hint_" + number);
+            line.positionCount = 5;
+            for (int i = 0; i < 5; i++)
+            {
+                line.SetPosition(i, new Vector3(-2 + i, -0.5f, 0));
+            }
+            line.gameObject.AddComponent<DrawHint>().m_lineRenderer = line;
+            return line.gameObject;
         }
 
         static GameObject Cut(int number)

@@ -231,6 +231,12 @@ namespace Host
                     case CanvasGroup group:
                         d.Append(" alpha=" + group.alpha.ToString("0.##", CultureInfo.InvariantCulture));
                         break;
+                    case Spine.Unity.SkeletonAnimation skeleton:
+                        d.Append(" anim=" + skeleton.AnimationName);
+                        break;
+                    case LineRenderer line:
+                        d.Append(" line of " + line.positionCount + " points");
+                        break;
                 }
             }
             Vector3 p = g.transform.localPosition;

@@ -125,12 +125,15 @@ namespace Host
             "rateGameDialog", "settingDialog", "bonusDialog", "teamsOfServies", "loadingGame", "changeNickName",
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
             "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
+            "imgLose", "imgLose_5", "imgLose_9", "imgLose_All", "rateGame", "winFXController", "winFX_Effect_Win_FireWork",
+            "shopGameManager", "messengeWaiting", "obj_SliderBoosterInk", "imgDecreaseClock",
         };
 
         /// <summary>References a scene leaves empty because the code finds or makes them itself ("Component.field").</summary>
         public static readonly HashSet<string> LeftEmpty = new HashSet<string>
         {
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
+            "WinnerManager.HannelObject", "WinnerManager.hannelManager", "CharacterController.m_skeletonAnimation",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -158,6 +161,9 @@ namespace Host
             root.databaseShop = shop;
             root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
             root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
+            Engine.AssetScope++;
+            root.prefabCoin2 = Make<MoveManager>("Coin").gameObject;
+            Engine.AssetScope--;
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
             Make<GPSManager>("GPSManager");
@@ -199,7 +205,7 @@ namespace Host
         {
             T data = ScriptableObject.CreateInstance<T>();
             Engine.AssetScope++;
-            List<GameObject> skins = Enumerable.Range(0, count).Select(i => Make<SkeletonAnimation>(typeof(T).Name + "_" + i).gameObject).ToList();
+            List<GameObject> skins = Enumerable.Range(0, count).Select(i => Make<MeshRenderer>(typeof(T).Name + "_" + i).gameObject.AddComponent<SkeletonAnimation>().gameObject).ToList();
             Engine.AssetScope--;
             typeof(T).GetField("list_SkeletonObject").SetValue(data, skins);
             return data;
@@ -218,7 +224,7 @@ namespace Host
         {
             Transform canvas = Common();
             Managers();
-            Camera.main.gameObject.AddComponent<CameraScreen>();
+            Camera.main.gameObject.AddComponent<CameraScreen>().camSize = new CameraSize { xDefault = 5 };
             Make<BGManager>("BGManager");
             CharacterManager pets = Make<CharacterManager>("CharacterManager");
             pets.m_CatSkeleton = Skins<CatSkeleton>(6);
@@ -227,6 +233,11 @@ namespace Host
             pets.m_CakeSkeleton = Skins<CakeSkeleton>(5);
             UIManager ui = canvas.gameObject.AddComponent<UIManager>();
             ui.txtCoin = new List<TextCoinEmpty> { CoinLabel("Coins", canvas) };
+            ui.canvasGroup_pnWin = Make<CanvasGroup>("pnWin", canvas);
+            ui.starFxController_Win = ui.canvasGroup_pnWin.gameObject.AddComponent<WinnerManager>().fxController = Make<StarFxController>("Stars", ui.canvasGroup_pnWin.transform);
+            ui.loseManager = Make<LoseManager>("loseManager", canvas);
+            ui.loseManager.timeCountDown = 10;
+            ui.timeCountDown = 5;
             if (cut)
             {
                 SpriteSlicer2DController slicer = Make<SpriteSlicer2DController>("SpriteSlicer2DController");

@@ -817,9 +817,7 @@ public class CharacterController : MonoBehaviour
                     }
                     if (RootManager.Instance != null)
                     {
-                        // The dog list is indexed with the cat list's position. Both branches that
-                        // set the dog's cage win clip do this.
-                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;
+                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;
                     }
 
                     GameManager.instance.EffectWin(transform, false);
@@ -858,7 +856,7 @@ public class CharacterController : MonoBehaviour
                     StartRotation_New(this.gameObject);
                     if (RootManager.Instance != null)
                     {
-                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Cat.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;
+                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;
                     }
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                 }
@@ -896,8 +894,7 @@ public class CharacterController : MonoBehaviour
                     CharacterController m_characterController = collision.gameObject.GetComponent<CharacterController>();
                       if (m_characterController != null && RootManager.Instance != null)
                     {
-                        // The dog's win clip is taken from the cat list.
-                        m_characterController.animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Cat.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;    
+                        m_characterController.animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;    
                     } 
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                 }
@@ -1268,8 +1265,7 @@ public class CharacterController : MonoBehaviour
                     }
                     if (RootManager.Instance != null)
                     {
-                        // The dog list is indexed with the cat list's position here as well.
-                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;
+                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;
                     }
 
                     GameManager.instance.EffectWin(transform, false);
@@ -1309,7 +1305,7 @@ public class CharacterController : MonoBehaviour
                     StartRotation_New(this.gameObject);
                     if (RootManager.Instance != null)
                     {
-                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Cat.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;
+                        animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;
                     }
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
 
@@ -1348,7 +1344,7 @@ public class CharacterController : MonoBehaviour
                     CharacterController m_characterController = collision.gameObject.GetComponent<CharacterController>();
                     if (m_characterController != null && RootManager.Instance != null)
                     {
-                        m_characterController.animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Cat.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Cat.current_Anim].animWin_World[1].animWin;    
+                        m_characterController.animCharacter.animWin = RootManager.Instance.listDataAnimCharacter_Dog.listAnimCharacters[RootManager.Instance.listDataAnimCharacter_Dog.current_Anim].animWin_World[1].animWin;    
                     } 
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                 }

@@ -104,10 +104,9 @@ public class UtilsGame
 
     public static int GetOpenLevelToMode_FirstPlay()
     {
-        // The key is suffixed with the level that is open now, not a level passed in. The flag
-        // therefore follows the newest unlocked level and reads 0 again after each unlock, until
-        // SetOpenLevelToMode_FirstPlay is called with that new level.
-        return PlayerPrefs.GetInt("LOVE_MODE_" + type_mode.ToString() + "_TOMODE_LEVEL_FIRST_" + GetOpenLevelToMode(), 0);
+        // The key is suffixed with the level being played, the one SetOpenLevelToMode_FirstPlay
+        // is called with.
+        return PlayerPrefs.GetInt("LOVE_MODE_" + type_mode.ToString() + "_TOMODE_LEVEL_FIRST_" + UserObject.current_level, 0);
     }
 
     public static void SetOpenLevelToMode_FirstPlay(int level)

@@ -358,7 +358,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly List<Vector3> positions = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>(); // not readonly: Instantiate gives a copy its own list
         public bool useWorldSpace = true;
         public float startWidth = 1f;
         public float endWidth = 1f;
