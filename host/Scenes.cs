@@ -126,7 +126,7 @@ namespace Host
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
             "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
             "imgLose", "imgLose_5", "imgLose_9", "imgLose_All", "rateGame", "winFXController", "winFX_Effect_Win_FireWork",
-            "shopGameManager", "messengeWaiting", "obj_SliderBoosterInk", "imgDecreaseClock",
+            "shopGameManager", "messengeWaiting", "obj_SliderBoosterInk", "imgDecreaseClock", "stars_0", "stars_1", "stars_2",
         };
 
         /// <summary>References a scene leaves empty because the code finds or makes them itself ("Component.field").</summary>

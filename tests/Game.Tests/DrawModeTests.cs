@@ -122,18 +122,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGroundLosesAndThePetsCry()
-        {
-            Level(1);
-            Play("contact Dog Ground");
-            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
-            Assert.Equal("Cry1", Anim("Cat"));
-            Play("contact Cat Dog", "wait 3");
-            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
-            Assert.Equal(0f, UI.canvasGroup_pnWin.alpha);
-        }
-
-        [Fact]
         public void WorldTwoWinsWhenTheCatAndTheDogMeetAndWorldThreeNeedsBothToReachTheCake()
         {
             Level(3);
@@ -234,12 +222,14 @@ namespace Game.Tests
             Assert.Equal(1f, UI.canvasGroup_pnWin.alpha);
         }
 
-        // Job 21: lose.
+        // Jobs 19 and 21: the ground loses; the lose panel.
         [Fact]
-        public void LosingShowsTheLosePanelWithItsCountdown()
+        public void TheGroundLosesWithThePetsCryingAndTheLosePanelCountingDown()
         {
             Level(1);
             Play("contact Dog Ground", "wait 1");
+            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
+            Assert.Equal("Cry1", Anim("Cat"));
             Assert.Equal(1f, UI.canvasGroup_pnLose.alpha);
             Assert.True(UI.imgLose.gameObject.activeSelf);
             Assert.True(UI.btnNew.activeSelf);
@@ -248,6 +238,9 @@ namespace Game.Tests
             Assert.Equal("0", UI.loseManager.txtTimeCountDown.text);
             Assert.True(UI.btnOld.activeSelf);
             Assert.False(UI.btnNew.activeSelf);
+            Play("contact Cat Dog", "wait 3");
+            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
+            Assert.Equal(0f, UI.canvasGroup_pnWin.alpha);
         }
 
         [Fact]
