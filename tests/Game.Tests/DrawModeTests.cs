@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ads;
 using Firebase.Analytics;
-using Spine.Unity;
 using UnityEngine;
 using Xunit;
 using static System.FormattableString;
@@ -33,10 +32,10 @@ namespace Game.Tests
             Play("load ScreenHome", "wait 1", "load PlayGame_Mode1", "wait 1");
         }
 
-        /// <summary>A drag along y = -2 from x to x + length: a line costing that much ink, dropped on release.</summary>
-        void Drag(float length, float x = -3)
+        /// <summary>A drag along y = -2 from x = -3: a line costing that much ink, dropped on release.</summary>
+        void Drag(float length)
         {
-            Play(Invariant($"down {x} -2"), Invariant($"move {x + length} -2"), Invariant($"up {x + length} -2"));
+            Play("down -3 -2", Invariant($"move {length - 3} -2"), Invariant($"up {length - 3} -2"));
         }
 
         static int Lines()
