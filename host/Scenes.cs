@@ -125,6 +125,8 @@ namespace Host
             "rateGameDialog", "settingDialog", "bonusDialog", "teamsOfServies", "loadingGame", "changeNickName",
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
             "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
+            "imgLose", "imgLose_5", "imgLose_9", "imgLose_All", "rateGame", "winFXController", "winFX_Effect_Win_FireWork",
+            "shopGameManager", "messengeWaiting", "obj_SliderBoosterInk", "imgDecreaseClock", "stars_0", "stars_1", "stars_2",
         };
 
         /// <summary>References a scene leaves empty because the code finds or makes them itself ("Component.field").</summary>
@@ -133,6 +135,7 @@ namespace Host
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
             "ItemsController.transferportManager",
             "ShopManager.homeManager", "ShopManager.shopUIManager",
+            "WinnerManager.HannelObject", "WinnerManager.hannelManager", "CharacterController.m_skeletonAnimation",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -221,7 +224,7 @@ namespace Host
         {
             T data = ScriptableObject.CreateInstance<T>();
             Engine.AssetScope++;
-            List<GameObject> skins = Enumerable.Range(0, count).Select(i => Make<SkeletonAnimation>(typeof(T).Name + "_" + i).gameObject).ToList();
+            List<GameObject> skins = Enumerable.Range(0, count).Select(i => Make<MeshRenderer>(typeof(T).Name + "_" + i).gameObject.AddComponent<SkeletonAnimation>().gameObject).ToList();
             Engine.AssetScope--;
             typeof(T).GetField("list_SkeletonObject").SetValue(data, skins);
             return data;
@@ -249,6 +252,11 @@ namespace Host
             pets.m_CakeSkeleton = Skins<CakeSkeleton>(5);
             UIManager ui = canvas.gameObject.AddComponent<UIManager>();
             ui.txtCoin = new List<TextCoinEmpty> { CoinLabel("Coins", canvas) };
+            ui.canvasGroup_pnWin = Make<CanvasGroup>("pnWin", canvas);
+            ui.starFxController_Win = ui.canvasGroup_pnWin.gameObject.AddComponent<WinnerManager>().fxController = Make<StarFxController>("Stars", ui.canvasGroup_pnWin.transform);
+            ui.loseManager = Make<LoseManager>("loseManager", canvas);
+            ui.loseManager.timeCountDown = 10;
+            ui.timeCountDown = 5;
             if (cut)
             {
                 SpriteSlicer2DController slicer = Make<SpriteSlicer2DController>("SpriteSlicer2DController");
@@ -275,7 +283,7 @@ namespace Host
             // The win panel's shop: WinCanvasGroupController on the win panel, ShopUIManager beside it.
             ShopManager shop = Shop(canvas);
             WinCanvasGroupController win = canvas.gameObject.AddComponent<WinCanvasGroupController>();
-            ui.canvasGroup_pnWin = win.canvasGroup_win = Make<CanvasGroup>("canvasGroup_pnWin", canvas);
+            win.canvasGroup_win = ui.canvasGroup_pnWin;
             ui.imgWin = win.imgWin = Make<RectTransform>("imgWin", win.canvasGroup_win.transform);
             ui.messengeWaiting = win.messengerWaiting = Make<MessengWaiting>("MessengWaiting", canvas);
             win.canvasRootShop = shop.GetComponent<CanvasGroup>();
