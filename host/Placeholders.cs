@@ -73,7 +73,7 @@ namespace Host
                 {
                     value = Array.CreateInstance(f.FieldType.GetElementType(), size);
                 }
-                object filled = FillValue(value, f.FieldType, f.Name, holder, hidden, size);
+                object filled = FillValue(value, f.FieldType, f.Name, holder, hidden, size, true);
                 if (!ReferenceEquals(given, filled))
                 {
                     f.SetValue(target, filled);
@@ -81,7 +81,7 @@ namespace Host
             }
         }
 
-        static object FillValue(object value, Type type, string name, Transform holder, bool hidden, int size)
+        static object FillValue(object value, Type type, string name, Transform holder, bool hidden, int size, bool shared)
         {
             if (type == typeof(string))
             {
@@ -92,7 +92,7 @@ namespace Host
                 Array a = (Array)value ?? Array.CreateInstance(type.GetElementType(), 0);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    a.SetValue(FillValue(a.GetValue(i), type.GetElementType(), name + "_" + i, holder, hidden, 0), i);
+                    a.SetValue(FillValue(a.GetValue(i), type.GetElementType(), name + "_" + i, holder, hidden, 0, false), i);
                 }
                 return a;
             }
@@ -106,13 +106,13 @@ namespace Host
                 }
                 for (int i = 0; i < list.Count; i++)
                 {
-                    list[i] = FillValue(list[i], item, name + "_" + i, holder, hidden, 0);
+                    list[i] = FillValue(list[i], item, name + "_" + i, holder, hidden, 0, false);
                 }
                 return list;
             }
             if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
-                return value != null && (UnityEngine.Object)value || hidden ? value : Make(type, name, holder);
+                return value != null && (UnityEngine.Object)value || hidden ? value : Make(type, name, holder, shared);
             }
             if (type.IsClass && type.IsSerializable && type.Assembly == game && type.GetConstructor(Type.EmptyTypes) != null)
             {
@@ -122,12 +122,12 @@ namespace Host
             return value;
         }
 
-        /// <summary>A blank placeholder of the field's type, named after the field.</summary>
-        public static UnityEngine.Object Make(Type type, string name, Transform holder)
+        /// <summary>A blank placeholder of the field's type, named after the field; an array's elements are each their own.</summary>
+        public static UnityEngine.Object Make(Type type, string name, Transform holder, bool shared)
         {
             bool loose = IsPrefabName(name);
             bool asset = loose || holder.gameObject.isAssetObject();
-            if (typeof(Component).IsAssignableFrom(type) && !asset && sceneInstances.TryGetValue(type, out Component existing))
+            if (typeof(Component).IsAssignableFrom(type) && !asset && shared && sceneInstances.TryGetValue(type, out Component existing))
             {
                 return existing;
             }
@@ -160,9 +160,9 @@ namespace Host
                 }
                 if (type.Assembly == game)
                 {
-                    if (!asset)
+                    if (!asset && shared)
                     {
-                        sceneInstances[type] = c;
+                        sceneInstances.TryAdd(type, c);
                     }
                     FillFields(c, go.transform);
                 }
