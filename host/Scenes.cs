@@ -124,7 +124,7 @@ namespace Host
         {
             "rateGameDialog", "settingDialog", "bonusDialog", "teamsOfServies", "loadingGame", "changeNickName",
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
-            "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
+            "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint", "dailyReward",
         };
 
         /// <summary>References a scene leaves empty because the code finds or makes them itself ("Component.field").</summary>
@@ -158,6 +158,9 @@ namespace Host
             root.databaseShop = shop;
             root.prefabSkin = SpinItems(shop, ShopManager.TYPE_TAB.SKIN);
             root.prefabFree = SpinItems(shop, ShopManager.TYPE_TAB.SKINFORREWARD);
+            Engine.AssetScope++;
+            root.prefabCoin2 = Make<MoveManager>("FlyingCoin").gameObject;
+            Engine.AssetScope--;
             Make<InappUnity>("InappUnity");
             Make<HandleFireBase>("HandleFireBase");
             Make<GPSManager>("GPSManager");
@@ -214,6 +217,30 @@ namespace Host
             map.setting = Dialog<SettingDialog>("SettingDialog", canvas);
         }
 
+        /// <summary>The win panel's bonus: a skin, the bonus wheel, a gift and the lucky cards, one slot a showing.</summary>
+        static HannelManager Bonus(Transform panel)
+        {
+            HannelManager bonus = Make<HannelManager>("Bonus", panel);
+            HannelManager.TYPE_HANNEL[] slots = { HannelManager.TYPE_HANNEL.SKILL, HannelManager.TYPE_HANNEL.SPIN, HannelManager.TYPE_HANNEL.GIFT, HannelManager.TYPE_HANNEL.LUCKY };
+            bonus.emptiesHannel = slots.Select(t =>
+            {
+                HannelEmpty slot = Make<HannelEmpty>("Bonus_" + t, bonus.transform);
+                slot.type = t;
+                return slot;
+            }).ToList();
+            PlayWheelManager wheel = Dialog<PlayWheelManager>("BonusWheel", panel);
+            wheel.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+            wheel.dialogManager = wheel.GetComponent<DialogManager>();
+            wheel.empties = Sectors(wheel.transform, 100, 500, 50, 150);
+            bonus.spinManager = wheel;
+            CardManager cards = Dialog<CardManager>("LuckyCards", panel);
+            cards.dialogManager = cards.GetComponent<DialogManager>();
+            int[] values = { 50, 100, 150, 250, 500 };
+            cards.cardData = values.Select((v, i) => new CardObject { type_card = (CardManager.TYPE_CARD)(i + 1), value = v }).ToList();
+            bonus.LuckyObject = cards;
+            return bonus;
+        }
+
         static void Play(bool cut)
         {
             Transform canvas = Common();
@@ -227,6 +254,12 @@ namespace Host
             pets.m_CakeSkeleton = Skins<CakeSkeleton>(5);
             UIManager ui = canvas.gameObject.AddComponent<UIManager>();
             ui.txtCoin = new List<TextCoinEmpty> { CoinLabel("Coins", canvas) };
+            WinnerManager winner = Make<WinnerManager>("pnWin", canvas);
+            ui.canvasGroup_pnWin = winner.gameObject.AddComponent<CanvasGroup>();
+            ui.canvasGroup_pnWin.alpha = 0;
+            ui.txtCoin.Add(CoinLabel("WinCoins", winner.transform));
+            winner.hannelManager = Bonus(winner.transform);
+            winner.HannelObject = winner.hannelManager.gameObject;
             if (cut)
             {
                 SpriteSlicer2DController slicer = Make<SpriteSlicer2DController>("SpriteSlicer2DController");
@@ -252,6 +285,33 @@ namespace Host
             Make<GameManager>("GameManager");
         }
 
+        /// <summary>A wheel's six sectors: coins (0: the gift) at 0 to 3, the two skin slots at 4 and 5.</summary>
+        static SpinEmpty[] Sectors(Transform wheel, params int[] coins)
+        {
+            return Enumerable.Range(0, 6).Select(i =>
+            {
+                SpinEmpty sector = Make<SpinEmpty>("Sector_" + i, wheel);
+                sector.id = i;
+                sector.coin = i < 4 ? coins[i] : 0;
+                sector.type_spine = i >= 4 ? SpinEmpty.TYPE_SPIN.ITEM : sector.coin > 0 ? SpinEmpty.TYPE_SPIN.COIN : SpinEmpty.TYPE_SPIN.GIFT;
+                return sector;
+            }).ToArray();
+        }
+
+        /// <summary>The daily calendar's seven cells: coins, the pen on day 3, the cake on day 5, the pets' pack on day 7.</summary>
+        static DailyObject[] Days(Transform dialog)
+        {
+            int[] coins = { 100, 200, 0, 300, 0, 500, 0 };
+            return Enumerable.Range(1, 7).Select(i =>
+            {
+                DailyObject day = Make<DailyObject>("Day_" + i, dialog);
+                day.id = i;
+                day.coin = coins[i - 1];
+                day.type_item = i == 3 ? UserObject.SHOP_VALUE.PEN_05 : i == 5 ? UserObject.SHOP_VALUE.PIE_02 : UserObject.SHOP_VALUE.NODE;
+                return day;
+            }).ToArray();
+        }
+
         static void Home()
         {
             Transform canvas = Common();
@@ -271,9 +331,14 @@ namespace Host
             home.canvasSpin = Make<CanvasGroup>("Spin", canvas);
             home.spin = home.canvasSpin.gameObject.AddComponent<FortuneWheelManager>();
             home.canvasSpin.gameObject.AddComponent<DialogManager>();
+            home.spin.empties = Sectors(home.spin.transform, 100, 0, 50, 150);
+            home.textEmpties.Add(CoinLabel("SpinCoins", home.canvasSpin.transform));
             home.settingDialog = Dialog<SettingDialog>("SettingDialog", canvas).gameObject;
             home.setting = home.settingDialog.GetComponent<SettingDialog>();
-            home.bonusDialog = Dialog<DailyManager>("DailyBonus", canvas).gameObject;
+            DailyManager daily = Dialog<DailyManager>("DailyBonus", canvas);
+            daily.dialogManager = daily.GetComponent<DialogManager>();
+            daily.claimObjects = Days(daily.transform);
+            home.bonusDialog = daily.gameObject;
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
             home.comboDialog = Dialog<ComboManager>("ComboDialog", canvas);
             home.teamsOfServies = Panel("TermsDialog", canvas, false);

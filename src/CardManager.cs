@@ -101,8 +101,8 @@ public class CardManager : MonoBehaviour
 		seq1.Play();
 		
 		Sequence seq2 = DOTween.Sequence();
-		seq2.Append(cardEmpties[3].imgCard.rectTransform.DOAnchorPosX(-150, 0.15f));
-		seq2.Append(cardEmpties[3].imgCard.rectTransform.DOAnchorPosX(0, 0.15f));
+		seq2.Append(cardEmpties[4].imgCard.rectTransform.DOAnchorPosX(-150, 0.15f));
+		seq2.Append(cardEmpties[4].imgCard.rectTransform.DOAnchorPosX(0, 0.15f));
 		seq2.SetLoops(5);
 		seq2.SetAutoKill(true);
 		seq2.Play();

@@ -14,7 +14,7 @@ public class DailyManager : MonoBehaviour
     public RectTransform btn_claim, btn_x2coin;
     private int indexSelect;
 
-    void Start()
+    void Awake()
     {
         for(int i = 0; i < claimObjects.Length; i ++)
         {
@@ -173,9 +173,7 @@ public class DailyManager : MonoBehaviour
             {
                 if (daily.dataItem != null)
                 {
-                    // This PIE_02 reward is written to type_pen, unlike the day-7 branch, which
-                    // writes to type_skill_pie.
-                    UserObject.type_pen = UserObject.SHOP_VALUE.PIE_02;
+                    UserObject.type_skill_pie = UserObject.SHOP_VALUE.PIE_02;
 
                     UtilsGame.SetBuyItemShop(UserObject.SHOP_VALUE.PIE_02);
                     if (daily.dataItem.typeObject == ShopManager.TYPE_TAB.SKINFORREWARD)

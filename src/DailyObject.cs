@@ -73,8 +73,7 @@ public class DailyObject : MonoBehaviour
         }
         else
         {
-            // Item days need dataItem from DailyManager.Start; if OnEnable runs first, dataItem is
-            // still null here.
+            // Item days need dataItem, which DailyManager.Awake sets before its first OnEnable.
             Debug.Log("OK " + dataItem.nameItem.ToLower());
 
             txt_name.text = dataItem.nameItem.ToLower();

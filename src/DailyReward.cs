@@ -116,6 +116,7 @@ public class DailyReward : MonoBehaviour {
         txt_Content.gameObject.SetActive(true);
         txt_Content.text = "Congratulation! You have received " + coin+" Gold.";
         UserObject.Coin += coin;
+        UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
         int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
@@ -144,6 +145,7 @@ public class DailyReward : MonoBehaviour {
         txt_Content.gameObject.SetActive(true);
         txt_Content.text = "Congratulation! You have received " + coin + " Gold.";
         UserObject.Coin += coin;
+        UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
         int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);

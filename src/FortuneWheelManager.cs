@@ -121,7 +121,7 @@ public class FortuneWheelManager : MonoBehaviour
             {
                 // Only indexes 4 and 5 are filled from the skin list. Any other ITEM-type sector
                 // keeps whatever it already shows.
-                if (i == 4)
+                if (i == 4 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
                     GameObject item = Instantiate(RootManager.Instance.currentDataSkin[iRand].gameObject, Vector3.zero, Quaternion.identity);
                     if (item != null)
@@ -132,7 +132,7 @@ public class FortuneWheelManager : MonoBehaviour
                         empties[i].nameItem = itemSpinEmpties[0].dataItem.nameItem;
                         empties[i].initItemSpin();
                     }
-                }else if (i == 5)
+                }else if (i == 5 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
                     GameObject item = Instantiate(RootManager.Instance.currentDataSkin[iRand_2].gameObject, Vector3.zero, Quaternion.identity);
                     if (item != null)
@@ -466,7 +466,7 @@ public class FortuneWheelManager : MonoBehaviour
                 // playing.
                 partical.SetActive(true);
 
-                if (dailyReward != null)
+                if (dailyReward != null && itemSpinEmpties[1] != null)
                 {
                     dailyReward.setDataRewardItem(itemSpinEmpties[1]);
                     
@@ -613,7 +613,7 @@ public class FortuneWheelManager : MonoBehaviour
                 partical.SetActive(false);
                 partical.SetActive(true);
 
-                if (dailyReward != null)
+                if (dailyReward != null && itemSpinEmpties[0] != null)
                 {
                     dailyReward.setDataRewardItem(itemSpinEmpties[0]);
 

@@ -68,6 +68,11 @@ public class HannelManager : MonoBehaviour
 		{
 			indexBonus = 0;
 		}
+		// With every free skin owned, the skin slot gives way to the next one.
+		if (emptiesHannel[indexBonus].type == TYPE_HANNEL.SKILL && RootManager.Instance.currentDataFree.Count == 0)
+		{
+			indexBonus = (indexBonus + 1) % emptiesHannel.Count;
+		}
 		
 		var empty = emptiesHannel[indexBonus];
 		empty.gameObject.SetActive(true);
@@ -319,15 +324,13 @@ public class HannelManager : MonoBehaviour
 
 			yield return new WaitForSeconds(2f);
 			
-			// The chest is hidden before the coin dialog. The coins are added only when that
-			// dialog's callback runs.
+			// The chest is hidden before the coin dialog, which adds the coins.
 			Gift.SetActive(false);
 				if (dailyReward != null)
 				{
 					dailyReward.setDataRewardCoin(gold, ()=>{
 						winnerObject.SetActive(true);
 						rootHannel.SetActive(false);
-						RootManager.Instance.AddCoinAnimation(0, gold, Vector3.zero);
 					},false);
 					dailyReward.gameObject.SetActive(true);
 				}
@@ -335,8 +338,7 @@ public class HannelManager : MonoBehaviour
 		
 		yield return new WaitForSeconds(1f);
 
-		// Clears Root_bonusHannel, not Root_GiftHannel.
-		foreach (Transform item in Root_bonusHannel)
+		foreach (Transform item in Root_GiftHannel)
 		{
 			Destroy(item.gameObject);
 		}

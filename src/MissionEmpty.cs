@@ -57,8 +57,10 @@ public class MissionEmpty : MonoBehaviour {
         progress.value = max;
         txt_value.text = max + "/" + max;
         txt_title_reward.text = "END";
-        // Used without a null check, so AnimationReward must have run first.
-        sequence.Kill(true);
+        if (sequence != null)
+        {
+            sequence.Kill(true);
+        }
     }
 
     public void AnimationReward()

@@ -74,9 +74,7 @@ public class PlayWheelManager : MonoBehaviour
         // Random.Range with ints excludes the upper bound, so with 10 skins the first pick is 0..3
         // and the second starts at 5. The first half minus one entry feeds slot 4.
         int skinIndex1 = UnityEngine.Random.Range(0, RootManager.Instance.currentDataSkin.Count / 2 - 1);
-        // The lower bound comes from currentDataSkin but the upper bound from prefabSkin, and both
-        // index currentDataSkin below.
-        int skinIndex2 = UnityEngine.Random.Range(RootManager.Instance.currentDataSkin.Count / 2, RootManager.Instance.prefabSkin.Count - 1);
+        int skinIndex2 = UnityEngine.Random.Range(RootManager.Instance.currentDataSkin.Count / 2, RootManager.Instance.currentDataSkin.Count - 1);
         for (int i = 0; i < empties.Length; i++)
         {
             if (empties[i].type_spine != SpinEmpty.TYPE_SPIN.ITEM)
@@ -87,7 +85,7 @@ public class PlayWheelManager : MonoBehaviour
             {
                 // Only slots 4 and 5 may be ITEM slots with a spawned skin; an ITEM slot at any
                 // other index gets no initItemSpin call.
-                if (i == 4)
+                if (i == 4 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
                     GameObject skin1 = UnityEngine.Object.Instantiate(RootManager.Instance.currentDataSkin[skinIndex1].gameObject, Vector3.zero, Quaternion.identity);
                     if (skin1 != null)
@@ -100,7 +98,7 @@ public class PlayWheelManager : MonoBehaviour
                     }
 
                 }
-                else if (i == 5)
+                else if (i == 5 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
                     GameObject skin1 = UnityEngine.Object.Instantiate(RootManager.Instance.currentDataSkin[skinIndex2].gameObject, Vector3.zero, Quaternion.identity);
                     if (skin1 != null)
@@ -312,7 +310,7 @@ public class PlayWheelManager : MonoBehaviour
             case -30:
                 partical.SetActive(false);
                 partical.SetActive(true);
-                if (dailyReward != null)
+                if (dailyReward != null && itemSpinEmpties[1] != null)
                 {
 
                     // The skin is marked as bought and selected, then equipped on the user data.
@@ -326,7 +324,7 @@ public class PlayWheelManager : MonoBehaviour
             case -270:
                 partical.SetActive(false);
                 partical.SetActive(true);
-                if (dailyReward != null)
+                if (dailyReward != null && itemSpinEmpties[0] != null)
                 {
                     dailyReward.setDataRewardItem(itemSpinEmpties[0]);
                     dailyReward.gameObject.SetActive(true);

@@ -1020,9 +1020,9 @@ public class UIHomeManager : MonoBehaviour
         }
         int mission_5 = UtilsGame.getValueMission (UtilsGame.id_lucky_spin_mission);
         int index_mission_5 = UtilsGame.GetIndexMission (UtilsGame.id_lucky_spin_mission);
-        if (index_mission_5 < UtilsGame.mission_05.Length)
+        if (index_mission_5 < UtilsGame.mission_04.Length)
         {
-            if (mission_5 >= UtilsGame.mission_05[index_mission_5])
+            if (mission_5 >= UtilsGame.mission_04[index_mission_5])
             {
                 amount++;
             }
@@ -1030,8 +1030,7 @@ public class UIHomeManager : MonoBehaviour
 
         int mission_4 = UtilsGame.getValueMission (UtilsGame.id_collect_mission);
         int index_mission_4 = UtilsGame.GetIndexMission (UtilsGame.id_collect_mission);
-        // The collect mission is checked against the mission_05 tier table, the same table the
-        // lucky-spin mission uses.
+        // The collect mission is checked against the mission_05 tier table.
         if (index_mission_4 < UtilsGame.mission_05.Length)
         {
             if (mission_4 >= UtilsGame.mission_05[index_mission_4])

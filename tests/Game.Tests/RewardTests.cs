@@ -1,0 +1,231 @@
+using System;
+using System.Linq;
+using Ads;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The fortune wheel, the free-spin timer, daily rewards, missions, the win bonus and the coins.</summary>
+    public class RewardTests : GameTest
+    {
+        /// <summary>Random.Range answers this number, kept within each call's bounds.</summary>
+        sealed class Roll : System.Random
+        {
+            readonly int value;
+
+            public Roll(int value)
+            {
+                this.value = value;
+            }
+
+            public override int Next(int min, int max)
+            {
+                return Math.Clamp(value, min, max - 1);
+            }
+        }
+
+        static readonly int Today = DateTime.Today.DayOfYear;
+
+        /// <summary>A returning player who has seen today's daily bonus and missions.</summary>
+        static void Returning(int spins = 0)
+        {
+            UtilsGame.setInstall(true);
+            UtilsGame.SetTeamOfServies();
+            UtilsGame.SetDateBouns(Today);
+            UtilsGame.setDayMission(Today);
+            PlayerPrefs.SetInt("SPIN_LANVADEX_" + Application.identifier, spins);
+        }
+
+        /// <summary>Runs the commands with the rolls and the video answer given, then puts both back.</summary>
+        void PlayWith(int roll, bool video, params string[] lines)
+        {
+            System.Random before = UnityEngine.Random.Source;
+            UnityEngine.Random.Source = new Roll(roll);
+            AdService.TestVideoCompletes = video;
+            try
+            {
+                Play(lines);
+            }
+            finally
+            {
+                UnityEngine.Random.Source = before;
+                AdService.TestVideoCompletes = false;
+            }
+        }
+
+        static void AssertCoins(int coins)
+        {
+            Assert.Equal(coins, UserObject.Coin);
+            Assert.Equal(coins, UtilsGame.GetUserCoin());
+            Assert.All(RootManager.Instance.textEmpties, label => Assert.Equal(coins.ToString(), label.txt_coin.text));
+        }
+
+        static string Text(string name)
+        {
+            return Named(name).GetComponent<Text>().text;
+        }
+
+        // ---- job 10: the fortune wheel ----
+
+        [Fact]
+        public void FreeSpinLandsOnTheFirstFixedSectorPaysAndStartsTheCountdown()
+        {
+            Returning();
+            player.Start();
+            Play("load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 6");
+            AssertCoins(650);
+            Assert.Equal(0, UtilsGame.GetSpinFree());
+            Assert.False(RootManager.Instance.isGift);
+            Assert.Equal(1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
+            Assert.Equal(1, UtilsGame.getValueMission(UtilsGame.id_lucky_spin_mission));
+        }
+
+        [Theory]
+        [InlineData(0, 0, 210, 150)]
+        [InlineData(3, 0, 270, 0)]
+        [InlineData(7, 0, 150, 50)]
+        [InlineData(12, 802, 150, 150)]
+        [InlineData(23, 0, 30, 0)]
+        [InlineData(1, 0, 90, 50)]
+        [InlineData(1, 700, 270, 0)]
+        [InlineData(1, 702, 330, 100)]
+        [InlineData(1, 800, 30, 0)]
+        [InlineData(1, 802, 210, 150)]
+        [InlineData(1, 930, 150, 0)]
+        [InlineData(1, 981, 90, 50)]
+        public void WheelLandsOnTheFixedSectorOfTheSpinCountOrByTheRoll(int spins, int roll, int sector, int coins)
+        {
+            Returning(spins);
+            player.Start();
+            PlayWith(roll, false, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 9");
+            Assert.Equal((360 - sector) % 360, Mathf.RoundToInt(Find<FortuneWheelManager>().Circle.transform.eulerAngles.z) % 360);
+            AssertCoins(500 + coins);
+            Assert.Equal(spins + 1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
+        }
+
+        [Fact]
+        public void SkinSectorGivesTheShownSkinBoughtSelectedAndWorn()
+        {
+            Returning(3);
+            player.Start();
+            PlayWith(0, false, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 6");
+            ItemSpinEmpty skin = RootManager.Instance.currentDataSkin[0];
+            Assert.True(UtilsGame.GetBuyItemShop(skin.type_shop));
+            Assert.True(UtilsGame.GetItemSelected(skin.root_type, skin.type_shop));
+            Assert.Equal(UserObject.SHOP_VALUE.PEN_05, skin.type_shop);
+            Assert.Equal(UserObject.SHOP_VALUE.PEN_05, UserObject.type_pen);
+            Assert.True(Find<UIHomeManager>().dailyReward.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void CoinSpinChargesAHundredOrSendsAShortPlayerToTheShop()
+        {
+            Returning();
+            player.Start();
+            Play("load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.TurnWheelForCoin", "wait 6");
+            AssertCoins(550);
+            UserObject.Coin = 50;
+            UtilsGame.SetUserCoin();
+            Play("click FortuneWheelManager.TurnWheelForCoin", "wait 1");
+            AssertCoins(50);
+            Assert.Equal("Gold has expired.Please add Gold", Find<UIHomeManager>().messengerWaiting.txtMessenger.text);
+            Assert.Equal(1f, Find<UIHomeManager>().canvasRootShop.alpha);
+            Assert.Equal(1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
+        }
+
+        [Fact]
+        public void VideoSpinTurnsOnlyWhenTheVideoWasWatched()
+        {
+            Returning();
+            player.Start();
+            Play("load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.WatchVideoForSpin", "wait 6");
+            AssertCoins(500);
+            PlayWith(0, true, "click FortuneWheelManager.WatchVideoForSpin", "wait 6");
+            AssertCoins(650);
+            Assert.Equal(1, UtilsGame.GetSpinFree());
+        }
+
+        // ---- job 11: the free-spin timer ----
+
+        [Fact]
+        public void CountdownGoesOnFromWhatWasLeftLessTheTimeAwayAndAddsAFreeSpin()
+        {
+            Returning();
+            PlayerPrefs.SetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier, 400);
+            UtilsGame.SetSpinFree_Time(DateTime.Now.AddSeconds(-300).ToString());
+            player.Start();
+            Play("load ScreenHome", "click UIHomeManager.ShowSpin 1", "wait 40");
+            Assert.Equal("01:00", Find<SpinFreeTimer>().txt_time.text);
+            Assert.InRange(PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier), 60, 70);
+            Assert.Equal(1, UtilsGame.GetSpinFree());
+            Play("wait 70");
+            Assert.True(RootManager.Instance.isGift);
+            Assert.Equal(2, UtilsGame.GetSpinFree());
+            Assert.Equal("2", Find<UIHomeManager>().txt_noti_spin.text);
+        }
+
+        // ---- job 12: the daily reward ----
+
+        [Fact]
+        public void ClaimPaysTodaysCellAndSavesTheNextOne()
+        {
+            Returning();
+            UtilsGame.SetDateBouns(Today - 1);
+            player.Start();
+            Play("load ScreenHome", "wait 2");
+            Assert.True(Find<UIHomeManager>().bonusDialog.activeSelf);
+            Play("click DailyManager.Claim", "wait 1");
+            AssertCoins(600);
+            Assert.Equal(1, UtilsGame.getIndexBounds());
+            Assert.Equal(Today, UtilsGame.GetDateBouns());
+            Assert.False(Find<UIHomeManager>().bonusDialog.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(1, 1, 200)]
+        [InlineData(1, 6, 100)]
+        [InlineData(2, 3, 100)]
+        public void StreakGoesOnTheNextDayAndStartsAgainAfterASkippedDay(int daysAway, int saved, int paid)
+        {
+            Returning();
+            UtilsGame.SetDateBouns(Today - daysAway);
+            UtilsGame.SetIndexBounds(saved);
+            player.Start();
+            Play("load ScreenHome", "wait 2", "click DailyManager.Claim", "wait 1");
+            AssertCoins(500 + paid);
+            Assert.Equal(paid / 100, UtilsGame.getIndexBounds());
+        }
+
+        [Theory]
+        [InlineData(2, UserObject.ROOT_SHOP_VALUE.PEN, UserObject.SHOP_VALUE.PEN_05)]
+        [InlineData(4, UserObject.ROOT_SHOP_VALUE.PIE, UserObject.SHOP_VALUE.PIE_02)]
+        public void ItemDayGivesItsItemInItsOwnSlot(int saved, UserObject.ROOT_SHOP_VALUE slot, UserObject.SHOP_VALUE item)
+        {
+            Returning();
+            UtilsGame.SetDateBouns(Today - 1);
+            UtilsGame.SetIndexBounds(saved);
+            player.Start();
+            Play("load ScreenHome", "wait 2", "click DailyManager.Claim", "wait 1");
+            Assert.True(UtilsGame.GetBuyItemShop(item));
+            Assert.True(UtilsGame.GetItemSelected(slot, item));
+            Assert.Equal(item, slot == UserObject.ROOT_SHOP_VALUE.PEN ? UserObject.type_pen : UserObject.type_skill_pie);
+            AssertCoins(500);
+        }
+
+        [Fact]
+        public void DoubleCoinsPayTwiceOnlyWhenTheVideoWasWatched()
+        {
+            Returning();
+            UtilsGame.SetDateBouns(Today - 1);
+            player.Start();
+            Play("load ScreenHome", "wait 2", "click DailyManager.X2CoinBonus", "wait 1");
+            AssertCoins(500);
+            UtilsGame.SetDateBouns(Today - 1);
+            PlayWith(0, true, "load ScreenHome", "wait 2", "click DailyManager.X2CoinBonus", "wait 1");
+            AssertCoins(900);
+            Assert.Equal(2, UtilsGame.getIndexBounds());
+        }
+    }
+}
