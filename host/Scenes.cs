@@ -235,6 +235,7 @@ namespace Host
             bonus.spinManager = wheel;
             CardManager cards = Dialog<CardManager>("LuckyCards", panel);
             cards.dialogManager = cards.GetComponent<DialogManager>();
+            cards.cardEmpties = Enumerable.Range(0, 5).Select(i => Make<CardEmpty>("Card_" + i, cards.transform)).ToArray();
             int[] values = { 50, 100, 150, 250, 500 };
             cards.cardData = values.Select((v, i) => new CardObject { type_card = (CardManager.TYPE_CARD)(i + 1), value = v }).ToList();
             bonus.LuckyObject = cards;

@@ -62,9 +62,11 @@ namespace Game.Tests
             Assert.All(RootManager.Instance.textEmpties, label => Assert.Equal(coins.ToString(), label.txt_coin.text));
         }
 
-        static string Text(string name)
+        /// <summary>The text of a mission row's part ("Mission_1/txt_value").</summary>
+        static string Text(string path)
         {
-            return Named(name).GetComponent<Text>().text;
+            string[] names = path.Split('/');
+            return Named(names[0]).transform.Cast<Transform>().First(t => t.name == names[1]).GetComponent<Text>().text;
         }
 
         // ---- job 10: the fortune wheel ----
@@ -226,6 +228,145 @@ namespace Game.Tests
             PlayWith(0, true, "load ScreenHome", "wait 2", "click DailyManager.X2CoinBonus", "wait 1");
             AssertCoins(900);
             Assert.Equal(2, UtilsGame.getIndexBounds());
+        }
+
+        // ---- job 13: missions ----
+
+        [Fact]
+        public void ReachedTierPaysItsCoinsAndCountsThemAsCollected()
+        {
+            Returning();
+            UtilsGame.setValueMission(UtilsGame.id_level_mission_count, 10);
+            player.Start();
+            Play("load ScreenHome", "wait 1");
+            Assert.Equal("1", Find<UIHomeManager>().txt_Noti_Mission.text);
+            Assert.Equal("CLAIM", Text("Mission_1/txt_title_reward"));
+            Play("click UIHomeManager.ClickMission", "wait 1", "click MissionManager.ClickRewardMission Mission_1", "wait 1");
+            AssertCoins(600);
+            Assert.Equal(1, UtilsGame.GetIndexMission(UtilsGame.id_level_mission_count));
+            Assert.Equal(100, UtilsGame.getValueMission(UtilsGame.id_collect_mission));
+            Assert.Equal("WAIT", Text("Mission_1/txt_title_reward"));
+        }
+
+        [Theory]
+        [InlineData(2, 20, 1, 500, "WAIT")]
+        [InlineData(3, 5000, 0, 200, "CLAIM")]
+        [InlineData(5, 10000, 2, 2000, "END")]
+        [InlineData(4, 4, 0, 0, "WAIT")]
+        public void ClaimPaysTheTierReachedAndShowsTheNextState(int id, int value, int tier, int paid, string next)
+        {
+            Returning();
+            UtilsGame.setValueMission(id, value);
+            UtilsGame.setIndexMission(id, tier);
+            player.Start();
+            Play("load ScreenHome", "wait 1", "click MissionManager.ClickRewardMission Mission_" + id, "wait 1");
+            AssertCoins(500 + paid);
+            Assert.Equal(paid > 0 ? tier + 1 : tier, UtilsGame.GetIndexMission(id));
+            Assert.Equal(next, Text("Mission_" + id + "/txt_title_reward"));
+        }
+
+        [Fact]
+        public void LuckySpinBadgeCountsAtItsOwnTiersAndAClaimedMissionShowsEnd()
+        {
+            Returning();
+            UtilsGame.setValueMission(UtilsGame.id_lucky_spin_mission, 5);
+            UtilsGame.setIndexMission(UtilsGame.id_collect_mission, 3);
+            player.Start();
+            Play("load ScreenHome", "wait 1");
+            Assert.Equal("1", Find<UIHomeManager>().txt_Noti_Mission.text);
+            Assert.Equal("END", Text("Mission_5/txt_title_reward"));
+            Assert.Equal("10000/10000", Text("Mission_5/txt_value"));
+        }
+
+        [Fact]
+        public void NewDayResetsTheMissions()
+        {
+            Returning();
+            UtilsGame.setDayMission(Today - 1);
+            UtilsGame.setValueMission(UtilsGame.id_lucky_spin_mission, 5);
+            UtilsGame.setIndexMission(UtilsGame.id_collect_mission, 3);
+            player.Start();
+            Play("load ScreenHome", "wait 1");
+            Assert.Equal(0, UtilsGame.getValueMission(UtilsGame.id_lucky_spin_mission));
+            Assert.Equal(0, UtilsGame.GetIndexMission(UtilsGame.id_collect_mission));
+            Assert.Equal(Today, UtilsGame.getDayMission());
+        }
+
+        // ---- job 14: the win bonus ----
+
+        /// <summary>Wins the first draw level, whose panel pays 90 coins for three new stars, and offers the bonus of that slot.</summary>
+        void Win(int slot, int roll = 0, bool video = false, params string[] then)
+        {
+            Returning();
+            player.Start();
+            HannelManager.indexBonus = slot;
+            PlayWith(roll, video, new[] { "load ScreenHome", "wait 1", "load PlayGame_Mode1", "wait 1", "click UIManager.Win", "wait 2" }.Concat(then).ToArray());
+        }
+
+        [Fact]
+        public void SkinBonusGivesTheNextFreeSkinOnlyAfterTheVideo()
+        {
+            Win(0, then: "click HannelManager.ClickBonus Bonus_SKILL");
+            Assert.False(UtilsGame.GetBuyItemShop(UserObject.SHOP_VALUE.PEN_01));
+            AdService.TestVideoCompletes = true;
+            try
+            {
+                Play("click HannelManager.ClickBonus Bonus_SKILL", "wait 1");
+            }
+            finally
+            {
+                AdService.TestVideoCompletes = false;
+            }
+            Assert.True(UtilsGame.GetBuyItemShop(UserObject.SHOP_VALUE.PEN_01));
+            Assert.Equal(UserObject.SHOP_VALUE.PEN_01, UserObject.type_pen);
+            Assert.Equal(1, UtilsGame.GetIndexBonusWinner("SKILL"));
+            Assert.Equal(1, UtilsGame.getValueMission(UtilsGame.id_level_mission_count));
+            Assert.Equal(1, UtilsGame.getValueMission(UtilsGame.id_level_star_mision_count));
+            AssertCoins(590);
+        }
+
+        [Fact]
+        public void BonusWheelPaysItsSectorOnce()
+        {
+            Win(1, 0, true, "click HannelManager.ClickBonus Bonus_SPIN", "wait 1", "click PlayWheelManager.ClickedFree", "wait 6", "click PlayWheelManager.CloseSpin", "wait 1");
+            AssertCoins(1090);
+            Assert.Equal(1, PlayerPrefs.GetInt("SPIN_NUNU_" + Application.identifier));
+            Assert.True(Find<HannelManager>().winnerObject.activeSelf);
+        }
+
+        [Fact]
+        public void GiftBonusPaysItsGoldOnce()
+        {
+            Win(2, 0, true, "click HannelManager.ClickBonus Bonus_GIFT", "wait 5", "click DailyReward.Close", "wait 1");
+            AssertCoins(640);
+            Assert.Equal(50, UtilsGame.getValueMission(UtilsGame.id_collect_mission));
+        }
+
+        [Fact]
+        public void LuckyCardsPayEachPickOnce()
+        {
+            Win(3, 0, true, "click HannelManager.ClickBonus Bonus_LUCKY", "wait 3", "click CardManager.ClickedCard Card_0", "wait 2", "click CardManager.ClickedCard Card_1", "wait 3");
+            AssertCoins(1140);
+            Assert.Equal(2, CardManager.GetValueRandomCard());
+            Assert.False(Find<CardManager>() != null && Find<CardManager>().gameObject.activeInHierarchy);
+        }
+
+        // ---- job 15: the coins ----
+
+        [Fact]
+        public void PaymentChangesTheCoinsOnceAndEveryLabelEndsOnTheSavedTotal()
+        {
+            Returning();
+            UtilsGame.SetDateBouns(Today - 1);
+            player.Start();
+            Play("load ScreenHome", "wait 2", "click DailyManager.Claim");
+            Assert.Equal(600, UtilsGame.GetUserCoin());
+            Assert.Contains(Engine.LiveObjects(), g => g.name == "FlyingCoin(Clone)");
+            Play("wait 0.25");
+            Assert.InRange(int.Parse(RootManager.Instance.textEmpties[0].txt_coin.text), 501, 599);
+            Play("wait 1");
+            AssertCoins(600);
+            Assert.DoesNotContain(Engine.LiveObjects(), g => g.name == "FlyingCoin(Clone)");
         }
     }
 }
