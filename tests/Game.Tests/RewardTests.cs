@@ -62,7 +62,7 @@ namespace Game.Tests
             Assert.All(RootManager.Instance.textEmpties, label => Assert.Equal(coins.ToString(), label.txt_coin.text));
         }
 
-        /// <summary>The text of a mission row's part ("Mission_1/txt_value").</summary>
+        /// <summary>The text of a row's part ("Mission_1/txt_value").</summary>
         static string Text(string path)
         {
             string[] names = path.Split('/');
@@ -87,7 +87,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(0, 0, 210, 150)]
         [InlineData(3, 0, 270, 0)]
-        [InlineData(7, 0, 150, 50)]
+        [InlineData(7, 702, 150, 100)]
         [InlineData(12, 802, 150, 150)]
         [InlineData(23, 0, 30, 0)]
         [InlineData(1, 0, 90, 50)]
@@ -186,10 +186,10 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(1, 1, 200)]
-        [InlineData(1, 6, 100)]
-        [InlineData(2, 3, 100)]
-        public void StreakGoesOnTheNextDayAndStartsAgainAfterASkippedDay(int daysAway, int saved, int paid)
+        [InlineData(1, 1, 200, 2)]
+        [InlineData(1, 6, 100, 1)]
+        [InlineData(2, 3, 100, 1)]
+        public void StreakGoesOnTheNextDayAndStartsAgainAfterASkippedDay(int daysAway, int saved, int paid, int next)
         {
             Returning();
             UtilsGame.SetDateBouns(Today - daysAway);
@@ -197,13 +197,13 @@ namespace Game.Tests
             player.Start();
             Play("load ScreenHome", "wait 2", "click DailyManager.Claim", "wait 1");
             AssertCoins(500 + paid);
-            Assert.Equal(paid / 100, UtilsGame.getIndexBounds());
+            Assert.Equal(next, UtilsGame.getIndexBounds());
         }
 
         [Theory]
-        [InlineData(2, UserObject.ROOT_SHOP_VALUE.PEN, UserObject.SHOP_VALUE.PEN_05)]
-        [InlineData(4, UserObject.ROOT_SHOP_VALUE.PIE, UserObject.SHOP_VALUE.PIE_02)]
-        public void ItemDayGivesItsItemInItsOwnSlot(int saved, UserObject.ROOT_SHOP_VALUE slot, UserObject.SHOP_VALUE item)
+        [InlineData(2, UserObject.ROOT_SHOP_VALUE.PEN, UserObject.SHOP_VALUE.PEN_05, "rainbow pen")]
+        [InlineData(4, UserObject.ROOT_SHOP_VALUE.PIE, UserObject.SHOP_VALUE.PIE_02, "chocolate cake")]
+        public void ItemDayShowsAndGivesItsItemInItsOwnSlot(int saved, UserObject.ROOT_SHOP_VALUE slot, UserObject.SHOP_VALUE item, string name)
         {
             Returning();
             UtilsGame.SetDateBouns(Today - 1);
@@ -213,6 +213,7 @@ namespace Game.Tests
             Assert.True(UtilsGame.GetBuyItemShop(item));
             Assert.True(UtilsGame.GetItemSelected(slot, item));
             Assert.Equal(item, slot == UserObject.ROOT_SHOP_VALUE.PEN ? UserObject.type_pen : UserObject.type_skill_pie);
+            Assert.Equal(name, Text("Day_" + (saved + 1) + "/txt_name"));
             AssertCoins(500);
         }
 
@@ -308,15 +309,7 @@ namespace Game.Tests
         {
             Win(0, then: "click HannelManager.ClickBonus Bonus_SKILL");
             Assert.False(UtilsGame.GetBuyItemShop(UserObject.SHOP_VALUE.PEN_01));
-            AdService.TestVideoCompletes = true;
-            try
-            {
-                Play("click HannelManager.ClickBonus Bonus_SKILL", "wait 1");
-            }
-            finally
-            {
-                AdService.TestVideoCompletes = false;
-            }
+            PlayWith(0, true, "click HannelManager.ClickBonus Bonus_SKILL", "wait 1");
             Assert.True(UtilsGame.GetBuyItemShop(UserObject.SHOP_VALUE.PEN_01));
             Assert.Equal(UserObject.SHOP_VALUE.PEN_01, UserObject.type_pen);
             Assert.Equal(1, UtilsGame.GetIndexBonusWinner("SKILL"));
@@ -340,6 +333,7 @@ namespace Game.Tests
             Win(2, 0, true, "click HannelManager.ClickBonus Bonus_GIFT", "wait 5", "click DailyReward.Close", "wait 1");
             AssertCoins(640);
             Assert.Equal(50, UtilsGame.getValueMission(UtilsGame.id_collect_mission));
+            Assert.Empty(Find<HannelManager>().Root_GiftHannel.Cast<Transform>());
         }
 
         [Fact]
@@ -348,7 +342,31 @@ namespace Game.Tests
             Win(3, 0, true, "click HannelManager.ClickBonus Bonus_LUCKY", "wait 3", "click CardManager.ClickedCard Card_0", "wait 2", "click CardManager.ClickedCard Card_1", "wait 3");
             AssertCoins(1140);
             Assert.Equal(2, CardManager.GetValueRandomCard());
-            Assert.False(Find<CardManager>() != null && Find<CardManager>().gameObject.activeInHierarchy);
+            Assert.False(Named("LuckyCards").activeSelf);
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void WheelsAndBonusRunWithOneOrNoSkinLeft(int left)
+        {
+            UserObject.SHOP_VALUE[] skins = { UserObject.SHOP_VALUE.PEN_05, UserObject.SHOP_VALUE.CAT_02, UserObject.SHOP_VALUE.BG_04, UserObject.SHOP_VALUE.DOG_02, UserObject.SHOP_VALUE.BALL_02, UserObject.SHOP_VALUE.PIE_01, UserObject.SHOP_VALUE.KNIFE_02,
+                UserObject.SHOP_VALUE.PEN_01, UserObject.SHOP_VALUE.CAT_01, UserObject.SHOP_VALUE.DOG_01, UserObject.SHOP_VALUE.BALL_01, UserObject.SHOP_VALUE.PIE_02, UserObject.SHOP_VALUE.KNIFE_01, UserObject.SHOP_VALUE.BG_01 };
+            foreach (UserObject.SHOP_VALUE skin in skins.Skip(left))
+            {
+                UtilsGame.SetBuyItemShop(skin);
+            }
+            PlayerPrefs.SetInt("SPIN_NUNU_" + Application.identifier, 3);
+            Returning(3);
+            player.Start();
+            PlayWith(999, true, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 6");
+            Assert.Equal(left == 1, UserObject.type_pen == UserObject.SHOP_VALUE.PEN_05);
+            AssertCoins(500);
+            Play("load PlayGame_Mode1", "wait 1", "click UIManager.Win", "wait 2");
+            int won = UserObject.Coin;
+            PlayWith(999, true, "click HannelManager.ClickBonus Bonus_SPIN", "wait 1", "click PlayWheelManager.ClickedFree", "wait 6");
+            Assert.False(Named("Bonus_SKILL").activeSelf);
+            AssertCoins(won);
         }
 
         // ---- job 15: the coins ----
