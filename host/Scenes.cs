@@ -260,7 +260,6 @@ namespace Host
             ui.canvasGroup_pnWin.alpha = 0;
             ui.txtCoin.Add(CoinLabel("WinCoins", winner.transform));
             winner.hannelManager = Bonus(winner.transform);
-            winner.HannelObject = winner.hannelManager.gameObject;
             if (cut)
             {
                 SpriteSlicer2DController slicer = Make<SpriteSlicer2DController>("SpriteSlicer2DController");
