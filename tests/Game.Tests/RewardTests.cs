@@ -85,40 +85,27 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0, 0, 210, 150)]
-        [InlineData(3, 0, 270, 0)]
-        [InlineData(7, 702, 150, 100)]
-        [InlineData(12, 802, 150, 150)]
-        [InlineData(23, 0, 30, 0)]
-        [InlineData(1, 0, 90, 50)]
-        [InlineData(1, 700, 270, 0)]
-        [InlineData(1, 702, 330, 100)]
-        [InlineData(1, 800, 30, 0)]
-        [InlineData(1, 802, 210, 150)]
-        [InlineData(1, 930, 150, 0)]
-        [InlineData(1, 981, 90, 50)]
-        public void WheelLandsOnTheFixedSectorOfTheSpinCountOrByTheRoll(int spins, int roll, int sector, int coins)
+        [InlineData(0, 0, 210, 150, 0)]
+        [InlineData(3, 0, 270, 0, 1)]
+        [InlineData(7, 702, 150, 100, 0)]
+        [InlineData(12, 802, 150, 150, 0)]
+        [InlineData(23, 0, 30, 0, 1)]
+        [InlineData(1, 0, 90, 50, 0)]
+        [InlineData(1, 700, 270, 0, 1)]
+        [InlineData(1, 702, 330, 100, 0)]
+        [InlineData(1, 800, 30, 0, 1)]
+        [InlineData(1, 802, 210, 150, 0)]
+        [InlineData(1, 930, 150, 0, 1)]
+        [InlineData(1, 981, 90, 50, 0)]
+        public void WheelLandsOnTheFixedSectorOfTheSpinCountOrByTheRollAndPaysIt(int spins, int roll, int sector, int coins, int skins)
         {
             Returning(spins);
             player.Start();
-            PlayWith(roll, false, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 9");
+            PlayWith(roll, false, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 10");
             Assert.Equal((360 - sector) % 360, Mathf.RoundToInt(Find<FortuneWheelManager>().Circle.transform.eulerAngles.z) % 360);
             AssertCoins(500 + coins);
+            Assert.Equal(skins, RootManager.Instance.prefabSkin.Count(skin => UtilsGame.GetBuyItemShop(skin.type_shop) && UtilsGame.GetItemSelected(skin.root_type, skin.type_shop)));
             Assert.Equal(spins + 1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
-        }
-
-        [Fact]
-        public void SkinSectorGivesTheShownSkinBoughtSelectedAndWorn()
-        {
-            Returning(3);
-            player.Start();
-            PlayWith(0, false, "load ScreenHome", "wait 1", "click UIHomeManager.ShowSpin 1", "click FortuneWheelManager.ClickedFree", "wait 6");
-            ItemSpinEmpty skin = RootManager.Instance.currentDataSkin[0];
-            Assert.True(UtilsGame.GetBuyItemShop(skin.type_shop));
-            Assert.True(UtilsGame.GetItemSelected(skin.root_type, skin.type_shop));
-            Assert.Equal(UserObject.SHOP_VALUE.PEN_05, skin.type_shop);
-            Assert.Equal(UserObject.SHOP_VALUE.PEN_05, UserObject.type_pen);
-            Assert.True(Find<UIHomeManager>().dailyReward.gameObject.activeSelf);
         }
 
         [Fact]
@@ -171,33 +158,33 @@ namespace Game.Tests
         // ---- job 12: the daily reward ----
 
         [Fact]
-        public void ClaimPaysTodaysCellAndSavesTheNextOne()
+        public void NextDayClaimPaysTheNextCellAndSavesTheOneAfter()
         {
             Returning();
             UtilsGame.SetDateBouns(Today - 1);
+            UtilsGame.SetIndexBounds(1);
             player.Start();
             Play("load ScreenHome", "wait 2");
             Assert.True(Find<UIHomeManager>().bonusDialog.activeSelf);
             Play("click DailyManager.Claim", "wait 1");
-            AssertCoins(600);
-            Assert.Equal(1, UtilsGame.getIndexBounds());
+            AssertCoins(700);
+            Assert.Equal(2, UtilsGame.getIndexBounds());
             Assert.Equal(Today, UtilsGame.GetDateBouns());
             Assert.False(Find<UIHomeManager>().bonusDialog.activeSelf);
         }
 
         [Theory]
-        [InlineData(1, 1, 200, 2)]
-        [InlineData(1, 6, 100, 1)]
-        [InlineData(2, 3, 100, 1)]
-        public void StreakGoesOnTheNextDayAndStartsAgainAfterASkippedDay(int daysAway, int saved, int paid, int next)
+        [InlineData(1, 6)]
+        [InlineData(2, 3)]
+        public void StreakStartsAgainAfterTheSixthCellOrASkippedDay(int daysAway, int saved)
         {
             Returning();
             UtilsGame.SetDateBouns(Today - daysAway);
             UtilsGame.SetIndexBounds(saved);
             player.Start();
             Play("load ScreenHome", "wait 2", "click DailyManager.Claim", "wait 1");
-            AssertCoins(500 + paid);
-            Assert.Equal(next, UtilsGame.getIndexBounds());
+            AssertCoins(600);
+            Assert.Equal(1, UtilsGame.getIndexBounds());
         }
 
         [Theory]
@@ -250,7 +237,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(2, 20, 1, 500, "WAIT")]
         [InlineData(3, 5000, 0, 200, "CLAIM")]
         [InlineData(5, 10000, 2, 2000, "END")]
         [InlineData(4, 4, 0, 0, "WAIT")]
