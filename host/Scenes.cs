@@ -124,7 +124,7 @@ namespace Host
         {
             "rateGameDialog", "settingDialog", "bonusDialog", "teamsOfServies", "loadingGame", "changeNickName",
             "root_Noti_Spin", "root_Noti_Shop", "root_Noti_Achievement", "root_Noti_leadboader", "root_Noti_Mission",
-            "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint",
+            "loadingScene", "panel_ReTime", "pnWin", "pnLose", "panelHint", "pnHint", "dailyReward",
             "imgLose", "imgLose_5", "imgLose_9", "imgLose_All", "rateGame", "winFXController", "winFX_Effect_Win_FireWork",
             "shopGameManager", "messengeWaiting", "obj_SliderBoosterInk", "imgDecreaseClock", "stars_0", "stars_1", "stars_2",
         };
@@ -135,7 +135,7 @@ namespace Host
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
             "ItemsController.transferportManager",
             "ShopManager.homeManager", "ShopManager.shopUIManager",
-            "WinnerManager.HannelObject", "WinnerManager.hannelManager", "CharacterController.m_skeletonAnimation",
+            "CharacterController.m_skeletonAnimation",
         };
 
         static T Dialog<T>(string name, Transform parent) where T : Component
@@ -239,6 +239,31 @@ namespace Host
             map.setting = Settings(canvas);
         }
 
+        /// <summary>The win panel's bonus: a skin, the bonus wheel, a gift and the lucky cards, one slot a showing.</summary>
+        static HannelManager Bonus(Transform panel)
+        {
+            HannelManager bonus = Make<HannelManager>("Bonus", panel);
+            HannelManager.TYPE_HANNEL[] slots = { HannelManager.TYPE_HANNEL.SKILL, HannelManager.TYPE_HANNEL.SPIN, HannelManager.TYPE_HANNEL.GIFT, HannelManager.TYPE_HANNEL.LUCKY };
+            bonus.emptiesHannel = slots.Select(t =>
+            {
+                HannelEmpty slot = Make<HannelEmpty>("Bonus_" + t, bonus.transform);
+                slot.type = t;
+                return slot;
+            }).ToList();
+            PlayWheelManager wheel = Dialog<PlayWheelManager>("BonusWheel", panel);
+            wheel.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+            wheel.dialogManager = wheel.GetComponent<DialogManager>();
+            wheel.empties = Sectors(wheel.transform, 100, 500, 50, 150);
+            bonus.spinManager = wheel;
+            CardManager cards = Dialog<CardManager>("LuckyCards", panel);
+            cards.dialogManager = cards.GetComponent<DialogManager>();
+            cards.cardEmpties = Enumerable.Range(0, 5).Select(i => Make<CardEmpty>("Card_" + i, cards.transform)).ToArray();
+            int[] values = { 50, 100, 150, 250, 500 };
+            cards.cardData = values.Select((v, i) => new CardObject { type_card = (CardManager.TYPE_CARD)(i + 1), value = v }).ToList();
+            bonus.LuckyObject = cards;
+            return bonus;
+        }
+
         static void Play(bool cut)
         {
             Transform canvas = Common();
@@ -252,8 +277,12 @@ namespace Host
             pets.m_CakeSkeleton = Skins<CakeSkeleton>(5);
             UIManager ui = canvas.gameObject.AddComponent<UIManager>();
             ui.txtCoin = new List<TextCoinEmpty> { CoinLabel("Coins", canvas) };
-            ui.canvasGroup_pnWin = Make<CanvasGroup>("pnWin", canvas);
-            ui.starFxController_Win = ui.canvasGroup_pnWin.gameObject.AddComponent<WinnerManager>().fxController = Make<StarFxController>("Stars", ui.canvasGroup_pnWin.transform);
+            WinnerManager winner = Make<WinnerManager>("pnWin", canvas);
+            ui.canvasGroup_pnWin = winner.gameObject.AddComponent<CanvasGroup>();
+            ui.canvasGroup_pnWin.alpha = 0;
+            ui.starFxController_Win = winner.fxController = Make<StarFxController>("Stars", winner.transform);
+            ui.txtCoin.Add(CoinLabel("WinCoins", winner.transform));
+            winner.hannelManager = Bonus(winner.transform);
             ui.loseManager = Make<LoseManager>("loseManager", canvas);
             ui.loseManager.timeCountDown = 10;
             ui.timeCountDown = 5;
@@ -348,6 +377,33 @@ namespace Host
             return line;
         }
 
+        /// <summary>A wheel's six sectors: coins (0: the gift) at 0 to 3, the two skin slots at 4 and 5.</summary>
+        static SpinEmpty[] Sectors(Transform wheel, params int[] coins)
+        {
+            return Enumerable.Range(0, 6).Select(i =>
+            {
+                SpinEmpty sector = Make<SpinEmpty>("Sector_" + i, wheel);
+                sector.id = i;
+                sector.coin = i < 4 ? coins[i] : 0;
+                sector.type_spine = i >= 4 ? SpinEmpty.TYPE_SPIN.ITEM : sector.coin > 0 ? SpinEmpty.TYPE_SPIN.COIN : SpinEmpty.TYPE_SPIN.GIFT;
+                return sector;
+            }).ToArray();
+        }
+
+        /// <summary>The daily calendar's seven cells: coins, the pen on day 3, the cake on day 5, the pets' pack on day 7.</summary>
+        static DailyObject[] Days(Transform dialog)
+        {
+            int[] coins = { 100, 200, 0, 300, 0, 500, 0 };
+            return Enumerable.Range(1, 7).Select(i =>
+            {
+                DailyObject day = Make<DailyObject>("Day_" + i, dialog);
+                day.id = i;
+                day.coin = coins[i - 1];
+                day.type_item = i == 3 ? UserObject.SHOP_VALUE.PEN_05 : i == 5 ? UserObject.SHOP_VALUE.PIE_02 : UserObject.SHOP_VALUE.NODE;
+                return day;
+            }).ToArray();
+        }
+
         static void Home()
         {
             Transform canvas = Common();
@@ -368,9 +424,14 @@ namespace Host
             home.canvasSpin = Make<CanvasGroup>("Spin", canvas);
             home.spin = home.canvasSpin.gameObject.AddComponent<FortuneWheelManager>();
             home.canvasSpin.gameObject.AddComponent<DialogManager>();
+            home.spin.empties = Sectors(home.spin.transform, 100, 0, 50, 150);
+            home.textEmpties.Add(CoinLabel("SpinCoins", home.canvasSpin.transform));
             home.settingDialog = Settings(canvas).gameObject;
             home.setting = home.settingDialog.GetComponent<SettingDialog>();
-            home.bonusDialog = Dialog<DailyManager>("DailyBonus", canvas).gameObject;
+            DailyManager daily = Dialog<DailyManager>("DailyBonus", canvas);
+            daily.dialogManager = daily.GetComponent<DialogManager>();
+            daily.claimObjects = Days(daily.transform);
+            home.bonusDialog = daily.gameObject;
             home.rateGameDialog = Dialog<Canvas>("RateDialog", canvas).gameObject;
             home.comboDialog = Combo(canvas);
             home.teamsOfServies = Dialog<Canvas>("TermsDialog", canvas).gameObject;
