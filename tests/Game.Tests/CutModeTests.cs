@@ -107,6 +107,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWinDuringTheIdleCountdownCancelsTheLoss()
+        {
+            StartLevel(1);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Play("wait 2", "contact Dog Cat", "wait 10");
+            Assert.True(GameManager.instance.isStart_TimeCountDown_GameOver);
+            Assert.Equal(StateGame.Win, GameManager.instance.stateGame);
+        }
+
+        [Fact]
         public void AStarTouchedFliesToTheCounterAndRaisesTheStars()
         {
             StartLevel(2);
