@@ -24,7 +24,6 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public CollisionDetectionMode2D collisionDetectionMode;
         public Vector2 velocity;
-        public float angularVelocity;
         public Vector2 centerOfMass;
         public float mass = 1f;
         public float gravityScale = 1f;
@@ -35,12 +34,6 @@ namespace UnityEngine
         {
             get { return bodyType == RigidbodyType2D.Kinematic; }
             set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
         }
 
         /// <summary>No simulation: the force is summed, and a dynamic body's velocity takes the impulse.</summary>
@@ -129,7 +122,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         public override Vector2[] WorldOutline()
         {

@@ -242,10 +242,6 @@ namespace UnityEngine
             return Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -307,10 +303,6 @@ namespace UnityEngine
             set { Engine.SetEnabled(this, value); }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return enabledValue && owner != null && owner.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -326,11 +318,6 @@ namespace UnityEngine
             {
                 routine.stopped = true;
             }
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
         }
     }
 
@@ -356,11 +343,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public Transform Find(string n)
@@ -405,12 +387,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
@@ -419,18 +395,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return children.ToList().GetEnumerator();
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentValue)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
     }
 

@@ -151,7 +151,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -159,19 +158,9 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -217,9 +206,7 @@ namespace UnityEngine
         None,
         Escape,
         LeftControl,
-        LeftAlt,
-        Space,
-        Return
+        LeftAlt
     }
 
     public static class Input
@@ -292,11 +279,6 @@ namespace UnityEngine
             return JsonSerializer.Deserialize<T>(json, options);
         }
 
-        public static string ToJson(object obj)
-        {
-            return JsonSerializer.Serialize(obj, obj.GetType(), options);
-        }
-
         public static void FromJsonOverwrite(string json, object target)
         {
             object filled = JsonSerializer.Deserialize(json, target.GetType(), options);
@@ -318,8 +300,6 @@ namespace UnityEngine
             Debug.Log("WWW " + url + ": no network");
         }
 
-        public bool isDone { get { return true; } }
-        public string error { get { return "no network"; } }
         /// <summary>As in Unity, a failed download gives the small 8x8 question-mark texture.</summary>
         public Texture2D texture { get { return new Texture2D { width = 8, height = 8 }; } }
     }
