@@ -79,13 +79,6 @@ namespace Host
             return go;
         }
 
-        static Text Label(string name, Transform parent, string text = "")
-        {
-            Text t = Make<Text>(name, parent);
-            t.text = text;
-            return t;
-        }
-
         /// <summary>The objects every scene has: the camera, and the sound and music players (kept across scenes).</summary>
         static Transform Common()
         {
@@ -165,7 +158,7 @@ namespace Host
 
         static TextCoinEmpty CoinLabel(string name, Transform parent)
         {
-            Text label = Label(name, parent);
+            Text label = Make<Text>(name, parent);
             label.gameObject.AddComponent<CointRunManager>();
             return new TextCoinEmpty { txt_coin = label, transCoin = label.transform };
         }
