@@ -14,6 +14,7 @@ namespace Host
     {
         static readonly Assembly game = typeof(SoundManager).Assembly;
         static readonly Dictionary<Type, Component> sceneInstances = new Dictionary<Type, Component>();
+        static Dictionary<Type, Component> prefabInstances;
 
         public static void Fill(IEnumerable<GameObject> made)
         {
@@ -29,13 +30,18 @@ namespace Host
             }
         }
 
-        /// <summary>Fills a prefab made by the host: its placeholders are part of the prefab.</summary>
+        /// <summary>Fills a prefab made by the host: its placeholders are part of the prefab, or the prefab's own
+        /// instance of a project component.</summary>
         public static void FillAsset(GameObject root)
         {
-            foreach (Component c in Subtree(root.transform).SelectMany(t => t.gameObject.GetComponents<Component>()).Where(c => c.GetType().Assembly == game).ToList())
+            List<Component> comps = Subtree(root.transform).SelectMany(t => t.gameObject.GetComponents<Component>()).Where(c => c.GetType().Assembly == game).ToList();
+            prefabInstances = new Dictionary<Type, Component>();
+            comps.ForEach(c => prefabInstances.TryAdd(c.GetType(), c));
+            foreach (Component c in comps)
             {
                 FillFields(c, c.transform);
             }
+            prefabInstances = null;
         }
 
         static IEnumerable<Transform> Subtree(Transform t)
@@ -127,7 +133,8 @@ namespace Host
         {
             bool loose = IsPrefabName(name);
             bool asset = loose || holder.gameObject.isAssetObject();
-            if (typeof(Component).IsAssignableFrom(type) && !asset && shared && sceneInstances.TryGetValue(type, out Component existing))
+            Dictionary<Type, Component> known = !shared || loose ? null : asset ? prefabInstances : sceneInstances;
+            if (typeof(Component).IsAssignableFrom(type) && known != null && known.TryGetValue(type, out Component existing))
             {
                 return existing;
             }
@@ -160,10 +167,7 @@ namespace Host
                 }
                 if (type.Assembly == game)
                 {
-                    if (!asset && shared)
-                    {
-                        sceneInstances.TryAdd(type, c);
-                    }
+                    known?.TryAdd(type, c);
                     FillFields(c, go.transform);
                 }
                 return c;

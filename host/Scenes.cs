@@ -126,7 +126,6 @@ namespace Host
         public static readonly HashSet<string> LeftEmpty = new HashSet<string>
         {
             "GameManager.drawingManager", "GameManager.spriteSlicer2DController", "GameManager.levelCreate_Controller", "GameManager.level_Cut",
-            "ItemsController.transferportManager",
             "ShopManager.homeManager", "ShopManager.shopUIManager",
             "CharacterController.m_skeletonAnimation",
         };
