@@ -595,9 +595,9 @@ public class UIManager : MonoBehaviour
         {
             // The booster still covers the usage, so only the reserve bar moves. With a 20-unit
             // reserve and inkCur 5, the reserve becomes 15 and shows "75%".
-            if (slider_ink_Booster.value >= inkCur)
+            if (slider_ink_Booster.maxValue >= inkCur)
             {
-                slider_ink_Booster.value -= inkCur;
+                slider_ink_Booster.value = slider_ink_Booster.maxValue - inkCur;
                 txtPercent_ink_Booster.text = "" +
                                               Mathf.Round((slider_ink_Booster.value * 100) /
                                                           slider_ink_Booster.maxValue) + "%";
@@ -607,7 +607,7 @@ public class UIManager : MonoBehaviour
                 // The usage has passed the reserve, so the main bar takes the overflow. With a
                 // reserve of 20, inkCur 50 and maxValue 200, the bar becomes 200 - (50 - 20) =
                 // 170, shown as "85%".
-                inkbony = slider_ink_Booster.value;
+                inkbony = slider_ink_Booster.maxValue;
                 slider_ink_Booster.value = 0;
                 txtPercent_ink_Booster.text = "0%";
 

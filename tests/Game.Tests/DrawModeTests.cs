@@ -290,7 +290,7 @@ namespace Game.Tests
             Play("click UIManager.Button_Increase_Ink", "click UIManager.Button_Increase_Ink");
             Assert.Equal(1, UserObject.nBooster_Incer_ink);
             Assert.Equal(10f, UI.slider_ink_Booster.value);
-            Drag(8);
+            Play("down -3 -2", "move -1 -2", "move 1 -2", "move 3 -2", "move 5 -2", "up 5 -2");
             Assert.Equal(100f, UI.slider_Ink.value);
             Assert.Equal("20%", UI.txtPercent_ink_Booster.text);
             Play("click UIManager.Button_DecreaseClock", "click UIManager.Button_DecreaseClock", "wait 1");
