@@ -119,6 +119,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                     if (hit.collider != null)
                     {
                         canDraw = false;
+                        lastPoint = firstPoint;
                         return;
                     }
                     canDraw = true;

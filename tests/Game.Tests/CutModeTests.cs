@@ -42,6 +42,8 @@ namespace Game.Tests
         {
             StartLevel(1);
             Swipe(AcrossRope);
+            // A tap on the block begins no cut, so it cuts and counts nothing.
+            Play("down 2 -1.5", "up 2 -1.5", "wait 0.2");
             Assert.Equal("1/3", Find<UIManager>().txtNumCut.text);
             Assert.True(RopeBroken());
             Assert.True(GameManager.instance.firstDraw);
