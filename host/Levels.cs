@@ -104,7 +104,7 @@ namespace Host
         static GameObject Cut(int number)
         {
             Level_Cut level = Scenes.Make<Level_Cut>("Level_" + number);
-            level.level_Cut_Infor = new Level_Cut_Infor { levelNumber = number, worldMap = WorldMap.WorldMap_1, line_Sum = 2 + number, numberLine = 2 + number, numStar = 3 };
+            level.level_Cut_Infor = new Level_Cut_Infor { levelNumber = number, worldMap = WorldMap.WorldMap_1, line_Sum = 2 + number, numberLine = 2 + number, numStar = 0 };
             Pet("Dog", UserObject.ROOT_SHOP_VALUE.DOG, GameConst.tag_Character_Dog, level.transform, new Vector2(-2, 2));
             Pet("Cat", UserObject.ROOT_SHOP_VALUE.CAT, GameConst.tag_Character_Cat, level.transform, new Vector2(2, -3));
             Ground(level.transform);
@@ -133,6 +133,7 @@ namespace Host
             if (number == 2)
             {
                 Items(level.transform);
+                level.level_Cut_Infor.numStar = 1;
             }
             return level.gameObject;
         }

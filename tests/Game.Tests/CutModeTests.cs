@@ -125,9 +125,12 @@ namespace Game.Tests
         {
             StartLevel(2);
             Play("contact Dog Star", "wait 3");
-            Assert.Equal("1/3", Find<UIManager>().txtNumStar.text);
+            Assert.Equal("1/1", Find<UIManager>().txtNumStar.text);
             Assert.False(Named("Star").activeSelf);
             Assert.True(Vector2.Distance(GameManager.instance.targetStar.position, Named("Star").transform.position) < 0.1f);
+            // Every star taken within the cut limit: the win shows three stars.
+            Play("contact Dog Cat", "wait 4");
+            Assert.All(Find<UIManager>().starFxController_Win.stars, s => Assert.True(s.activeSelf));
         }
 
         [Theory]
