@@ -39,9 +39,8 @@ public class DailyManager : MonoBehaviour
         // longer gap restarts at day one.
         if (Mathf.Abs(dayNow - dayBouns) == 1)
         {
-            // Reaching or passing the last slot restarts the cycle, so the last day can never be
-            // the one shown as selected.
-            if (indexSelect >= claimObjects.Length - 1)
+            // Passing the last slot restarts the cycle.
+            if (indexSelect >= claimObjects.Length)
             {
                 indexSelect = 0;
             }

@@ -174,9 +174,9 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(1, 6)]
+        [InlineData(1, 7)]
         [InlineData(2, 3)]
-        public void StreakStartsAgainAfterTheSixthCellOrASkippedDay(int daysAway, int saved)
+        public void StreakStartsAgainAfterTheSeventhCellOrASkippedDay(int daysAway, int saved)
         {
             Returning();
             UtilsGame.SetDateBouns(Today - daysAway);
@@ -190,6 +190,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(2, UserObject.ROOT_SHOP_VALUE.PEN, UserObject.SHOP_VALUE.PEN_05, "rainbow pen")]
         [InlineData(4, UserObject.ROOT_SHOP_VALUE.PIE, UserObject.SHOP_VALUE.PIE_02, "chocolate cake")]
+        [InlineData(6, UserObject.ROOT_SHOP_VALUE.CAT, UserObject.SHOP_VALUE.CAT_02, "")]
         public void ItemDayShowsAndGivesItsItemInItsOwnSlot(int saved, UserObject.ROOT_SHOP_VALUE slot, UserObject.SHOP_VALUE item, string name)
         {
             Returning();
@@ -199,7 +200,7 @@ namespace Game.Tests
             Play("load ScreenHome", "wait 2", "click DailyManager.Claim", "wait 1");
             Assert.True(UtilsGame.GetBuyItemShop(item));
             Assert.True(UtilsGame.GetItemSelected(slot, item));
-            Assert.Equal(item, slot == UserObject.ROOT_SHOP_VALUE.PEN ? UserObject.type_pen : UserObject.type_skill_pie);
+            Assert.Equal(item, slot == UserObject.ROOT_SHOP_VALUE.PEN ? UserObject.type_pen : slot == UserObject.ROOT_SHOP_VALUE.CAT ? UserObject.type_cat : UserObject.type_skill_pie);
             Assert.Equal(name, Text("Day_" + (saved + 1) + "/txt_name"));
             AssertCoins(500);
         }
