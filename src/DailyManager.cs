@@ -198,8 +198,8 @@ public class DailyManager : MonoBehaviour
     {
         if(AdsManager.InstanceAds != null)
         {
-            // Coins are added only in the ad callback, while the index moves forward and the
-            // dialog closes right away, even if the video never finishes.
+            // Coins are added, the index moves forward and the dialog closes only in the ad
+            // callback, once the video has been watched.
             AdsManager.InstanceAds.showVideoReward(() =>
             {
                 DailyObject daily = claimObjects[indexSelect];
@@ -208,10 +208,10 @@ public class DailyManager : MonoBehaviour
                 {
                     RootManager.Instance.AddCoinAnimation(0, daily.coin * 2, daily.GetComponent<RectTransform>().position);
                 }
-            });
 
-            UtilsGame.SetIndexBounds(indexSelect + 1);
-            dialogManager.CloseDialog();
+                UtilsGame.SetIndexBounds(indexSelect + 1);
+                dialogManager.CloseDialog();
+            });
         }    
     }
 }

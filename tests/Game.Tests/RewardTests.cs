@@ -213,10 +213,14 @@ namespace Game.Tests
             player.Start();
             Play("load ScreenHome", "wait 2", "click DailyManager.X2CoinBonus", "wait 1");
             AssertCoins(500);
+            Assert.Equal(0, UtilsGame.getIndexBounds());
+            Play("click DailyManager.Claim", "wait 1");
+            AssertCoins(600);
             UtilsGame.SetDateBouns(Today - 1);
             PlayWith(0, true, "load ScreenHome", "wait 2", "click DailyManager.X2CoinBonus", "wait 1");
-            AssertCoins(900);
+            AssertCoins(1000);
             Assert.Equal(2, UtilsGame.getIndexBounds());
+            Assert.False(Find<UIHomeManager>().bonusDialog.activeSelf);
         }
 
         // ---- job 13: missions ----
