@@ -21,6 +21,7 @@ public class MusicManager : MonoBehaviour
         {
             DontDestroyOnLoad(this.gameObject);
             Instance = this;
+            initMusic();
         }
         else
         {

@@ -40,6 +40,7 @@ public class SoundManager : MonoBehaviour
         {
             DontDestroyOnLoad(this.gameObject);
             Instance = this;
+            initSound();
         }
         else if (Instance != this)
         {

@@ -494,7 +494,7 @@ namespace UnityEngine
                 Played.Add(clip.name);
                 if (!mute && volume > 0)
                 {
-                    Console.WriteLine("[Sound] " + clip.name + " on " + name);
+                    Console.WriteLine("[Sound] " + clip.name + " on " + name + " at volume " + volume);
                 }
             }
         }

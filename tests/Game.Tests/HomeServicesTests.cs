@@ -48,10 +48,16 @@ namespace Game.Tests
         [Fact]
         public void SettingsSaveAndApplySoundMusicAndTutorial()
         {
+            UtilsGame.setSound(30);
+            UtilsGame.setMusic(30);
+            PlayerPrefs.SetInt("onSound_" + Application.identifier, 30);
+            PlayerPrefs.SetInt("onMusic_" + Application.identifier, 30);
             player.Start();
+            Assert.Equal(0.3f, MusicManager.Instance._MusicSource.volume);
+            Assert.All(SoundManager.Instance._SoundSource, source => Assert.Equal(0.3f, source.volume));
             Play("load ScreenHome", "wait 3", "click UIHomeManager.ClickSetting", "wait 1");
             SettingDialog setting = Find<SettingDialog>();
-            Assert.Equal(50, setting.sliderSound.value);
+            Assert.Equal(30, setting.sliderSound.value);
 
             Play("set sliderSound 0", "set tg_Music true", "set toggleTutourial false");
             Assert.Equal(0, UtilsGame.Sound());
