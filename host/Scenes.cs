@@ -432,7 +432,7 @@ namespace Host
         }
 
         /// <summary>The home's tutorials: the hand between the two mode buttons after the intro, and one step tutorial
-        /// (the shop button, then a skin in the shop's skin list, which the shop scrolls to).</summary>
+        /// (the spin button, the shop button, then a skin in the shop's skin list, which the shop scrolls to).</summary>
         static void Tutorials(UIHomeManager home, Transform canvas)
         {
             home.centerHome = Make<RectTransform>("centerHome", home.transform);
@@ -461,6 +461,11 @@ namespace Host
             ScrollSnapShop copy = Make<ScrollSnapShop>("TableSkin_Tutorial", steps.pnTutorial_Parent.transform);
             copy.content = Make<RectTransform>("content", copy.transform);
             copy.gameObject.SetActive(false);
+            // The spin button's step points at the button's free-spin badge instead while a free spin is saved.
+            home.root_Noti_Spin = Panel("root_Noti_Spin", home.bottomHome, false);
+            TutorialElement spinButton = Step(Make<Button>("btn_Spin", home.bottomHome).gameObject, steps.pnTutorial_Parent);
+            spinButton.isSpineCheck = true;
+            spinButton.objChilNew = home.root_Noti_Spin;
             TutorialElement shopButton = Step(Make<Button>("btn_Shop", home.bottomHome).gameObject, steps.pnTutorial_Parent);
             shopButton.isWait = true;
             shopButton.timeWait = 1;
@@ -471,7 +476,7 @@ namespace Host
             skinStep.isLastStep = true;
             steps.listTutorialController_Draw = new List<TutorialController>
             {
-                new TutorialController { idTutorial = 1, level = 1, typeMode = UtilsGame.TYPE_MODE.ALL, isCheckUse = true, root_item = UserObject.ROOT_SHOP_VALUE.CAT, child_type = UserObject.SHOP_VALUE.CAT_02, tutorialList = new List<TutorialElement> { shopButton, skinStep } }
+                new TutorialController { idTutorial = 1, level = 1, typeMode = UtilsGame.TYPE_MODE.ALL, isCheckUse = true, root_item = UserObject.ROOT_SHOP_VALUE.CAT, child_type = UserObject.SHOP_VALUE.CAT_02, tutorialList = new List<TutorialElement> { spinButton, shopButton, skinStep } }
             };
             steps.gameObject.SetActive(false);
         }

@@ -38,12 +38,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OpeningTheShopMovesTheHighlightToTheSkinAndTheLastStepMarksTheTutorialDone()
+        public void OpeningTheWheelThenTheShopMovesTheHighlightToTheSkinAndTheLastStepMarksTheTutorialDone()
         {
             UIHomeManager home = AcceptedHome();
             TutorialManager tutorial = home.tutorialManager;
-            Assert.Equal("btn_Shop", tutorial.objHand.transform.parent.name);
+            Assert.Equal("root_Noti_Spin", tutorial.objHand.transform.parent.name);
             Assert.Equal(StateTutorial.Start, tutorial.stateTutorial);
+
+            Play("click UIHomeManager.ShowSpin 1");
+            Assert.Equal("btn_Shop", tutorial.objHand.transform.parent.name);
+            Assert.Same(home.bottomHome, home.root_Noti_Spin.transform.parent);
 
             Play("click UIHomeManager.ClickShop", "wait 2");
             Assert.Equal("Shop_CAT_02", tutorial.objHand.transform.parent.name);
