@@ -39,9 +39,8 @@ public class DailyManager : MonoBehaviour
         // longer gap restarts at day one.
         if (Mathf.Abs(dayNow - dayBouns) == 1)
         {
-            // Reaching or passing the last slot restarts the cycle, so the last day can never be
-            // the one shown as selected.
-            if (indexSelect >= claimObjects.Length - 1)
+            // Passing the last slot restarts the cycle.
+            if (indexSelect >= claimObjects.Length)
             {
                 indexSelect = 0;
             }
@@ -199,8 +198,8 @@ public class DailyManager : MonoBehaviour
     {
         if(AdsManager.InstanceAds != null)
         {
-            // Coins are added only in the ad callback, while the index moves forward and the
-            // dialog closes right away, even if the video never finishes.
+            // Coins are added, the index moves forward and the dialog closes only in the ad
+            // callback, once the video has been watched.
             AdsManager.InstanceAds.showVideoReward(() =>
             {
                 DailyObject daily = claimObjects[indexSelect];
@@ -209,10 +208,10 @@ public class DailyManager : MonoBehaviour
                 {
                     RootManager.Instance.AddCoinAnimation(0, daily.coin * 2, daily.GetComponent<RectTransform>().position);
                 }
-            });
 
-            UtilsGame.SetIndexBounds(indexSelect + 1);
-            dialogManager.CloseDialog();
+                UtilsGame.SetIndexBounds(indexSelect + 1);
+                dialogManager.CloseDialog();
+            });
         }    
     }
 }
