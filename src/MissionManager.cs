@@ -9,7 +9,8 @@ public class MissionManager : MonoBehaviour {
 	public DailyReward dailyReward;
 	public List<MissionEmpty> missionEmpties;
 
-	void OnEnable () {
+	// Also called by UIHomeManager.ClickMission, so the panel shows the saved progress each time it opens.
+	public void OnEnable () {
 		for(int i = 0; i < missionEmpties.Count; i++) {
 			int index = UtilsGame.GetIndexMission(missionEmpties[i].id);
 			// Tiers still open show progress toward the last tier's target, and start the reward

@@ -605,6 +605,7 @@ public class UIHomeManager : MonoBehaviour
             typerHome = TYPE_SCREEN.ACHIEVEMENT;
             cavasMission.alpha = 1f;
             cavasMission.blocksRaycasts = true;
+            cavasMission.GetComponentInChildren<MissionManager> ().OnEnable ();
 
             mission.anchoredPosition = new Vector2 (2100f, 0f);
 

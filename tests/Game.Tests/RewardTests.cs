@@ -224,12 +224,12 @@ namespace Game.Tests
         public void ReachedTierPaysItsCoinsAndCountsThemAsCollected()
         {
             Returning();
-            UtilsGame.setValueMission(UtilsGame.id_level_mission_count, 10);
             player.Start();
             Play("load ScreenHome", "wait 1");
-            Assert.Equal("1", Find<UIHomeManager>().txt_Noti_Mission.text);
+            UtilsGame.setValueMission(UtilsGame.id_level_mission_count, 10);
+            Play("click UIHomeManager.ClickMission", "wait 1");
             Assert.Equal("CLAIM", Text("Mission_1/txt_title_reward"));
-            Play("click UIHomeManager.ClickMission", "wait 1", "click MissionManager.ClickRewardMission Mission_1", "wait 1");
+            Play("click MissionManager.ClickRewardMission Mission_1", "wait 1");
             AssertCoins(600);
             Assert.Equal(1, UtilsGame.GetIndexMission(UtilsGame.id_level_mission_count));
             Assert.Equal(100, UtilsGame.getValueMission(UtilsGame.id_collect_mission));
@@ -277,6 +277,8 @@ namespace Game.Tests
             Assert.Equal(0, UtilsGame.getValueMission(UtilsGame.id_lucky_spin_mission));
             Assert.Equal(0, UtilsGame.GetIndexMission(UtilsGame.id_collect_mission));
             Assert.Equal(Today, UtilsGame.getDayMission());
+            Play("click UIHomeManager.ClickMission", "wait 1");
+            Assert.Equal("0/15", Text("Mission_4/txt_value"));
         }
 
         // ---- job 14: the win bonus ----
