@@ -156,6 +156,7 @@ public class UIHomeManager : MonoBehaviour
                     // the bonus popup is skipped. It is not granted when a tutorial return happens
                     // first.
                     UserObject.spinFree += 1;
+                    UtilsGame.SetSpinFree ();
                 }
             }
             else

@@ -38,6 +38,7 @@ namespace Game.Tests
             UIHomeManager home = Find<UIHomeManager>();
             Assert.True(home.bonusDialog.activeSelf);
             Assert.Equal("2", home.txt_noti_spin.text);
+            Assert.Equal(2, UtilsGame.GetSpinFree());
             Assert.Equal(0, UtilsGame.getValueMission(UtilsGame.id_level_mission_count));
             Assert.Equal(DateTime.Today.DayOfYear, UtilsGame.getDayMission());
 
