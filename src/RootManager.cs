@@ -120,7 +120,15 @@ public class RootManager : MonoBehaviour
         // Example: 900 s left when saved and 600 s away gives 300 s left; 1000 s away gives 0.
         if (elapsedTicks >= timerCurrent)
         {
+            // A countdown that ended while the game was closed adds its free spin here; the 0 saved
+            // below keeps a later start from adding it again.
+            if (timerCurrent > 0)
+            {
+                UserObject.spinFree = UtilsGame.GetSpinFree() + 1;
+                UtilsGame.SetSpinFree();
+            }
             timerCurrent = 0;
+            setTimeGift();
         }else{
             timerCurrent -= (int)elapsedTicks;
         }
@@ -143,7 +151,7 @@ public class RootManager : MonoBehaviour
     
     /// <summary>
     /// Ticks once per second while the gift is not ready, saving the remaining time on the first
-    /// tick and then every tenth.
+    /// tick, then every tenth, and at the end.
     /// </summary>
     IEnumerator TimerRunner()
     {
@@ -164,7 +172,7 @@ public class RootManager : MonoBehaviour
                 }
 
                 // Grants exactly one free spin per expiry; a negative stored count is raised to 0
-                // first, then incremented and saved.
+                // first, then incremented and saved, with the remaining time of 0.
                 if (timerCurrent <= 0)
                 {
                     isGift = true;
@@ -174,6 +182,7 @@ public class RootManager : MonoBehaviour
                     }
                     UserObject.spinFree++;
                     UtilsGame.SetSpinFree();
+                    setTimeGift();
                     // Only the single most recent callback set through pushSpinNotification is
                     // called.
                     if (pushNotification != null)

@@ -42,6 +42,19 @@ namespace Game.Tests
 
         protected GameTest()
         {
+            Launch();
+        }
+
+        /// <summary>The game closed and started again on the values saved so far.</summary>
+        protected void Restart()
+        {
+            PlayerPrefs.Save();
+            Launch();
+            player.Start();
+        }
+
+        void Launch()
+        {
             Engine.Reset();
             PlayerPrefs.FilePath = prefs;
             foreach (var pair in launch)

@@ -153,6 +153,16 @@ namespace Game.Tests
             Assert.True(RootManager.Instance.isGift);
             Assert.Equal(2, UtilsGame.GetSpinFree());
             Assert.Equal("2", Find<UIHomeManager>().txt_noti_spin.text);
+            Assert.Equal(0, PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier));
+            // closed with 400 s left: the next start adds the spin, a later one not again
+            PlayerPrefs.SetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier, 400);
+            UtilsGame.SetSpinFree_Time(DateTime.Now.AddHours(-2).ToString());
+            Restart();
+            Play("load ScreenHome", "wait 1");
+            Restart();
+            Play("load ScreenHome", "wait 1");
+            Assert.Equal(3, UtilsGame.GetSpinFree());
+            Assert.Equal("3", Find<UIHomeManager>().txt_noti_spin.text);
         }
 
         // ---- job 12: the daily reward ----
