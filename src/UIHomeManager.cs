@@ -156,6 +156,7 @@ public class UIHomeManager : MonoBehaviour
                     // the bonus popup is skipped. It is not granted when a tutorial return happens
                     // first.
                     UserObject.spinFree += 1;
+                    UtilsGame.SetSpinFree ();
                 }
             }
             else
@@ -605,6 +606,7 @@ public class UIHomeManager : MonoBehaviour
             typerHome = TYPE_SCREEN.ACHIEVEMENT;
             cavasMission.alpha = 1f;
             cavasMission.blocksRaycasts = true;
+            cavasMission.GetComponentInChildren<MissionManager> ().OnEnable ();
 
             mission.anchoredPosition = new Vector2 (2100f, 0f);
 
