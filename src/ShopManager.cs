@@ -335,8 +335,8 @@ public class ShopManager : MonoBehaviour
                             // The first argument to AddCoinAnimation chooses the coin counter to
                             // animate: 2 for the plain shop screen, 1 for the shop opened from the
                             // spin wheel or with no screen controller. The same mapping is used by
-                            // setSubCoin below. A typerHome matching neither case credits nothing.
-                            if(shopUIManager.typerHome == TYPE_SCREEN.SHOP)
+                            // setSubCoin below.
+                            if(shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                             {
                                 RootManager.Instance.AddCoinAnimation(2, shopObject.itemShop.coinItemNew, org);
                             }
@@ -359,7 +359,7 @@ public class ShopManager : MonoBehaviour
                     {
                         if (shopUIManager != null)
                         {
-                            if (shopUIManager.typerHome == TYPE_SCREEN.SHOP)
+                            if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                             {
                                 RootManager.Instance.AddCoinAnimation(2, shopObject.itemShop.coinItem, org);
                             }
@@ -403,7 +403,7 @@ public class ShopManager : MonoBehaviour
                 {
                     if (shopUIManager != null)
                     {
-                        if (shopUIManager.typerHome == TYPE_SCREEN.SHOP)
+                        if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                         {
                             RootManager.Instance.setSubCoin(2, v);
                         }
@@ -513,7 +513,7 @@ public class ShopManager : MonoBehaviour
                     {
                         if (shopUIManager != null)
                         {
-                            if (shopUIManager.typerHome == TYPE_SCREEN.SHOP)
+                            if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                             {
                                 RootManager.Instance.setSubCoin(2, v);
                             }
