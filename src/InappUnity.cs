@@ -295,7 +295,7 @@ public class InappUnity : MonoBehaviour , IStoreListener
 
           
             Debug.Log("ProcessPurchase " + args.purchasedProduct.definition.type);
-            if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable, StringComparison.Ordinal))
+            if (m_StoreController.products.WithID(args.purchasedProduct.definition.id) != null)
             {
                 onCompleted();
                 onCompleted = null;
@@ -313,7 +313,7 @@ public class InappUnity : MonoBehaviour , IStoreListener
             }
 
          
-            // Or ... an unknown product has been purchased by this user. Fill in additional products here....
+            // Or ... an unknown product has been purchased by this user.
             else
             {
                 Debug.Log(string.Format("ProcessPurchase: FAIL. Unrecognized product: '{0}'", args.purchasedProduct.definition.id));
