@@ -142,6 +142,10 @@ namespace Host
             {
                 return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
             }
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                throw new ArgumentException("a button cannot pass a " + type.Name);
+            }
             GameObject go = Engine.LiveObjects().FirstOrDefault(g => g.name == arg)
                 ?? throw new ArgumentException("no object named " + arg);
             return type == typeof(GameObject) ? go : go.GetComponent(type);
