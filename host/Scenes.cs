@@ -242,11 +242,7 @@ namespace Host
                 slot.type = t;
                 return slot;
             }).ToList();
-            PlayWheelManager wheel = Dialog<PlayWheelManager>("BonusWheel", panel);
-            wheel.gameObject.AddComponent<CanvasGroup>().alpha = 0;
-            wheel.dialogManager = wheel.GetComponent<DialogManager>();
-            wheel.empties = Sectors(wheel.transform, 100, 500, 50, 150);
-            bonus.spinManager = wheel;
+            bonus.spinManager = Wheel("BonusWheel", panel);
             CardManager cards = Dialog<CardManager>("LuckyCards", panel);
             cards.dialogManager = cards.GetComponent<DialogManager>();
             cards.cardEmpties = Enumerable.Range(0, 5).Select(i => Make<CardEmpty>("Card_" + i, cards.transform)).ToArray();
@@ -254,6 +250,16 @@ namespace Host
             cards.cardData = values.Select((v, i) => new CardObject { type_card = (CardManager.TYPE_CARD)(i + 1), value = v }).ToList();
             bonus.LuckyObject = cards;
             return bonus;
+        }
+
+        /// <summary>A wheel of the play scene: a dialog (inactive) with its CanvasGroup at 0.</summary>
+        static PlayWheelManager Wheel(string name, Transform parent)
+        {
+            PlayWheelManager wheel = Dialog<PlayWheelManager>(name, parent);
+            wheel.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+            wheel.dialogManager = wheel.GetComponent<DialogManager>();
+            wheel.empties = Sectors(wheel.transform, 100, 500, 50, 150);
+            return wheel;
         }
 
         static void Play(bool cut)
@@ -273,7 +279,6 @@ namespace Host
             ui.canvasGroup_pnWin = winner.gameObject.AddComponent<CanvasGroup>();
             ui.canvasGroup_pnWin.alpha = 0;
             ui.starFxController_Win = winner.fxController = Make<StarFxController>("Stars", winner.transform);
-            ui.txtCoin.Add(CoinLabel("WinCoins", winner.transform));
             winner.hannelManager = Bonus(winner.transform);
             ui.loseManager = Make<LoseManager>("loseManager", canvas);
             ui.loseManager.timeCountDown = 10;
@@ -301,19 +306,34 @@ namespace Host
                 drawing.linePrefab = line.gameObject;
             }
             Make<GameManager>("GameManager").prefab_LineCut = cut ? LineCut() : null;
-            // The win panel's shop: WinCanvasGroupController on the win panel, ShopUIManager beside it.
+            // The win panel's shop: WinCanvasGroupController on the win panel, ShopUIManager beside it. The shop
+            // and its wheel are hidden (alpha 0, no raycasts) until opened. The shop's wheel is not the bonus's:
+            // ShowSpin does not activate it, so it is active, its dialog showing and hiding it by its CanvasGroup.
             ShopManager shop = Shop(canvas);
             WinCanvasGroupController win = canvas.gameObject.AddComponent<WinCanvasGroupController>();
             win.canvasGroup_win = ui.canvasGroup_pnWin;
             ui.imgWin = win.imgWin = Make<RectTransform>("imgWin", win.canvasGroup_win.transform);
             ui.messengeWaiting = win.messengerWaiting = Make<MessengWaiting>("MessengWaiting", canvas);
             win.canvasRootShop = shop.GetComponent<CanvasGroup>();
+            win.canvasRootShop.alpha = 0;
+            win.canvasRootShop.blocksRaycasts = false;
+            win.spin = Wheel("ShopWheel", canvas);
+            win.canvasSpin = win.spin.GetComponent<CanvasGroup>();
+            win.canvasSpin.blocksRaycasts = false;
+            win.spin.dialogManager.typer = DialogManager.TYPER_DIALOG.NO_BACKGROUND;
+            win.spin.dialogManager.isCanvasGroup = true;
+            win.spin.dialogManager.Canvasdialog = win.canvasSpin;
+            win.spin.gameObject.SetActive(true);
             win.comboDialog = Combo(canvas);
             shop.shopUIManager = win;
+            // The coin labels in the order the code counts on them: 1 the wheels', 2 the shop's.
             ui.txtCoin.Add(CoinLabel("WheelCoins", canvas));
             ui.txtCoin.Add(CoinLabel("ShopCoins", shop.transform));
+            ui.txtCoin.Add(CoinLabel("WinCoins", winner.transform));
             ShopUIManager shopUI = canvas.gameObject.AddComponent<ShopUIManager>();
             shopUI.canvasRootShop = win.canvasRootShop;
+            shopUI.canvasSpin = win.canvasSpin;
+            shopUI.spin = win.spin;
             shopUI.comboDialog = win.comboDialog;
             shopUI.messengerWaiting = win.messengerWaiting;
         }
