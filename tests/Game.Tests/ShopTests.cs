@@ -146,7 +146,6 @@ namespace Game.Tests
             try
             {
                 StoreStandIn.TestPays = true;
-                Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsPlayer");
                 Play("click ShopManager.PurchInApp Shop_GOLD_1", "wait 1");
                 Assert.Equal(1050, UserObject.Coin);
 
@@ -168,7 +167,6 @@ namespace Game.Tests
             {
                 Console.SetOut(console);
                 StoreStandIn.TestPays = false;
-                Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
             }
         }
 
@@ -176,22 +174,31 @@ namespace Game.Tests
         public void InGameTheWinPanelAndShopUIManagerOpenAndCloseTheShop()
         {
             player.Start();
-            Play("load ScreenHome", "wait 1", "load PlayGame_Mode1", "wait 1", "click WinCanvasGroupController.CloseWin_OpenShop", "wait 1");
+            Play("load ScreenHome", "wait 1", "load PlayGame_Mode1", "wait 1");
             WinCanvasGroupController win = Find<WinCanvasGroupController>();
+            Assert.True(win.canvasRootShop.alpha == 0 && !win.canvasRootShop.blocksRaycasts);
+            Play("click WinCanvasGroupController.CloseWin_OpenShop", "wait 1");
             Assert.Equal(TYPE_SCREEN.SHOP, win.typerHome);
-            Assert.Equal(1, win.canvasRootShop.alpha);
+            Assert.True(win.canvasRootShop.alpha == 1 && win.canvasRootShop.blocksRaycasts);
             Assert.Equal(0, win.canvasGroup_win.alpha);
             Play("click ShopManager.BuyBooster Shop_BOOSTER_INK", "wait 1");
             Assert.Equal(400, UserObject.Coin);
+            // The shop's wheel: a spin pays, closing returns to the shop.
+            Play("click WinCanvasGroupController.ClickShopFormSpin", "wait 1", "click ShopWheel/PlayWheelManager.ClickedFree", "wait 6",
+                "click WinCanvasGroupController.CloseShop_OpenWin", "wait 1");
+            Assert.Equal(900, UtilsGame.GetUserCoin());
+            Assert.True(win.typerHome == TYPE_SCREEN.SHOP && win.canvasRootShop.alpha == 1 && win.canvasSpin.alpha == 0);
             Play("click WinCanvasGroupController.CloseShop_OpenWin", "wait 1");
             Assert.Equal(TYPE_SCREEN.HOME, win.typerHome);
-            Assert.Equal(0, win.canvasRootShop.alpha);
+            Assert.True(win.canvasRootShop.alpha == 0 && !win.canvasRootShop.blocksRaycasts);
             Assert.Equal(1, win.canvasGroup_win.alpha);
 
             ShopUIManager shopUI = Find<ShopUIManager>();
             Play("click ShopUIManager.ClickShop", "wait 1");
             Assert.Equal(TYPE_SCREEN.SHOP, shopUI.typerHome);
-            Assert.Equal(1, shopUI.canvasRootShop.alpha);
+            Assert.True(shopUI.canvasRootShop.alpha == 1 && shopUI.canvasRootShop.blocksRaycasts);
+            Play("click ShopManager.BuyBooster Shop_BOOSTER_INK", "wait 1");
+            Assert.Equal(800, UtilsGame.GetUserCoin());
             Play("click ShopUIManager.CloseShop_2 Canvas", "wait 1");
             Assert.Equal(TYPE_SCREEN.HOME, shopUI.typerHome);
             Assert.Equal(0, shopUI.canvasRootShop.alpha);
