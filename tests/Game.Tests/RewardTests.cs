@@ -146,7 +146,8 @@ namespace Game.Tests
             UtilsGame.SetSpinFree_Time(DateTime.Now.AddSeconds(-300).ToString());
             player.Start();
             Play("load ScreenHome", "click UIHomeManager.ShowSpin 1", "wait 40");
-            Assert.Equal("01:00", Find<SpinFreeTimer>().txt_time.text);
+            // the saved moment and the start may fall on two sides of a second
+            Assert.Contains(Find<SpinFreeTimer>().txt_time.text, new[] { "01:00", "00:59" });
             Assert.InRange(PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier), 60, 70);
             Assert.Equal(1, UtilsGame.GetSpinFree());
             Play("wait 70");
