@@ -741,7 +741,7 @@ public class ShopManager : MonoBehaviour
                 {
                     if (shopUIManager != null)
                     {
-                        if (shopUIManager.typerHome == TYPE_SCREEN.SHOP)
+                        if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                         {
                             RootManager.Instance.AddCoinAnimation(2, 100, tranRoot.position);
                         }

@@ -199,6 +199,16 @@ namespace Game.Tests
             Assert.True(shopUI.canvasRootShop.alpha == 1 && shopUI.canvasRootShop.blocksRaycasts);
             Play("click ShopManager.BuyBooster Shop_BOOSTER_INK", "wait 1");
             Assert.Equal(800, UtilsGame.GetUserCoin());
+            try
+            {
+                AdService.TestVideoCompletes = true;
+                Play("click ShopManager.WatchVideoAds Shop_GOLD_1", "wait 1");
+            }
+            finally
+            {
+                AdService.TestVideoCompletes = false;
+            }
+            Assert.Equal(900, UtilsGame.GetUserCoin());
             Play("click ShopUIManager.CloseShop_2 Canvas", "wait 1");
             Assert.Equal(TYPE_SCREEN.HOME, shopUI.typerHome);
             Assert.Equal(0, shopUI.canvasRootShop.alpha);
