@@ -45,7 +45,7 @@ public class HandleFireBase : MonoBehaviour
         FirebaseAnalytics.SetUserProperty(
   FirebaseAnalytics.UserPropertySignUpMethod,
   "Google");
-        FirebaseAnalytics.SetUserId("uber_user_510");
+        FirebaseAnalytics.SetUserId(SystemInfo.deviceUniqueIdentifier);
 
         System.Collections.Generic.Dictionary<string, object> defaults =
   new System.Collections.Generic.Dictionary<string, object>();
@@ -56,6 +56,9 @@ public class HandleFireBase : MonoBehaviour
         defaults.Add(KEY_TIME, AdsManager.timerAds);
 
         FirebaseRemoteConfig.SetDefaults(defaults);
+        // Server values fetched at an earlier start are activated now; this start's fetch applies at the next one.
+        FirebaseRemoteConfig.ActivateFetched();
+        FirebaseRemoteConfig.FetchAsync();
         Debug.Log("RemoteConfig configured and ready!");
         LoadDataTimer();
 

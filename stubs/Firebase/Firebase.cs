@@ -1,4 +1,4 @@
-// Stand-in for the Firebase SDK (Firebase, Firebase.Analytics, Firebase.RemoteConfig): events are recorded and printed; remote config serves the defaults set.
+// Stand-in for the Firebase SDK (Firebase, Firebase.Analytics, Firebase.RemoteConfig): events are recorded and printed; remote config serves the defaults set (no server here: a fetch finds no values, so nothing is activated).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -145,6 +145,18 @@ namespace Firebase.RemoteConfig
             {
                 defaults[pair.Key] = pair.Value;
             }
+        }
+
+        public static Task FetchAsync()
+        {
+            Debug.Log("[RemoteConfig] fetch: no server values");
+            return Task.CompletedTask;
+        }
+
+        public static bool ActivateFetched()
+        {
+            Debug.Log("[RemoteConfig] activate: nothing fetched");
+            return false;
         }
 
         public static ConfigValue GetValue(string key)

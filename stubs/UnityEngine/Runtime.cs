@@ -268,6 +268,12 @@ namespace UnityEngine
         {
             get { return Environment.MachineName; }
         }
+
+        /// <summary>As on a device, a hex hash that stays the same for this machine.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
+        }
     }
 
     public static class JsonUtility

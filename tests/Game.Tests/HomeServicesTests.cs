@@ -104,7 +104,10 @@ namespace Game.Tests
         public void ServicesScheduleRemindersLogAnalyticsCountFramesAndOpenTheRateDialogAndLinks()
         {
             player.Start();
-            Assert.Contains("TIMER_CONFIG :" + AdsManager.timerAds, Output("load ScreenHome", "wait 3"));
+            string start = Output("load ScreenHome", "wait 3");
+            Assert.Matches(@"(?s)\[RemoteConfig\] activate.*TIMER_CONFIG :" + AdsManager.timerAds, start);
+            Assert.Contains("[RemoteConfig] fetch", start);
+            Assert.Equal(SystemInfo.deviceUniqueIdentifier, FirebaseAnalytics.UserId);
             Assert.NotEmpty(NotificationManager.Scheduled);
             Assert.All(NotificationManager.Scheduled, n =>
             {
