@@ -294,7 +294,7 @@ public class UtilsGame
 
     public static float Language()
     {
-        return PlayerPrefs.GetInt("GAME_LOVEPET_LANGUAGE_" + Application.identifier, 0) / 100;
+        return PlayerPrefs.GetInt("GAME_LOVEPET_LANGUAGE_" + Application.identifier, 0);
     }
 
     public static void setLanguage(int lang)
@@ -329,7 +329,7 @@ public class UtilsGame
     }
     public static void SetUserStarForL(int lang)
     {
-        PlayerPrefs.SetInt("GAME_LOVEPET_USER_COIN" + Application.identifier, lang);
+        PlayerPrefs.SetInt("GAME_LOVEPET_USER_STAR" + Application.identifier, lang);
         PlayerPrefs.Save();
     }
 
@@ -896,14 +896,20 @@ public class UtilsGame
         return PlayerPrefs.GetString(key + "_" + Application.identifier, null);
     }
 
+    [Serializable]
+    class SavedItems
+    {
+        public List<string> items;
+    }
+
     public static bool iCheckedData(string key, string valueEquas)
     {
         var data = UtilsGame.getSaveForGame(key);
         if (data != null)
         {
-            // The stored string is parsed as JSON into a list of strings. A null result also
-            // counts as nothing collected.
-            var _winnerItems = JsonUtility.FromJson<List<string>>(data);
+            // The stored string is a JSON list of strings. JsonUtility reads only objects, so the list
+            // is read as the field of one. A null list also counts as nothing collected.
+            var _winnerItems = JsonUtility.FromJson<SavedItems>("{\"items\":" + data + "}").items;
             if (_winnerItems != null)
             {
                 // This matches on substring, not equality. Checking "ITEM_1" also matches a stored
