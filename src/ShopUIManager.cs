@@ -8,10 +8,10 @@ using DG.Tweening;
 /// </summary>
 public class ShopUIManager : MonoBehaviour {
     /// <summary>
-    /// Created in the field initializer, so transitions are appended to one sequence that lives
-    /// with this component.
+    /// Created anew for each transition: DOTween may not run in a field initializer, and a
+    /// sequence takes no appends once it has played.
     /// </summary>
-    public Sequence m_sequence = DOTween.Sequence();
+    public Sequence m_sequence;
     public TYPE_SCREEN typerHome;
 
     [Header ("SHOP_UI ")]
@@ -27,19 +27,20 @@ public class ShopUIManager : MonoBehaviour {
 
     //HANDLE
     public void ClickShop () {
-        // The panels are placed off-screen first so the slide-in always starts from the same spot.
-        topShop.anchoredPosition = new Vector2(30, 500);
-        rootShop.anchoredPosition =new Vector2(1920, 0);
         if (SoundManager.Instance != null) {
             SoundManager.Instance.PlaySound(EffectSound.ClickButton);
         }
         if (HandleFireBase.THIS != null)
             HandleFireBase.THIS.LogEventWithFloat ("Shop", "Click", 1f);
-        // Only opens from HOME; typerHome switches to SHOP after the top bar has slid in, so a
+        // Only opens from HOME; typerHome switches to SHOP before the top bar slides in, so a
         // second tap during the slide appends nothing.
         if (typerHome == TYPE_SCREEN.HOME) {
+            typerHome = TYPE_SCREEN.SHOP;
+            // The panels are placed off-screen first so the slide-in always starts from the same spot.
+            topShop.anchoredPosition = new Vector2(30, 500);
+            rootShop.anchoredPosition =new Vector2(1920, 0);
+            m_sequence = DOTween.Sequence();
             m_sequence.Append(topShop.DOAnchorPosY(30,0.3f).OnComplete(()=>{
-                typerHome = TYPE_SCREEN.SHOP;
                 canvasRootShop.alpha =1;
                 canvasRootShop.blocksRaycasts = true;
                 canvasRootShop.GetComponent<ShopManager> ().show ();
@@ -55,6 +56,7 @@ public class ShopUIManager : MonoBehaviour {
         // Closing from the store slides out, refreshes coins and stars, then unloads the "shop"
         // scene only after the slide finishes.
         if (typerHome  == TYPE_SCREEN.SHOP) {
+            m_sequence = DOTween.Sequence();
             m_sequence.Append(topShop.DOAnchorPosY(500,0.3f).OnComplete(()=>{
                 rootShop.DOLocalMoveX(1920, 0.3f).OnComplete(()=> {
                     typerHome = TYPE_SCREEN.HOME;
