@@ -10,6 +10,7 @@ public class ComboEmpty : MonoBehaviour {
     private DataItemShop dataItem;
 
     private GameObject perfab;
+    private GameObject preview;
 
     public void initCombo(DataItemShop data,GameObject perfab)
     {
@@ -17,7 +18,12 @@ public class ComboEmpty : MonoBehaviour {
         this.perfab = perfab;
         txt_name.text = dataItem.nameItem.ToUpper();
 
+        if (preview != null)
+        {
+            Destroy(preview);
+        }
         RectTransform obj = Instantiate(perfab, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        preview = obj.gameObject;
         obj.transform.parent = rootAvatar;
         obj.localScale = new Vector3(1f, 1f, 1f);
         obj.localPosition = Vector3.zero;

@@ -179,8 +179,6 @@ public class ShopManager : MonoBehaviour
             {
                 HandleFireBase.THIS.LogEventWithFloat("Shop_Skin", "Click", 1.0f);
             }
-            // The longer time computed here is never used, because the tween below is passed a
-            // fixed 0.2f.
             float time = 0.2f;
             if (type_tab == TYPE_TAB.GOLD)
             {
@@ -194,7 +192,7 @@ public class ShopManager : MonoBehaviour
             btn_Skin.sprite = imgTab[1];
             btn_skinforreward.sprite = imgTab[0];
             type_tab = TYPE_TAB.SKIN;
-            DropTab.rectTransform.DOAnchorPosX(-330f, 0.2f, false);
+            DropTab.rectTransform.DOAnchorPosX(-330f, time, false);
         }
         else if (idTab == 4)
         {
