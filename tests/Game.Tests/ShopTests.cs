@@ -70,6 +70,12 @@ namespace Game.Tests
             Assert.Equal(80, UserObject.Coin);
             Assert.Equal(1, UtilsGame.GetItemBooster("KEY_BOOSTER_INK"));
             Assert.Equal(420, UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision));
+
+            // Ink bought with less than twice its price.
+            PlayerPrefs.SetInt("GAME_LOVEPET_USER_COIN" + Application.identifier, 150);
+            Play("load ScreenHome", "wait 3", "click UIHomeManager.ClickShop", "wait 2", "click ShopManager.BuyBooster Shop_BOOSTER_INK", "wait 1");
+            Assert.Equal(50, UserObject.Coin);
+            Assert.Equal(2, UtilsGame.GetItemBooster("KEY_BOOSTER_INK"));
         }
 
         [Fact]
