@@ -98,7 +98,10 @@ public class WinnerManager : MonoBehaviour
         if (HannelObject != null)
         {
             HannelObject.SetActive(true);
-            hannelManager.Show();
+            if (hannelManager != null)
+            {
+                hannelManager.Show();
+            }
 
         }
         if (AdsManager.InstanceAds != null)
@@ -160,9 +163,9 @@ public class WinnerManager : MonoBehaviour
             txt.text = ""+count;
             yield return new WaitForSeconds(0.00000001f);
         }
+        txt.transform.DOScale(1f, 0.05f);
         if (action != null)
         {
-            txt.transform.DOScale(1f, 0.05f);
             action();
         }
         yield return 0;
