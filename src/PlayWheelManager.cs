@@ -67,14 +67,22 @@ public class PlayWheelManager : MonoBehaviour
         // Index 0 holds the skin for slot 4 and index 1 the skin for slot 5; GiveAwardByAngle
         // reads them by those indices.
         itemSpinEmpties = new ItemSpinEmpty[2];
+        // Clears the skins shown by an earlier opening before new ones are instantiated.
+        foreach (RectTransform root in rootTrans)
+        {
+            foreach (Transform item in root)
+            {
+                Destroy(item.gameObject);
+            }
+        }
         for (int i = 0; i < lightSpin.Length; i++)
         {
             lightSpin[i].sprite = spritesLight[1];
         }
-        // Random.Range with ints excludes the upper bound, so with 10 skins the first pick is 0..3
-        // and the second starts at 5. The first half minus one entry feeds slot 4.
-        int skinIndex1 = UnityEngine.Random.Range(0, RootManager.Instance.currentDataSkin.Count / 2 - 1);
-        int skinIndex2 = UnityEngine.Random.Range(RootManager.Instance.currentDataSkin.Count / 2, RootManager.Instance.currentDataSkin.Count - 1);
+        // Random.Range with ints excludes the upper bound, so with 10 skins the first pick is 0..4
+        // and the second 5..9. The first half feeds slot 4.
+        int skinIndex1 = UnityEngine.Random.Range(0, RootManager.Instance.currentDataSkin.Count / 2);
+        int skinIndex2 = UnityEngine.Random.Range(RootManager.Instance.currentDataSkin.Count / 2, RootManager.Instance.currentDataSkin.Count);
         for (int i = 0; i < empties.Length; i++)
         {
             if (empties[i].type_spine != SpinEmpty.TYPE_SPIN.ITEM)

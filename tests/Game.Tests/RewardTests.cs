@@ -329,6 +329,10 @@ namespace Game.Tests
             AssertCoins(1090);
             Assert.Equal(1, PlayerPrefs.GetInt("SPIN_NUNU_" + Application.identifier));
             Assert.True(Find<HannelManager>().winnerObject.activeSelf);
+            // the next level's win offers the wheel again: one skin a slot, none left from the first opening
+            HannelManager.indexBonus = 1;
+            PlayWith(0, true, "click UIManager.Button_NextLevel", "wait 1", "click UIManager.Win", "wait 2", "click HannelManager.ClickBonus Bonus_SPIN", "wait 1");
+            Assert.All(Find<HannelManager>().spinManager.rootTrans, root => Assert.Single(root.Cast<Transform>()));
         }
 
         [Fact]
