@@ -239,15 +239,14 @@ public class HannelManager : MonoBehaviour
 	IEnumerator GetGiftBonus(int type){
 		Gift.SetActive(true);
 
-		// If there are no skins, a type 3 roll shows the gift but grants nothing.
-		if (type == 3)
+		// If there are no skins, a type 3 roll pays the 50-gold gift instead.
+		if (type == 3 && RootManager.Instance.currentDataSkin.Count > 0)
 		{
 			// Skin
 			if (RootManager.Instance.currentDataSkin.Count > 0)
 			{
-				// The int Range upper bound is exclusive, so the last entry of currentDataSkin is
-				// never picked.
-				var random = UnityEngine.Random.Range(0, RootManager.Instance.currentDataSkin.Count - 1);
+				// The int Range upper bound is exclusive, so any entry of currentDataSkin may be picked.
+				var random = UnityEngine.Random.Range(0, RootManager.Instance.currentDataSkin.Count);
 				var skinShow = Instantiate(RootManager.Instance.currentDataSkin[random].gameObject, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
 				skinShow.GetComponent<RectTransform>().parent = Root_GiftHannel;
 				skinShow.GetComponent<RectTransform>().localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -284,7 +283,7 @@ public class HannelManager : MonoBehaviour
 				yield return new WaitForSeconds(2f);
 				dailyReward.setDataRewardItem(itemSpin, ()=>{
 					winnerObject.SetActive(true);
-					rootHannel.SetActive(true);
+					rootHannel.SetActive(false);
 				}, false);
 				dailyReward.gameObject.SetActive(true);
 

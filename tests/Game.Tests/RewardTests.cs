@@ -28,6 +28,10 @@ namespace Game.Tests
 
         static readonly int Today = DateTime.Today.DayOfYear;
 
+        /// <summary>Every skin the wheels and the gift can give.</summary>
+        static readonly UserObject.SHOP_VALUE[] Skins = { UserObject.SHOP_VALUE.PEN_05, UserObject.SHOP_VALUE.CAT_02, UserObject.SHOP_VALUE.BG_04, UserObject.SHOP_VALUE.DOG_02, UserObject.SHOP_VALUE.BALL_02, UserObject.SHOP_VALUE.PIE_01, UserObject.SHOP_VALUE.KNIFE_02,
+            UserObject.SHOP_VALUE.PEN_01, UserObject.SHOP_VALUE.CAT_01, UserObject.SHOP_VALUE.DOG_01, UserObject.SHOP_VALUE.BALL_01, UserObject.SHOP_VALUE.PIE_02, UserObject.SHOP_VALUE.KNIFE_01, UserObject.SHOP_VALUE.BG_01 };
+
         /// <summary>A returning player who has seen today's daily bonus and missions.</summary>
         static void Returning(int spins = 0)
         {
@@ -335,13 +339,20 @@ namespace Game.Tests
             Assert.All(Find<HannelManager>().spinManager.rootTrans, root => Assert.Single(root.Cast<Transform>()));
         }
 
-        [Fact]
-        public void GiftBonusPaysItsGoldOnce()
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(700, 14)]
+        public void GiftBonusPaysItsGoldOnce(int roll, int skinsOwned)
         {
-            Win(2, 0, true, "click HannelManager.ClickBonus Bonus_GIFT", "wait 5", "click DailyReward.Close", "wait 1");
+            foreach (UserObject.SHOP_VALUE skin in Skins.Take(skinsOwned))
+            {
+                UtilsGame.SetBuyItemShop(skin);
+            }
+            Win(2, roll, true, "click HannelManager.ClickBonus Bonus_GIFT", "wait 5", "click DailyReward.Close", "wait 1");
             AssertCoins(640);
             Assert.Equal(50, UtilsGame.getValueMission(UtilsGame.id_collect_mission));
             Assert.Empty(Find<HannelManager>().Root_GiftHannel.Cast<Transform>());
+            Assert.True(Find<HannelManager>().winnerObject.activeSelf);
         }
 
         [Fact]
@@ -358,9 +369,7 @@ namespace Game.Tests
         [InlineData(1)]
         public void WheelsAndBonusRunWithOneOrNoSkinLeft(int left)
         {
-            UserObject.SHOP_VALUE[] skins = { UserObject.SHOP_VALUE.PEN_05, UserObject.SHOP_VALUE.CAT_02, UserObject.SHOP_VALUE.BG_04, UserObject.SHOP_VALUE.DOG_02, UserObject.SHOP_VALUE.BALL_02, UserObject.SHOP_VALUE.PIE_01, UserObject.SHOP_VALUE.KNIFE_02,
-                UserObject.SHOP_VALUE.PEN_01, UserObject.SHOP_VALUE.CAT_01, UserObject.SHOP_VALUE.DOG_01, UserObject.SHOP_VALUE.BALL_01, UserObject.SHOP_VALUE.PIE_02, UserObject.SHOP_VALUE.KNIFE_01, UserObject.SHOP_VALUE.BG_01 };
-            foreach (UserObject.SHOP_VALUE skin in skins.Skip(left))
+            foreach (UserObject.SHOP_VALUE skin in Skins.Skip(left))
             {
                 UtilsGame.SetBuyItemShop(skin);
             }
