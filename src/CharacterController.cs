@@ -199,9 +199,6 @@ public class CharacterController : MonoBehaviour
             Sound_Dog_2();
         }
 
-        // Runs on both branches, so the opening plays Sound_Dog_2 twice in a row.
-        Sound_Dog_2();
-
 
 
         // Checked only after each wait. A win or loss during the wait still lets one more sound
@@ -481,8 +478,8 @@ public class CharacterController : MonoBehaviour
                     if (obj_Spine != null)
                     {
                         spriteRenderer.enabled = false;
+                        characterInfor = obj_Spine.GetComponent<CharacterInfor>();
                     }
-                    characterInfor = obj_Spine.GetComponent<CharacterInfor>();
 
                     m_characterData = CharacterManager._instance.m_cakeData.characterData;
                     if (_change)

@@ -136,6 +136,17 @@ namespace Game.Tests
             Assert.Equal(StateGame.Win, GameManager.instance.stateGame);
         }
 
+        [Fact]
+        public void ACakeWhoseSkinHasNoSkeletonKeepsItsSpriteAndStillWins()
+        {
+            // A chosen cake that the catalogue does not hold gives no Spine object.
+            UserObject.type_skill_pie = UserObject.SHOP_VALUE.PIE_03;
+            Level(4);
+            Assert.True(Named("Cake").GetComponent<SpriteRenderer>().enabled);
+            Play("contact Dog Cake", "contact Cat Cake");
+            Assert.Equal(StateGame.Win, GameManager.instance.stateGame);
+        }
+
         // Job 20: win.
         [Fact]
         public void WinShowsTheStarsAfterTheFireworksSavesThemOpensTheNextLevelAndPaysThirtyANewStar()
