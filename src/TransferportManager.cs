@@ -9,14 +9,10 @@ public class TransferportManager : MonoBehaviour
     public ItemsController Item_Out;
     private Coroutine coroutine;
     /// <summary>
-    /// A new transfer cancels a pending one, so the earlier character can stay hidden.
+    /// Each transfer runs on its own, so a character sent while another is pending reappears too.
     /// </summary>
     public void PullToTransferport(GameObject charater)
     {
-        if (coroutine != null)
-        {
-            StopCoroutine(coroutine);
-        }
         // After a 0.5 s delay, the character reappears at the exit and scales up over 0.2 s.
         coroutine = StartCoroutine(TransTimer(charater,0.5f));
     }

@@ -149,11 +149,14 @@ namespace Game.Tests
         public void ATeleportMovesThePetToItsExit()
         {
             StartLevel(2);
-            Play("contact Cat Teleport_In", "wait 1");
-            Transform cat = Named("Cat").transform;
-            Assert.True(cat.gameObject.activeInHierarchy);
-            Assert.Equal(Named("Teleport_Out").transform.position, cat.position);
-            Assert.Equal(Vector3.one, cat.localScale);
+            // The dog enters before the cat has come out: both reach the exit.
+            Play("contact Cat Teleport_In", "contact Dog Teleport_In", "wait 1");
+            foreach (Transform pet in new[] { Named("Cat").transform, Named("Dog").transform })
+            {
+                Assert.True(pet.gameObject.activeInHierarchy);
+                Assert.Equal(Named("Teleport_Out").transform.position, pet.position);
+                Assert.Equal(Vector3.one, pet.localScale);
+            }
         }
 
         [Fact]
