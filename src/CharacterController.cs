@@ -63,6 +63,11 @@ public class CharacterController : MonoBehaviour
         GameManager.event_OnLose += OnLose;
         GameManager.event_OnWin += OnWin;
         isStatic = false;
+        // A pet counted as idle that comes back (after a teleport) is no longer idle.
+        if (checkPhysic_Idle)
+        {
+            GameManager.instance.numCharacter_Physic_Idle--;
+        }
         checkPhysic_Idle = false;
         timeDelayCheckPhysic = 2f;
 

@@ -247,6 +247,12 @@ public class GameManager : MonoBehaviour
                                 Lose();
                             }
                         }
+                        else
+                        {
+                            // A character moved again: the next time all are idle starts a new
+                            // countdown.
+                            isStart_TimeCountDown_GameOver = false;
+                        }
                     }
                 }
             }
@@ -552,12 +558,12 @@ public class GameManager : MonoBehaviour
             int lengh = listLineCut.Count;
             if (lengh > 0)
             {
-                // Every tracked cut line goes back to the pool, but the list is not cleared here,
-                // so it still holds those entries.
+                // Every tracked cut line goes back to the pool, and the list is emptied.
                 for (int i = 0; i < lengh; i++)
                 {
                     listLineCut[i].ReturnToPool();
                 }
+                listLineCut.Clear();
             }
             numCut_Cur = 0;
 
@@ -578,6 +584,12 @@ public class GameManager : MonoBehaviour
 
     public void RePlay()
     {
+        // The pending game-over countdown ends with the round it was started for.
+        isStart_TimeCountDown_GameOver = false;
+        if (coroutine_TimeCountDown != null)
+        {
+            StopCoroutine(coroutine_TimeCountDown);
+        }
         Reset_Game();
     }
 

@@ -109,6 +109,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APetTeleportedDuringTheIdleCountdownPutsTheLossOffUntilAllRestAgain()
+        {
+            StartLevel(2);
+            for (int i = 0; i < 4; i++)
+            {
+                Swipe(AcrossRope);
+            }
+            // The cat is back from the exit, not yet resting, when the countdown ends; a new one
+            // starts once it rests.
+            Play("wait 8", "contact Cat Teleport_In", "wait 2");
+            Assert.Equal(StateGame.Start, GameManager.instance.stateGame);
+            Play("wait 9");
+            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
+        }
+
+        [Fact]
+        public void AReplayDuringTheIdleCountdownDropsIt()
+        {
+            StartLevel(1);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Play("wait 6", "click GameManager.RePlay", "wait 6");
+            Assert.Equal(StateGame.Start, GameManager.instance.stateGame);
+            Assert.Equal("0/3", Find<UIManager>().txtNumCut.text);
+        }
+
+        [Fact]
         public void AWinDuringTheIdleCountdownCancelsTheLoss()
         {
             StartLevel(1);
