@@ -50,9 +50,10 @@ public class Effect_Pool : ObjectPool.ObjectPool<Effect_Pool, Effect_Object, Vec
 
     private void OnDestroy()
     {
-        // Removes by prefab alone, so if this pool was never the one listed, destroying it still
-        // drops the listed pool's entry.
-        s_PoolInstances.Remove(prefab);
+        // Removes the entry only when this pool is the one listed, so destroying a duplicate
+        // leaves the listed pool's entry.
+        if (s_PoolInstances.TryGetValue(prefab, out Effect_Pool pool) && pool == this)
+            s_PoolInstances.Remove(prefab);
     }
 
     /// <summary>

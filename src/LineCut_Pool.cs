@@ -30,7 +30,9 @@ public class LineCut_Pool : ObjectPool.ObjectPool<LineCut_Pool, LineCut_Object, 
     }
 
     void OnDestroy() {
-        s_PoolInstances.Remove(this.prefab);
+        if (s_PoolInstances.TryGetValue(this.prefab, out LineCut_Pool pool) && pool == this) {
+            s_PoolInstances.Remove(this.prefab);
+        }
     }
 
     /// <summary>

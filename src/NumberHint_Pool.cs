@@ -38,9 +38,12 @@ public class NumberHint_Pool : ObjectPool<NumberHint_Pool, NumberHint_Object, Te
 
     void OnDestroy()
     {
-        // Removes by prefab even if this instance was not the registered one, so destroying a
-        // duplicate also drops the entry for the other pool.
-        s_PoolInstances.Remove(prefab);
+        // Removes the entry only when this instance is the registered one, so destroying a
+        // duplicate keeps the entry for the other pool.
+        if (s_PoolInstances.TryGetValue(prefab, out NumberHint_Pool pool) && pool == this)
+        {
+            s_PoolInstances.Remove(prefab);
+        }
     }
 
     public static NumberHint_Pool GetObjectPool(GameObject prefab, int intialPoolCount = 10)
