@@ -63,6 +63,11 @@ public class CharacterController : MonoBehaviour
         GameManager.event_OnLose += OnLose;
         GameManager.event_OnWin += OnWin;
         isStatic = false;
+        // A pet counted as idle that comes back (after a teleport) is no longer idle.
+        if (checkPhysic_Idle)
+        {
+            GameManager.instance.numCharacter_Physic_Idle--;
+        }
         checkPhysic_Idle = false;
         timeDelayCheckPhysic = 2f;
 
@@ -198,9 +203,6 @@ public class CharacterController : MonoBehaviour
         {
             Sound_Dog_2();
         }
-
-        // Runs on both branches, so the opening plays Sound_Dog_2 twice in a row.
-        Sound_Dog_2();
 
 
 
@@ -481,8 +483,8 @@ public class CharacterController : MonoBehaviour
                     if (obj_Spine != null)
                     {
                         spriteRenderer.enabled = false;
+                        characterInfor = obj_Spine.GetComponent<CharacterInfor>();
                     }
-                    characterInfor = obj_Spine.GetComponent<CharacterInfor>();
 
                     m_characterData = CharacterManager._instance.m_cakeData.characterData;
                     if (_change)

@@ -109,6 +109,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APetTeleportedDuringTheIdleCountdownPutsTheLossOffUntilAllRestAgain()
+        {
+            StartLevel(2);
+            for (int i = 0; i < 4; i++)
+            {
+                Swipe(AcrossRope);
+            }
+            // The cat is back from the exit, not yet resting, when the countdown ends; a new one
+            // starts once it rests.
+            Play("wait 8", "contact Cat Teleport_In", "wait 2");
+            Assert.Equal(StateGame.Start, GameManager.instance.stateGame);
+            Play("wait 9");
+            Assert.Equal(StateGame.GameOver, GameManager.instance.stateGame);
+        }
+
+        [Fact]
+        public void AReplayDuringTheIdleCountdownDropsIt()
+        {
+            StartLevel(1);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Swipe(AcrossRope);
+            Play("wait 6", "click GameManager.RePlay", "wait 6");
+            Assert.Equal(StateGame.Start, GameManager.instance.stateGame);
+            Assert.Equal("0/3", Find<UIManager>().txtNumCut.text);
+        }
+
+        [Fact]
         public void AWinDuringTheIdleCountdownCancelsTheLoss()
         {
             StartLevel(1);
@@ -149,11 +177,14 @@ namespace Game.Tests
         public void ATeleportMovesThePetToItsExit()
         {
             StartLevel(2);
-            Play("contact Cat Teleport_In", "wait 1");
-            Transform cat = Named("Cat").transform;
-            Assert.True(cat.gameObject.activeInHierarchy);
-            Assert.Equal(Named("Teleport_Out").transform.position, cat.position);
-            Assert.Equal(Vector3.one, cat.localScale);
+            // The dog enters before the cat has come out: both reach the exit.
+            Play("contact Cat Teleport_In", "contact Dog Teleport_In", "wait 1");
+            foreach (Transform pet in new[] { Named("Cat").transform, Named("Dog").transform })
+            {
+                Assert.True(pet.gameObject.activeInHierarchy);
+                Assert.Equal(Named("Teleport_Out").transform.position, pet.position);
+                Assert.Equal(Vector3.one, pet.localScale);
+            }
         }
 
         [Fact]
