@@ -59,13 +59,13 @@ public class SettingDialog : MonoBehaviour {
 		if (tg_Music.isOn) {
 			sliderMusic.value = 0;
 			UtilsGame.setMusic ((int)sliderMusic.value);
-			if (SoundManager.Instance != null) {
+			if (MusicManager.Instance != null) {
 				MusicManager.Instance.setMusic (sliderMusic.value);
 			}
 		} else {
 			sliderMusic.value = 100;
 			UtilsGame.setMusic ((int)sliderMusic.value);
-			if (SoundManager.Instance != null) {
+			if (MusicManager.Instance != null) {
 				MusicManager.Instance.setMusic (sliderMusic.value);
 			}
 		}
@@ -74,11 +74,11 @@ public class SettingDialog : MonoBehaviour {
 	public void setSliderSound (Slider slider) {
 		if (slider != null) {
 			// Dragging to 0 turns the mute toggle on, and that can call ToggleValueChanged_Sound,
-			// which saves 0 again.
+			// which saves 0 again. Dragging up turns it off silently, keeping the level chosen.
 			if (slider.value <= 0) {
 				tg_Sound.isOn = true;
 			} else {
-				tg_Sound.isOn = false;
+				tg_Sound.SetIsOnWithoutNotify (false);
 			}
 			UtilsGame.setSound ((int)slider.value);
 			if (SoundManager.Instance != null) {
@@ -92,7 +92,7 @@ public class SettingDialog : MonoBehaviour {
 			if (slider.value <= 0) {
 				tg_Music.isOn = true;
 			} else {
-				tg_Music.isOn = false;
+				tg_Music.SetIsOnWithoutNotify (false);
 			}
 			UtilsGame.setMusic ((int)slider.value);
 			MusicManager.Instance.setMusic (slider.value);

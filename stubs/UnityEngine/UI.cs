@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI controls (UnityEngine.UI) and events (UnityEngine.Events), as plain state: Text.text,
-// Image.fillAmount, Slider.value within min/max, Toggle.isOn with its event, Button, InputField, Dropdown.
+// Image.fillAmount, Slider.value within min/max, Toggle.isOn with its event (or without, SetIsOnWithoutNotify), Button, InputField, Dropdown.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -112,6 +112,12 @@ namespace UnityEngine.UI
                     onValueChanged.Invoke(value);
                 }
             }
+        }
+
+        /// <summary>Sets the state without firing onValueChanged.</summary>
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            on = value;
         }
     }
 

@@ -65,6 +65,12 @@ namespace Game.Tests
             Assert.Equal(0, UtilsGame.Music());
             Assert.True(MusicManager.Instance._MusicSource.mute);
             Assert.False(UtilsGame.GetTutorial());
+            // dragged up from 0: the level chosen is kept and the mute toggle goes off
+            Play("set sliderSound 40", "set sliderMusic 55");
+            Assert.Equal(40, UtilsGame.Sound());
+            Assert.Equal(55, UtilsGame.Music());
+            Assert.False(setting.tg_Sound.isOn || setting.tg_Music.isOn);
+            Play("set sliderSound 0", "set tg_Music true");
 
             AudioSource.Played.Clear();
             Assert.Contains("interstitial", Output("click SettingDialog/DialogManager.CloseDialog", "wait 1", "click UIHomeManager.ClickSetting"));
