@@ -132,7 +132,8 @@ public class RootManager : MonoBehaviour
         }else{
             timerCurrent -= (int)elapsedTicks;
         }
-        
+        // The moment of this start, so a resume after it takes off only the time away since.
+        UtilsGame.SetSpinFree_Time(currentMoment.ToString());
         
         isGift = false;
         // The cast to int means any leftover below one second also counts as ready.
@@ -216,12 +217,22 @@ public class RootManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the current time on both pause and resume, then logs an out-of-game event for the
-    /// current mode and level unless the mode is ALL.
+    /// A pause saves the seconds left; a resume takes the time away since the moment saved off the
+    /// countdown, leaving at least the second whose tick then adds the spin. Saves the current time
+    /// on both pause and resume, then logs an out-of-game event for the current mode and level
+    /// unless the mode is ALL.
     /// </summary>
     public void OnApplicationPause(bool pause)
     {
         DateTime currentDate = new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,DateTime.Now.Hour,DateTime.Now.Minute,DateTime.Now.Second);
+        if (pause)
+        {
+            setTimeGift();
+        }
+        else if (!isGift)
+        {
+            timerCurrent = Mathf.Max(1, timerCurrent - (int)(currentDate - Convert.ToDateTime(UtilsGame.GetSpinFree_Time())).TotalSeconds);
+        }
         UtilsGame.SetSpinFree_Time(currentDate.ToString());
         if (HandleFireBase.THIS != null && UtilsGame.type_mode != UtilsGame.TYPE_MODE.ALL)
         {

@@ -150,6 +150,12 @@ namespace Game.Tests
             Assert.Contains(Find<SpinFreeTimer>().txt_time.text, new[] { "01:00", "00:59" });
             Assert.InRange(PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier), 60, 70);
             Assert.Equal(1, UtilsGame.GetSpinFree());
+            // backgrounded for 30 s: the pause saves what is left, the resume takes the time away off
+            Play("wait 5", "pause");
+            Assert.Equal((int)RootManager.Instance.timerCurrent, PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier));
+            UtilsGame.SetSpinFree_Time(DateTime.Now.AddSeconds(-30).ToString());
+            Play("resume", "wait 1");
+            Assert.InRange(RootManager.Instance.timerCurrent, 22, 25);
             Play("wait 70");
             Assert.True(RootManager.Instance.isGift);
             Assert.Equal(2, UtilsGame.GetSpinFree());
