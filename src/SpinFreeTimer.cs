@@ -15,7 +15,7 @@ public class SpinFreeTimer : MonoBehaviour
 
   
     /// <summary>
-    /// Polled each physics step, so the countdown text refreshes constantly. The button parts
+    /// Polled each physics step, so the countdown text and the spin count refresh constantly. The button parts
     /// change only when the shown state flips.
     /// </summary>
     void FixedUpdate()
@@ -33,7 +33,7 @@ public class SpinFreeTimer : MonoBehaviour
             timeObject.SetActive(true);
             return;
         }
-        txt_time.text = "[" + UserObject.spinFree + "]";
+        txt_spin.text = "[" + UserObject.spinFree + "]";
         btn_free.interactable = true;
         btn_free.GetComponent<Image>().sprite = sprite[0];
         freeObject.SetActive(true);
@@ -55,8 +55,8 @@ public class SpinFreeTimer : MonoBehaviour
                         btn_free.GetComponent<Image>().sprite = sprite[0];
                         freeObject.SetActive(true);
                         timeObject.SetActive(false);
-                        txt_spin.text = "[" + UserObject.spinFree + "]";
                     }
+                    txt_spin.text = "[" + UserObject.spinFree + "]";
                 }
                 else
                 {
