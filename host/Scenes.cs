@@ -435,7 +435,11 @@ namespace Host
             }
             home.canvasSpin = Make<CanvasGroup>("Spin", canvas);
             home.spin = home.canvasSpin.gameObject.AddComponent<FortuneWheelManager>();
-            home.canvasSpin.gameObject.AddComponent<DialogManager>();
+            // As the play scene's shop wheel: ShowSpin does not activate it, so its dialog shows and hides it by its CanvasGroup.
+            DialogManager spinDialog = home.canvasSpin.gameObject.AddComponent<DialogManager>();
+            spinDialog.typer = DialogManager.TYPER_DIALOG.NO_BACKGROUND;
+            spinDialog.isCanvasGroup = true;
+            spinDialog.Canvasdialog = home.canvasSpin;
             home.spin.empties = Sectors(home.spin.transform, 100, 0, 50, 150);
             home.textEmpties.Add(CoinLabel("SpinCoins", home.canvasSpin.transform));
             home.settingDialog = Settings(canvas).gameObject;

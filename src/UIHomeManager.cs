@@ -503,7 +503,7 @@ public class UIHomeManager : MonoBehaviour
                 rootShop.DOAnchorPosX (1920f, 0.3f);
                 canvasRootShop.blocksRaycasts = false;
                 canvasRootShop.alpha = 0f;
-                ShowSpin (0);
+                ShowSpin (1);
             });
         }
         // The shop badge is recomputed right away from the current coin count; it does not wait

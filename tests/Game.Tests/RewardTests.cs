@@ -122,6 +122,12 @@ namespace Game.Tests
             Assert.Equal("Gold has expired.Please add Gold", Find<UIHomeManager>().messengerWaiting.txtMessenger.text);
             Assert.Equal(1f, Find<UIHomeManager>().canvasRootShop.alpha);
             Assert.Equal(1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
+            // back from the shop to the wheel, whose close shows home
+            UIHomeManager home = Find<UIHomeManager>();
+            Play("click UIHomeManager.BackShopToHome", "wait 1");
+            Assert.Equal(1f, home.canvasSpin.alpha);
+            Play("click Spin/DialogManager.CloseDialog", "wait 1");
+            Assert.True(home.canvasRootHome.alpha == 1 && home.canvasRootHome.blocksRaycasts && home.canvasRootShop.alpha == 0 && home.canvasSpin.alpha == 0);
         }
 
         [Fact]
