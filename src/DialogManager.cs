@@ -51,8 +51,10 @@ public class DialogManager : MonoBehaviour {
             }
             else
             {
+                // Undoes CloseDialog: the child shrunk to 0 and the dialog's raycasts off.
+                child.transform.localScale = Vector3.one;
                 Canvasdialog.DOFade(1, 0.5f);
-                canvasBack.blocksRaycasts = true;
+                Canvasdialog.blocksRaycasts = true;
             }
         }
         else
