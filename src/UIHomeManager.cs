@@ -137,24 +137,16 @@ public class UIHomeManager : MonoBehaviour
             {
                 // typerHome is still at its default here because the opening slide only sets it to
                 // HOME when its tween completes, so this branch relies on HOME being the enum's
-                // default value.
-                if (typerHome == TYPE_SCREEN.HOME)
+                // default value. While either tutorial is at its Start state, the bonus and the free
+                // spin wait for a later home start (the day is not yet recorded); the rest of Start runs.
+                if (typerHome == TYPE_SCREEN.HOME && tutorialAfterIntro.stateTutorial != StateTutorial.Start && tutorialManager.stateTutorial != StateTutorial.Start)
                 {
                     if (!rateGameDialog.gameObject.activeInHierarchy && !settingDialog.gameObject.activeInHierarchy && !bonusDialog.gameObject.activeInHierarchy)
                     {
-                        // While either tutorial is at its Start state, the rest of Start is
-                        // skipped entirely. That means the free spin, the badges, mission reset,
-                        // the slide-in animation, the canvas hiding and the banner below are all
-                        // skipped too, not just the bonus.
-                        if (tutorialAfterIntro.stateTutorial == StateTutorial.Start || tutorialManager.stateTutorial == StateTutorial.Start)
-                        {
-                            return;
-                        }
                         StartCoroutine (DelayBonus ());
                     }
                     // The free spin is granted on a new day even when a dialog is already open and
-                    // the bonus popup is skipped. It is not granted when a tutorial return happens
-                    // first.
+                    // the bonus popup is skipped.
                     UserObject.spinFree += 1;
                     UtilsGame.SetSpinFree ();
                 }
@@ -162,14 +154,10 @@ public class UIHomeManager : MonoBehaviour
             else
             {
                 // isOpenApp is cleared only after the VIP offer check, so the combo prompt appears
-                // at most once per app session on same-day launches. A tutorial return leaves the
-                // flag set, and the offer is tried again on the next home visit.
-                if (UserObject.isOpenApp)
+                // at most once per app session on same-day launches. While a tutorial is at its
+                // Start state the flag stays set, and the offer is tried again on the next home visit.
+                if (UserObject.isOpenApp && tutorialAfterIntro.stateTutorial != StateTutorial.Start && tutorialManager.stateTutorial != StateTutorial.Start)
                 {
-                    if (tutorialAfterIntro.stateTutorial == StateTutorial.Start || tutorialManager.stateTutorial == StateTutorial.Start)
-                    {
-                        return;
-                    }
                     // The offer is shown only while the first under-package ("packagerunder_1")
                     // has not been bought.
                     if (!ComboManager.isBuyVipPackager ("packagerunder_" + 1))
