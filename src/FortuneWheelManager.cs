@@ -109,8 +109,8 @@ public class FortuneWheelManager : MonoBehaviour
             lightSpin[i].sprite = spritesLight[1];
         }
         //Random Item
-        int iRand = UnityEngine.Random.Range(0, (RootManager.Instance.currentDataSkin.Count) / 2 - 1);
-        int iRand_2 = UnityEngine.Random.Range((RootManager.Instance.currentDataSkin.Count) / 2 , RootManager.Instance.currentDataSkin.Count - 1);
+        int iRand = UnityEngine.Random.Range(0, (RootManager.Instance.currentDataSkin.Count) / 2);
+        int iRand_2 = UnityEngine.Random.Range((RootManager.Instance.currentDataSkin.Count) / 2 , RootManager.Instance.currentDataSkin.Count);
         for (int i = 0; i < empties.Length; i++)
         {
             if (empties[i].type_spine != SpinEmpty.TYPE_SPIN.ITEM)
@@ -524,7 +524,7 @@ public class FortuneWheelManager : MonoBehaviour
                     List<ItemSpinEmpty> listItemSpin = RootManager.Instance.currentDataSkin;
                     if (listItemSpin.Count > 0)
                     {
-                        int itemIndex = UnityEngine.Random.Range(0, listItemSpin.Count - 1);
+                        int itemIndex = UnityEngine.Random.Range(0, listItemSpin.Count);
 
                         RectTransform obj = Instantiate(listItemSpin[itemIndex].gameObject, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
                         obj.parent = rootAddItemGift;

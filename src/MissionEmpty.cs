@@ -34,9 +34,10 @@ public class MissionEmpty : MonoBehaviour {
         txt_title_reward.text = "WAIT";
         if (sequence != null)
         {
-            // Kill(true) completes the pulse so the button ends at scale 1; the reference is kept,
-            // so AnimationReward later will not create a new loop.
+            // Kill(true) completes the pulse so the button ends at scale 1; the reference is cleared,
+            // so AnimationReward later creates a new loop.
             sequence.Kill(true);
+            sequence = null;
         }
     }
 
