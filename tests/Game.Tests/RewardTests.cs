@@ -126,6 +126,12 @@ namespace Game.Tests
             Assert.Equal("Gold has expired.Please add Gold", Find<UIHomeManager>().messengerWaiting.txtMessenger.text);
             Assert.Equal(1f, Find<UIHomeManager>().canvasRootShop.alpha);
             Assert.Equal(1, PlayerPrefs.GetInt("SPIN_LANVADEX_" + Application.identifier));
+            // back from the shop to the wheel, whose close shows home
+            UIHomeManager home = Find<UIHomeManager>();
+            Play("click UIHomeManager.BackShopToHome", "wait 1");
+            Assert.Equal(1f, home.canvasSpin.alpha);
+            Play("click Spin/DialogManager.CloseDialog", "wait 1");
+            Assert.True(home.canvasRootHome.alpha == 1 && home.canvasRootHome.blocksRaycasts && home.canvasRootShop.alpha == 0 && home.canvasSpin.alpha == 0);
         }
 
         [Fact]
@@ -154,6 +160,12 @@ namespace Game.Tests
             Assert.Contains(Find<SpinFreeTimer>().txt_time.text, new[] { "01:00", "00:59" });
             Assert.InRange(PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier), 60, 70);
             Assert.Equal(1, UtilsGame.GetSpinFree());
+            // backgrounded for 30 s: the pause saves what is left, the resume takes the time away off
+            Play("wait 5", "pause");
+            Assert.Equal((int)RootManager.Instance.timerCurrent, PlayerPrefs.GetInt("KEY_TIMERGIFT_TIMER_" + Application.identifier));
+            UtilsGame.SetSpinFree_Time(DateTime.Now.AddSeconds(-30).ToString());
+            Play("resume", "wait 1");
+            Assert.InRange(RootManager.Instance.timerCurrent, 22, 25);
             Play("wait 70");
             Assert.True(RootManager.Instance.isGift);
             Assert.Equal(2, UtilsGame.GetSpinFree());
