@@ -230,11 +230,12 @@ public class UIManager : MonoBehaviour
         }
 
         // Stops the timer booster coroutine so its end-of-countdown code cannot run later and
-        // change time scale in the middle of the new attempt.
+        // change time scale in the middle of the new attempt; the booster can then be used again.
         if (coroutine_CountDown != null)
         {
             StopCoroutine(coroutine_CountDown);
         }
+        boolDecreaseClock = false;
 
         mySequence.Pause();
         mySequence.Kill();

@@ -285,7 +285,7 @@ namespace Game.Tests
         public void InkAndTimeBoostersSpendOneEachOncePerAttempt()
         {
             UserObject.nBooster_Incer_ink = 2;
-            UserObject.nBooster_Reduce_time = 2;
+            UserObject.nBooster_Reduce_time = 3;
             Level(1);
             Play("click UIManager.Button_Increase_Ink", "click UIManager.Button_Increase_Ink");
             Assert.Equal(1, UserObject.nBooster_Incer_ink);
@@ -294,13 +294,17 @@ namespace Game.Tests
             Assert.Equal(100f, UI.slider_Ink.value);
             Assert.Equal("20%", UI.txtPercent_ink_Booster.text);
             Play("click UIManager.Button_DecreaseClock", "click UIManager.Button_DecreaseClock", "wait 1");
-            Assert.Equal(1, UserObject.nBooster_Reduce_time);
+            Assert.Equal(2, UserObject.nBooster_Reduce_time);
             Assert.Equal(0.5f, Time.timeScale);
             Assert.True(UI.imgDecreaseClock.gameObject.activeSelf);
             Play("wait 5");
             Assert.Equal(1.25f, Time.timeScale);
             Assert.Equal(1, UtilsGame.GetItemBooster(UtilsGame.KEY_BOOSTER_INK));
-            Assert.Equal(1, UtilsGame.GetItemBooster(UtilsGame.KEY_BOOSTER_TIMER));
+            Assert.Equal(2, UtilsGame.GetItemBooster(UtilsGame.KEY_BOOSTER_TIMER));
+            // A replay before the countdown ends: the new attempt can use the timer again.
+            Play("click UIManager.Button_DecreaseClock", "click UIManager.Button_ReLoadLevel_UI", "wait 2", "click UIManager.Button_DecreaseClock");
+            Assert.Equal(0, UserObject.nBooster_Reduce_time);
+            Assert.Equal(0.5f, Time.timeScale);
         }
 
         [Fact]
