@@ -203,19 +203,21 @@ public class SpriteSlicer2DController : MonoBehaviour
                         {
                             // The drop event, cut count, sound and hint run at most once per swipe
                             // for sliced sprites, because of the break below; a swipe that also cut a
-                            // rope was counted there, so it counts once.
-                            GameManager.instance.Event_StartDrop();
-
+                            // rope ran them there, so they run once.
                             if (!ropeCut)
-                                GameManager.instance.Increase_NumCut(m_listVectorCuts);
-                            if (SoundManager.Instance != null)
                             {
-                                SoundManager.Instance.PlaySound(0, 12, false);
-                            }
+                                GameManager.instance.Event_StartDrop();
 
-                            if (GameManager.instance.drawHint)
-                            {
-                                Draw_Object_Hint();
+                                GameManager.instance.Increase_NumCut(m_listVectorCuts);
+                                if (SoundManager.Instance != null)
+                                {
+                                    SoundManager.Instance.PlaySound(0, 12, false);
+                                }
+
+                                if (GameManager.instance.drawHint)
+                                {
+                                    Draw_Object_Hint();
+                                }
                             }
 
                             Debug.Log(m_SlicedSpriteInfo.Count);

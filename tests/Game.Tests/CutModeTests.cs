@@ -77,6 +77,7 @@ namespace Game.Tests
             Assert.NotNull(Named("Block_piece1"));
             Assert.Equal(1, GameManager.instance.numCut_Cur);
             Assert.Equal("1/3", Find<UIManager>().txtNumCut.text);
+            Assert.Single(AudioSource.Played, "CUT");
         }
 
         [Fact]
