@@ -31,8 +31,9 @@ public class Maker : MonoBehaviour {
 
     public void Update()
     {
-        if (Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0) && newVerticies.Count > 0)
         {
+            centerOfMass = Vector2.zero;
             foreach (Vector2 pointPos in newVerticies)
             {
                 centerOfMass += pointPos;

@@ -76,7 +76,10 @@ namespace Game.Tests
             Assert.False(GameManager.instance.firstDraw);
             Play("up 0 -2");
             Assert.True(GameManager.instance.firstDraw);
-            Assert.Equal(RigidbodyType2D.Dynamic, Engine.LiveObjects().First(g => g.GetComponent<Maker>() != null).GetComponent<Rigidbody2D>().bodyType);
+            Maker line = Engine.LiveObjects().First(g => g.GetComponent<Maker>() != null).GetComponent<Maker>();
+            Assert.Equal(RigidbodyType2D.Dynamic, line.GetComponent<Rigidbody2D>().bodyType);
+            // Its centre on release: the mean of its points (-3,-2), (0,-2) and the release point.
+            Assert.Equal(new Vector2(-1, -2), line.centerOfMass);
             Play("contact Dog Cat");
             Drag(5);
             Assert.Equal(1, Lines());
