@@ -84,7 +84,7 @@ public class Maker : MonoBehaviour {
             colliderAngle += Mathf.PI / 2;
             float cos = Mathf.Cos(colliderAngle);
             float sin = Mathf.Sin(colliderAngle);
-            float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)(newVerticies.Count - 2));
+            float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)Mathf.Max(1, newVerticies.Count - 2));
 
             newVerticies2.Add(new Vector2(newVerticies[i].x + width / 2 * cos, newVerticies[i].y + width / 2 * sin));
             newVerticies2.Insert(0, new Vector2(newVerticies[i].x - width / 2 * cos, newVerticies[i].y - width / 2 * sin));
@@ -120,7 +120,7 @@ public class Maker : MonoBehaviour {
 
                 float cos = Mathf.Cos(colliderAngle);
                 float sin = Mathf.Sin(colliderAngle);
-                float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)(newVerticies.Count - 2));
+                float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)Mathf.Max(1, newVerticies.Count - 2));
 
                 newVerticies2.Add(new Vector2(newVerticies[i].x + width / 2 * cos,
                     newVerticies[i].y + width / 2 * sin));

@@ -14,6 +14,7 @@ public class TutorialLevel : MonoBehaviour
     public Text txt_tutorialpopup;
     public Image bg_popup;
     public CanvasGroup arrow;
+    Sequence moveSequence;
 
     public void showTutorialSingle(TutorialEmpty empty)
     {
@@ -79,9 +80,10 @@ public class TutorialLevel : MonoBehaviour
             arrow.gameObject.GetComponent<RectTransform>().anchoredPosition = posi;
             arrow.transform.localScale = direction;
 
-            // Each call starts a new looping sequence, and hidePopup only deactivates the arrow,
-            // so repeated popups add more sequences.
-            Sequence moveSequence = DOTween.Sequence();
+            // Each call replaces the looping sequence of the previous popup, so repeated popups
+            // never add more sequences.
+            moveSequence.Kill();
+            moveSequence = DOTween.Sequence();
             moveSequence.Append(arrow.DOFade(1f, .3f));
             moveSequence.Append(arrow.DOFade(0f, .3f));
             moveSequence.Append(arrow.DOFade(1f, .3f));

@@ -841,11 +841,11 @@ public class UIManager : MonoBehaviour
         objHand.SetActive(false);
         objHand.transform.position = listObjHints[idPoint].arrPoints[idArr];
         mySequence = DOTween.Sequence();
-        mySequence.PrependInterval(0.5f).OnComplete(() =>
-        {
-            objHand.SetActive(true);
-        }).Append(objHand.gameObject.transform
-            .DOMove(listObjHints[idPoint].arrPoints[idArr], 0.02f).SetEase(Ease.Linear).OnComplete(() =>
+        mySequence.PrependInterval(0.5f).Append(objHand.gameObject.transform
+            .DOMove(listObjHints[idPoint].arrPoints[idArr], 0.02f).SetEase(Ease.Linear).OnStart(() =>
+            {
+                objHand.SetActive(true);
+            }).OnComplete(() =>
             {
                 // Once the game is won or over the hand is hidden and no further step is
                 // scheduled, which ends the loop.
@@ -1267,6 +1267,7 @@ public class UIManager : MonoBehaviour
                 listObjHints.Add(drawHint);
             }
 
+            mySequence.Kill();
             DrawHint_Tutorial();
         }
         else if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
@@ -1319,6 +1320,7 @@ public class UIManager : MonoBehaviour
                 listObjHints.Add(drawHint);
             }
 
+            mySequence.Kill();
             DrawHint_Tutorial_Draw();
         }
 
@@ -2114,14 +2116,13 @@ public class UIManager : MonoBehaviour
 
 
     /// <summary>
-    /// Zero-pads current_level for analytics event names to the digit count of the highest unlocked
-    /// level, with a minimum of 4 digits. Level 7 with 42 unlocked gives "0007". Levels with more
-    /// digits than that are not cut short.
+    /// Zero-pads current_level for analytics event names to 4 digits: level 7 gives "0007" and
+    /// level 42 gives "0042". Levels with more digits than that are not cut short.
     /// </summary>
     public static string Str_level()
     {
         int numLengt =
-            UtilsGame.GetOpenLevelToMode().ToString().Length;
+            UserObject.current_level.ToString().Length;
 
         if (numLengt >= 4)
         {
