@@ -305,8 +305,9 @@ namespace DG.Tweening
             }
             for (int i = 0; i < items.Count && local >= offsets[i] && !killed; i++)
             {
+                // At the sequence's end every item is at its own end, whatever the float sums of the offsets give.
                 if (!items[i].done)
-                    items[i].MoveTo(Math.Min(local - offsets[i], items[i].Full));
+                    items[i].MoveTo(local >= duration ? items[i].Full : Math.Min(local - offsets[i], items[i].Full));
             }
         }
     }

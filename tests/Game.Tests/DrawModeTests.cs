@@ -296,6 +296,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHintDemoDrawsEachLineOfTheLevelInTurn()
+        {
+            Level(2);
+            // The hand draws the first line, then moves on to the second.
+            Play("click UIManager.Button_Hint", "wait 1");
+            Assert.Equal(2, UI.listObjHints.Count);
+            Assert.True(UI.listObjHints[1].m_lineRenderer.positionCount > 1);
+        }
+
+        [Fact]
         public void InkAndTimeBoostersSpendOneEachOncePerAttempt()
         {
             UserObject.nBooster_Incer_ink = 2;
