@@ -123,19 +123,19 @@ public class UtilsGame
     /// </summary>
     public static int GetStarALLGAME()
     {
-        int x = 0;
+        int stars = 0;
         for (int lv = 0; lv < LV_MODE_LOVE_MAX; lv++)
         {
-            x += PlayerPrefs.GetInt("LOVE_MODE_" + TYPE_MODE.TYPE_DRAW.ToString() + "_" + (lv + 1) + "_STARFORLEVEL", 0);
+            stars += PlayerPrefs.GetInt("LOVE_MODE_" + TYPE_MODE.TYPE_DRAW.ToString() + "_" + (lv + 1) + "_STARFORLEVEL", 0);
         }
 
         for (int lv = 0; lv < LV_MODE_CUT_MAX; lv++)
         {
-            x += PlayerPrefs.GetInt("LOVE_MODE_" + TYPE_MODE.TYPE_CUT.ToString() + "_" + (lv + 1) + "_STARFORLEVEL", 0);
+            stars += PlayerPrefs.GetInt("LOVE_MODE_" + TYPE_MODE.TYPE_CUT.ToString() + "_" + (lv + 1) + "_STARFORLEVEL", 0);
         }
 
 
-        return x;
+        return stars;
     }
 
     public static int GetMaxStar()
@@ -327,9 +327,9 @@ public class UtilsGame
     {
         return PlayerPrefs.GetInt("GAME_LOVEPET_BEST_" + level + "_" + Application.identifier, 0);
     }
-    public static void SetUserStarForL(int lang)
+    public static void SetUserStarForL(int star)
     {
-        PlayerPrefs.SetInt("GAME_LOVEPET_USER_STAR" + Application.identifier, lang);
+        PlayerPrefs.SetInt("GAME_LOVEPET_USER_STAR" + Application.identifier, star);
         PlayerPrefs.Save();
     }
 
