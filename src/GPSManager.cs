@@ -43,7 +43,7 @@ public class GPSManager : MonoBehaviour
                     StopCoroutine(coroutine);
                     coroutine = null;
                 }
-                coroutine = StartCoroutine(rw());
+                coroutine = StartCoroutine(SignInAfterDelay());
             }
             isOpenApp = true;
         }
@@ -52,7 +52,7 @@ public class GPSManager : MonoBehaviour
     /// <summary>
     /// Waits 6 seconds after start before signing in; the result is only logged.
     /// </summary>
-    internal static System.Collections.IEnumerator rw()
+    internal static System.Collections.IEnumerator SignInAfterDelay()
     {
         yield return new WaitForSeconds(6);
         UnityEngine.Social.localUser.Authenticate(success =>
