@@ -48,8 +48,8 @@ public class NotificationController : MonoBehaviour
             double totalSpan = (new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 9, 0, 0) - dateTime).TotalSeconds;
             GameSendNotification(idNoti_1, (int)totalSpan, nameGame, strNoti_2);
 
-            double totalSpan1 = (new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 20, 0, 0) - dateTime).TotalSeconds;
-            GameSendNotification(idNoti_2, (int)totalSpan1, nameGame, strNoti_2);
+            double totalSpanEvening = (new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 20, 0, 0) - dateTime).TotalSeconds;
+            GameSendNotification(idNoti_2, (int)totalSpanEvening, nameGame, strNoti_2);
         }
     }
 
