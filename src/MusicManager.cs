@@ -34,10 +34,10 @@ public class MusicManager : MonoBehaviour
     #endregion
     public void initMusic()
     {
-        int isMusic = this.isMusic();
-        if (isMusic > 0)
+        int music = isMusic();
+        if (music > 0)
         {
-            _MusicSource.volume = isMusic / 100f;
+            _MusicSource.volume = music / 100f;
             _MusicSource.mute = false;
         }
         else
@@ -71,14 +71,13 @@ public class MusicManager : MonoBehaviour
     public int isMusic()
     {
         // Defaults to 50, which is half volume on first launch.
-        int i_Music = PlayerPrefs.GetInt("onMusic_" + Application.identifier, 50);
-        return i_Music;
+        return PlayerPrefs.GetInt("onMusic_" + Application.identifier, 50);
     }
     public void MusicPlay()
     {
-        int isMusic = this.isMusic();
+        int music = isMusic();
 
-        if (isMusic > 0)
+        if (music > 0)
         {
             _MusicSource.Play();
             _MusicSource.mute = false;
