@@ -84,7 +84,7 @@ public class SoundManager : MonoBehaviour
             else
             {
                 audioSource.mute = false;
-                audioSource.volume = (float)sound/100;
+                audioSource.volume = sound/100;
             }
         }
     }
