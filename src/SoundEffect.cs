@@ -10,7 +10,7 @@ public class SoundEffect : MonoBehaviour
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(1, numberSound, false);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, numberSound, false);
         }
     }
 }
