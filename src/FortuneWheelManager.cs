@@ -109,8 +109,8 @@ public class FortuneWheelManager : MonoBehaviour
             lightSpin[i].sprite = spritesLight[1];
         }
         //Random Item
-        int iRand = UnityEngine.Random.Range(0, (RootManager.Instance.currentDataSkin.Count) / 2);
-        int iRand_2 = UnityEngine.Random.Range((RootManager.Instance.currentDataSkin.Count) / 2 , RootManager.Instance.currentDataSkin.Count);
+        int skinIndex1 = UnityEngine.Random.Range(0, (RootManager.Instance.currentDataSkin.Count) / 2);
+        int skinIndex2 = UnityEngine.Random.Range((RootManager.Instance.currentDataSkin.Count) / 2 , RootManager.Instance.currentDataSkin.Count);
         for (int i = 0; i < empties.Length; i++)
         {
             if (empties[i].type_spine != SpinEmpty.TYPE_SPIN.ITEM)
@@ -123,23 +123,23 @@ public class FortuneWheelManager : MonoBehaviour
                 // keeps whatever it already shows.
                 if (i == 4 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
-                    GameObject item = Instantiate(RootManager.Instance.currentDataSkin[iRand].gameObject, Vector3.zero, Quaternion.identity);
+                    GameObject item = Instantiate(RootManager.Instance.currentDataSkin[skinIndex1].gameObject, Vector3.zero, Quaternion.identity);
                     if (item != null)
                     {
                         itemSpinEmpties[0] = item.GetComponent<ItemSpinEmpty>();
                         itemSpinEmpties[0].dataItem = RootManager.Instance.GetDataItem(itemSpinEmpties[0].root_type, itemSpinEmpties[0].type_shop);
-                        initItem(item.transform, rootTrans[0], 0, RootManager.Instance.currentDataSkin[iRand].gameObject);
+                        initItem(item.transform, rootTrans[0], 0, RootManager.Instance.currentDataSkin[skinIndex1].gameObject);
                         empties[i].nameItem = itemSpinEmpties[0].dataItem.nameItem;
                         empties[i].initItemSpin();
                     }
                 }else if (i == 5 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
-                    GameObject item = Instantiate(RootManager.Instance.currentDataSkin[iRand_2].gameObject, Vector3.zero, Quaternion.identity);
+                    GameObject item = Instantiate(RootManager.Instance.currentDataSkin[skinIndex2].gameObject, Vector3.zero, Quaternion.identity);
                     if (item != null)
                     {
                         itemSpinEmpties[1] = item.GetComponent<ItemSpinEmpty>();
                         itemSpinEmpties[1].dataItem = RootManager.Instance.GetDataItem(itemSpinEmpties[1].root_type, itemSpinEmpties[1].type_shop);
-                        initItem(item.transform, rootTrans[1], 1, RootManager.Instance.currentDataSkin[iRand_2].gameObject);
+                        initItem(item.transform, rootTrans[1], 1, RootManager.Instance.currentDataSkin[skinIndex2].gameObject);
                         empties[i].nameItem = itemSpinEmpties[1].dataItem.nameItem;
                         empties[i].initItemSpin();
                     }
@@ -331,28 +331,28 @@ public class FortuneWheelManager : MonoBehaviour
             audioSource.volume = (float)(SoundManager.Instance.isSound() / 100f);
         }
             _currentLerpRotationTime = 0f;
-        float defaulRandom = 0f;
+        float landingAngle = 0f;
         int random = UnityEngine.Random.Range(0, 1000);
         // countspin is the total before this spin, so the first spin ever uses 0. Saved spins 0,
         // 3, 7, 12 and 23 land on a fixed sector, with no random roll.
         if(countspin == 0)
         {
-            defaulRandom = 210;
+            landingAngle = 210;
         }else if(countspin == 3)
         {
-            defaulRandom = 270;
+            landingAngle = 270;
         }
         else if (countspin == 7)
         {
-            defaulRandom = 150;
+            landingAngle = 150;
         }
         else if (countspin == 12)
         {
-            defaulRandom = 150;
+            landingAngle = 150;
         }
         else if (countspin == 23)
         {
-            defaulRandom = 30;
+            landingAngle = 30;
         }
         else
         {
@@ -360,31 +360,31 @@ public class FortuneWheelManager : MonoBehaviour
             // 12.8%, 150 gets 5.1%, and 270 and 30 get 0.2% each.
             if (random >= 0 && random < 700)
             {
-                defaulRandom = 90;
+                landingAngle = 90;
             }
             else if (random >= 700 && random < 702)
             {
-                defaulRandom = 270;
+                landingAngle = 270;
             }
             else if (random >= 702 && random < 800)
             {
-                defaulRandom = 330;
+                landingAngle = 330;
             }
             else if (random >= 800 && random < 802)
             {
-                defaulRandom = 30;
+                landingAngle = 30;
             }
             else if (random >= 802 && random < 930)
             {
-                defaulRandom = 210;
+                landingAngle = 210;
             }
             else if (random >= 930 && random <= 980)
             {
-                defaulRandom = 150;
+                landingAngle = 150;
             }
             else
             {
-                defaulRandom = 90;
+                landingAngle = 90;
             }
 
         }
@@ -393,10 +393,10 @@ public class FortuneWheelManager : MonoBehaviour
 
         // 30 full turns before the offset. For example, offset 90 gives _finalAngle = -(10800 +
         // 90) = -10890, which rests at -90.
-        int benginIndex = 30;
+        int fullTurns = 30;
         // The sign is negative so the remainder taken when the wheel stops matches the negative
         // cases in GiveAwardByAngle.
-        _finalAngle = -1 * (benginIndex * 360 + defaulRandom );
+        _finalAngle = -1 * (fullTurns * 360 + landingAngle );
 
         if (coroutineRun != null)
         {
@@ -526,12 +526,12 @@ public class FortuneWheelManager : MonoBehaviour
                     {
                         int itemIndex = UnityEngine.Random.Range(0, listItemSpin.Count);
 
-                        RectTransform obj = Instantiate(listItemSpin[itemIndex].gameObject, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
-                        obj.parent = rootAddItemGift;
-                        obj.localScale = new Vector3(1f, 1f, 1f);
-                        obj.localPosition = Vector3.zero;
+                        RectTransform itemTransform = Instantiate(listItemSpin[itemIndex].gameObject, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+                        itemTransform.parent = rootAddItemGift;
+                        itemTransform.localScale = new Vector3(1f, 1f, 1f);
+                        itemTransform.localPosition = Vector3.zero;
 
-                        ItemSpinEmpty empty = obj.GetComponent<ItemSpinEmpty>();
+                        ItemSpinEmpty empty = itemTransform.GetComponent<ItemSpinEmpty>();
                         empty.dataItem = RootManager.Instance.GetDataItem(empty.type_shop);
                         empty.prefabs = listItemSpin[itemIndex].gameObject;
 
@@ -579,9 +579,9 @@ public class FortuneWheelManager : MonoBehaviour
 
                 if (dailyReward != null)
                 {
-                    Vector3 vector3 = empties[3].transform.GetComponent<RectTransform>().position;
+                    Vector3 slotPosition = empties[3].transform.GetComponent<RectTransform>().position;
 
-                    RootManager.Instance.AddCoinAnimation(2, 150, vector3);
+                    RootManager.Instance.AddCoinAnimation(2, 150, slotPosition);
 
                 }
                 break;
@@ -593,9 +593,9 @@ public class FortuneWheelManager : MonoBehaviour
 
                 if (dailyReward != null)
                 {
-                    Vector3 vector3 = empties[0].transform.GetComponent<RectTransform>().position;
+                    Vector3 slotPosition = empties[0].transform.GetComponent<RectTransform>().position;
 
-                    RootManager.Instance.AddCoinAnimation(2, 100, vector3);
+                    RootManager.Instance.AddCoinAnimation(2, 100, slotPosition);
                 }
                 break;
             case -90:
@@ -604,9 +604,9 @@ public class FortuneWheelManager : MonoBehaviour
 
                 if (dailyReward != null)
                 {
-                    Vector3 vector3 = empties[2].transform.GetComponent<RectTransform>().position;
+                    Vector3 slotPosition = empties[2].transform.GetComponent<RectTransform>().position;
                     
-                    RootManager.Instance.AddCoinAnimation(2, 50, vector3);
+                    RootManager.Instance.AddCoinAnimation(2, 50, slotPosition);
                 }
                 break;
             case -270:
@@ -753,12 +753,12 @@ public class FortuneWheelManager : MonoBehaviour
         yield return new WaitForSeconds(1.2f);
 
         rootAddItemGift.gameObject.SetActive(true);
-        RectTransform obj = Instantiate(GiftPrefeabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
-        obj.parent = rootAddItemGift;
+        RectTransform giftShown = Instantiate(GiftPrefeabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        giftShown.parent = rootAddItemGift;
         // Starts at scale 0, so the OutBack tween pops it in with a slight overshoot.
-        obj.localScale = new Vector3(0f, 0f, 0);
-        obj.localPosition = new Vector3(0f, -80, 0f);
-        obj.DOScale(1, 0.5f).SetEase(Ease.OutBack);
+        giftShown.localScale = new Vector3(0f, 0f, 0);
+        giftShown.localPosition = new Vector3(0f, -80, 0f);
+        giftShown.DOScale(1, 0.5f).SetEase(Ease.OutBack);
 
         yield return new WaitForSeconds(2f);
 
@@ -831,14 +831,14 @@ public class FortuneWheelManager : MonoBehaviour
     /// Attaches the item instance to its slot and scales it by category. Types not listed are never
     /// attached to root, but they are still centred.
     /// </summary>
-    private void initItem(Transform rectTransform, RectTransform root, int index, GameObject game)
+    private void initItem(Transform rectTransform, RectTransform root, int index, GameObject prefab)
     {
         if (rectTransform != null)
         {
             ItemSpinEmpty empty = rectTransform.GetComponent<ItemSpinEmpty>();
             empty.dataItem = RootManager.Instance.GetDataItem(empty.type_shop);
             itemSpinEmpties[index] = empty;
-            itemSpinEmpties[index].prefabs = game;
+            itemSpinEmpties[index].prefabs = prefab;
             switch (empty.type_shop)
             {
                 case UserObject.SHOP_VALUE.BALL_00:
