@@ -328,7 +328,7 @@ public class FortuneWheelManager : MonoBehaviour
         if (SoundManager.Instance != null)
         {
             audioSource.Play();
-            audioSource.volume = (float)(SoundManager.Instance.isSound() / 100f);
+            audioSource.volume = SoundManager.Instance.isSound() / 100f;
         }
             _currentLerpRotationTime = 0f;
         float landingAngle = 0f;
