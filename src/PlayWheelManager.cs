@@ -108,12 +108,12 @@ public class PlayWheelManager : MonoBehaviour
                 }
                 else if (i == 5 && RootManager.Instance.currentDataSkin.Count > 0)
                 {
-                    GameObject skin1 = UnityEngine.Object.Instantiate(RootManager.Instance.currentDataSkin[skinIndex2].gameObject, Vector3.zero, Quaternion.identity);
-                    if (skin1 != null)
+                    GameObject skin2 = UnityEngine.Object.Instantiate(RootManager.Instance.currentDataSkin[skinIndex2].gameObject, Vector3.zero, Quaternion.identity);
+                    if (skin2 != null)
                     {
-                        itemSpinEmpties[1] = skin1.GetComponent<ItemSpinEmpty>();
+                        itemSpinEmpties[1] = skin2.GetComponent<ItemSpinEmpty>();
                         itemSpinEmpties[1].dataItem = RootManager.Instance.GetDataItem(itemSpinEmpties[1].root_type, itemSpinEmpties[1].type_shop);
-                        initItem(skin1.transform, rootTrans[1], 1, RootManager.Instance.currentDataSkin[skinIndex2].gameObject);
+                        initItem(skin2.transform, rootTrans[1], 1, RootManager.Instance.currentDataSkin[skinIndex2].gameObject);
                         empties[i].nameItem = itemSpinEmpties[1].dataItem.nameItem;
                         empties[i].initItemSpin();
                     }
@@ -219,8 +219,8 @@ public class PlayWheelManager : MonoBehaviour
         else { angle = 90f; }
         // Thirty full turns before the landing angle. The negative sign turns the wheel clockwise
         // and makes the stop angle match the negative cases in GiveAwardByAngle.
-        var rotate = 30;
-        _finalAngle = -(rotate * 360 + angle);
+        var fullTurns = 30;
+        _finalAngle = -(fullTurns * 360 + angle);
         if (coroutineRun != null)
         {
             StopCoroutine(coroutineRun);
@@ -437,7 +437,7 @@ public class PlayWheelManager : MonoBehaviour
     /// Reparents a spawned skin under its slot root, scales it by kind and centres it. Kinds not
     /// listed keep their parent and scale.
     /// </summary>
-    private void initItem(Transform rectTransform, RectTransform root, int index, GameObject game)
+    private void initItem(Transform rectTransform, RectTransform root, int index, GameObject prefab)
     {
         if (rectTransform != null)
         {
@@ -445,7 +445,7 @@ public class PlayWheelManager : MonoBehaviour
             // This overwrites the dataItem set by the two-argument GetDataItem in showSpin.
             child.dataItem = RootManager.Instance.GetDataItem(child.type_shop);
             itemSpinEmpties[index] = child;
-            itemSpinEmpties[index].prefabs = game;
+            itemSpinEmpties[index].prefabs = prefab;
 
             switch (child.type_shop)
             {
