@@ -770,8 +770,7 @@ public class PlayWheelManager : MonoBehaviour
     {
         // The count is keyed per application identifier and defaults to 0, so a fresh install gets
         // the scripted first spins.
-        int countSpin = PlayerPrefs.GetInt("SPIN_NUNU_" + Application.identifier, 0);
-        return countSpin;
+        return PlayerPrefs.GetInt("SPIN_NUNU_" + Application.identifier, 0);
     }
 
     void SetCountSpin(int count)
