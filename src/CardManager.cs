@@ -43,7 +43,7 @@ public class CardManager : MonoBehaviour
 
 	public DialogManager dialogManager;
 
-	private bool isClickedCard;
+	private bool canPick;
 
 	public void showCard(Action action){
 		foreach (var item in cardEmpties)
@@ -125,14 +125,14 @@ public class CardManager : MonoBehaviour
 
 		// Picks are accepted only after the spread. The flag also blocks a second pick until the
 		// reveal coroutine clears it again.
-		isClickedCard = true;
+		canPick = true;
 		yield return 0;
 	}
 
 	public void ClickedCard(CardEmpty empty){
-		if(numClick>0 && isClickedCard)
+		if(numClick>0 && canPick)
 		{
-			isClickedCard = false;
+			canPick = false;
 			numClick --;
 			// Turning the effect object off and on restarts the particle system when the same
 			// effect is reused for a later pick.
@@ -249,19 +249,19 @@ public class CardManager : MonoBehaviour
 
 		yield return new WaitForSeconds(1f);
 
-		Sequence seq3 = DOTween.Sequence();
-		seq3.Append(empty.imgCard.transform.DOScale(1.2f, 0.15f));
-		seq3.Append(empty.imgCard.transform.DOScale(1, 0.15f));
-		seq3.Append(empty.imgCard.transform.DOScale(1.1f, 0.15f));
-		seq3.Append(empty.imgCard.transform.DOScale(1, 0.15f));
-		seq3.Append(empty.imgCard.transform.DOScale(0, 0.3f)).OnComplete(()=> {
+		Sequence pulse = DOTween.Sequence();
+		pulse.Append(empty.imgCard.transform.DOScale(1.2f, 0.15f));
+		pulse.Append(empty.imgCard.transform.DOScale(1, 0.15f));
+		pulse.Append(empty.imgCard.transform.DOScale(1.1f, 0.15f));
+		pulse.Append(empty.imgCard.transform.DOScale(1, 0.15f));
+		pulse.Append(empty.imgCard.transform.DOScale(0, 0.3f)).OnComplete(()=> {
 				RootManager.Instance.AddCoinAnimation(0, value, empty.imgCard.transform.position);
 				empty.gameObject.SetActive(false);
 		});
-		seq3.SetLoops(1);
-		seq3.SetAutoKill(true);
-		seq3.Play();
-		isClickedCard = true;
+		pulse.SetLoops(1);
+		pulse.SetAutoKill(true);
+		pulse.Play();
+		canPick = true;
 		yield return new WaitForSeconds(1.5f);
 		// Only the last pick finishes the screen. onComplete is cleared so the dialog closes just
 		// once.
