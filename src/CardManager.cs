@@ -52,7 +52,7 @@ public class CardManager : MonoBehaviour
 			item.gameObject.transform.localScale = Vector3.one;
 			item.initReset(spCloseCard);
 		}
-		// Two picks per showing. When showCard counts numClick down to zero, it runs onComplete
+		// Two picks per showing. Each pick counts numClick down; at zero the reveal runs onComplete
 		// once and closes the dialog.
 		numClick = 2;
 		onComplete = action;
