@@ -119,8 +119,8 @@ public class DailyReward : MonoBehaviour {
         UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
-        int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
-        UtilsGame.setValueMission(UtilsGame.id_collect_mission, data + coin);
+        int valueMission = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
+        UtilsGame.setValueMission(UtilsGame.id_collect_mission, valueMission + coin);
     }
     /// <summary>
     /// Same as the plain coin reward, but also stores an action that Close runs once; effect must
@@ -148,8 +148,8 @@ public class DailyReward : MonoBehaviour {
         UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
-        int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
-        UtilsGame.setValueMission(UtilsGame.id_collect_mission, data + coin);
+        int valueMission = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
+        UtilsGame.setValueMission(UtilsGame.id_collect_mission, valueMission + coin);
         // Replaces any action stored earlier that Close has not yet run.
         onCompleted = action;
     }
@@ -178,12 +178,12 @@ public class DailyReward : MonoBehaviour {
         root_item.SetActive(true);
         txt_Content.gameObject.SetActive(false);
 
-        RectTransform obj = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        RectTransform icon = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
         // Parented after creation, so the 1 scale and zero position below are set again in the
         // avatar's local space.
-        obj.transform.parent = avatar;
-        obj.localScale = new Vector3(1f, 1f, 1f);
-        obj.localPosition = Vector3.zero;
+        icon.transform.parent = avatar;
+        icon.localScale = new Vector3(1f, 1f, 1f);
+        icon.localPosition = Vector3.zero;
         txt_name.text = item.dataItem.nameItem.ToUpper();
         txt_content_item.text = "Congratulation! You have received item [" +item.dataItem.nameItem.ToUpper() + "]";
     }
@@ -202,10 +202,10 @@ public class DailyReward : MonoBehaviour {
         root_item.SetActive(true);
         txt_Content.gameObject.SetActive(false);
 
-        RectTransform obj = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
-        obj.transform.parent = avatar;
-        obj.localScale = new Vector3(1f, 1f, 1f);
-        obj.localPosition = Vector3.zero;
+        RectTransform icon = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        icon.transform.parent = avatar;
+        icon.localScale = new Vector3(1f, 1f, 1f);
+        icon.localPosition = Vector3.zero;
         txt_name.text = item.dataItem.nameItem.ToUpper();
         txt_content_item.text = "Congratulation! You have received item [" + item.dataItem.nameItem.ToUpper() + "]";
         onCompleted = action;

@@ -92,8 +92,8 @@ public class WinnerManager : MonoBehaviour
         UtilsGame.setValueMission(UtilsGame.id_level_mission_count, valueMission +1);
         if (star == 3)
         {
-            int valueMission2 = UtilsGame.getValueMission(UtilsGame.id_level_star_mision_count);
-            UtilsGame.setValueMission(UtilsGame.id_level_star_mision_count, valueMission2 + 1);
+            int valueStarMission = UtilsGame.getValueMission(UtilsGame.id_level_star_mision_count);
+            UtilsGame.setValueMission(UtilsGame.id_level_star_mision_count, valueStarMission + 1);
         }
         if (HannelObject != null)
         {
