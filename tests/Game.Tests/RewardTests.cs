@@ -73,7 +73,7 @@ namespace Game.Tests
             return Named(names[0]).transform.Cast<Transform>().First(t => t.name == names[1]).GetComponent<Text>().text;
         }
 
-        // ---- job 10: the fortune wheel ----
+        // ---- the fortune wheel ----
 
         [Fact]
         public void FreeSpinLandsOnTheFirstFixedSectorPaysAndStartsTheCountdown()
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(1, UtilsGame.GetSpinFree());
         }
 
-        // ---- job 11: the free-spin timer ----
+        // ---- the free-spin timer ----
 
         [Fact]
         public void CountdownGoesOnFromWhatWasLeftLessTheTimeAwayAndAddsAFreeSpin()
@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.Equal("3", Find<UIHomeManager>().txt_noti_spin.text);
         }
 
-        // ---- job 12: the daily reward ----
+        // ---- the daily reward ----
 
         [Fact]
         public void NextDayClaimPaysTheNextCellAndSavesTheOneAfter()
@@ -250,7 +250,7 @@ namespace Game.Tests
             Assert.False(Find<UIHomeManager>().bonusDialog.activeSelf);
         }
 
-        // ---- job 13: missions ----
+        // ---- missions ----
 
         [Fact]
         public void ReachedTierPaysItsCoinsAndCountsThemAsCollected()
@@ -313,7 +313,7 @@ namespace Game.Tests
             Assert.Equal("0/15", Text("Mission_4/txt_value"));
         }
 
-        // ---- job 14: the win bonus ----
+        // ---- the win bonus ----
 
         /// <summary>Wins the first draw level, whose panel pays 90 coins for three new stars, and offers the bonus of that slot.</summary>
         void Win(int slot, int roll = 0, bool video = false, params string[] then)
@@ -398,7 +398,7 @@ namespace Game.Tests
             AssertCoins(won);
         }
 
-        // ---- job 15: the coins ----
+        // ---- the coins ----
 
         [Fact]
         public void PaymentChangesTheCoinsOnceAndEveryLabelEndsOnTheSavedTotal()
