@@ -244,7 +244,7 @@ public class CardManager : MonoBehaviour
 	IEnumerator showCard(CardEmpty empty, int value){
 		if (SoundManager.Instance != null)
 		{
-			SoundManager.Instance.PlaySound(1,2, false);
+			SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.REWARD_COIN, false);
 		}
 
 		yield return new WaitForSeconds(1f);

@@ -118,7 +118,7 @@ public class DailyManager : MonoBehaviour
 
         if(SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 0, false);
+            SoundManager.Instance.PlaySound(0, SoundManager.CLICK, false);
         }    
 
         if(daily != null)

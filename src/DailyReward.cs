@@ -106,7 +106,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (root_item != null)
         {
@@ -130,7 +130,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (isEffect)
         {
@@ -157,7 +157,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (root_item != null)
         {
@@ -171,7 +171,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         // root_item is used without a null check here, unlike the coin and message setters, so
         // item rewards require it.
@@ -192,7 +192,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (isEffect)
         {

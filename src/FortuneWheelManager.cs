@@ -251,7 +251,7 @@ public class FortuneWheelManager : MonoBehaviour
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 0);
+            SoundManager.Instance.PlaySound(0, SoundManager.CLICK);
         }
         if (AdsManager.InstanceAds != null)
         {
@@ -268,7 +268,7 @@ public class FortuneWheelManager : MonoBehaviour
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 0);
+            SoundManager.Instance.PlaySound(0, SoundManager.CLICK);
         }
         // A coin spin costs 100. With fewer coins the wheel does not turn and the shop opens
         // instead.
@@ -706,7 +706,7 @@ public class FortuneWheelManager : MonoBehaviour
 
         if(SoundManager.Instance != null)
         {
-            SoundManager.Instance.StopSound(1);
+            SoundManager.Instance.StopSound(SoundManager.TYPE_SOUND.EFFECT);
         }
  
         while (type_Wheel == TYPE_WHEEL.NODE || type_Wheel == TYPE_WHEEL.BEGIN)
@@ -788,7 +788,7 @@ public class FortuneWheelManager : MonoBehaviour
 
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(1, 2);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.REWARD_COIN);
         }
 
         Gift.SetActive(true);
@@ -803,7 +803,7 @@ public class FortuneWheelManager : MonoBehaviour
         partical.SetActive(true);
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(1, 2);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.REWARD_COIN);
         }
 
         yield return new WaitForSeconds(3f);

@@ -260,7 +260,7 @@ public class HannelManager : MonoBehaviour
 				
 				if (SoundManager.Instance != null)
 				{
-					SoundManager.Instance.PlaySound(1,2, false);
+					SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.REWARD_COIN, false);
 				}
 
 				Gift.SetActive(true);
@@ -277,7 +277,7 @@ public class HannelManager : MonoBehaviour
 
 				if (SoundManager.Instance != null)
 				{
-					SoundManager.Instance.PlaySound(1,2, false);
+					SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.REWARD_COIN, false);
 				}
 				
 				yield return new WaitForSeconds(2f);

@@ -415,7 +415,7 @@ public class PlayWheelManager : MonoBehaviour
         type_Wheel = TYPE_WHEEL.NODE;
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.StopSound(1);
+            SoundManager.Instance.StopSound(SoundManager.TYPE_SOUND.EFFECT);
         }
 
         while (type_Wheel == TYPE_WHEEL.NODE || type_Wheel == TYPE_WHEEL.BEGIN)
