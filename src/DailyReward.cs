@@ -106,7 +106,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (root_item != null)
         {
@@ -119,8 +119,8 @@ public class DailyReward : MonoBehaviour {
         UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
-        int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
-        UtilsGame.setValueMission(UtilsGame.id_collect_mission, data + coin);
+        int valueMission = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
+        UtilsGame.setValueMission(UtilsGame.id_collect_mission, valueMission + coin);
     }
     /// <summary>
     /// Same as the plain coin reward, but also stores an action that Close runs once; effect must
@@ -130,7 +130,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (isEffect)
         {
@@ -148,8 +148,8 @@ public class DailyReward : MonoBehaviour {
         UtilsGame.SetUserCoin();
         RootManager.Instance.setCoinUser();
 
-        int data = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
-        UtilsGame.setValueMission(UtilsGame.id_collect_mission, data + coin);
+        int valueMission = UtilsGame.getValueMission(UtilsGame.id_collect_mission);
+        UtilsGame.setValueMission(UtilsGame.id_collect_mission, valueMission + coin);
         // Replaces any action stored earlier that Close has not yet run.
         onCompleted = action;
     }
@@ -157,7 +157,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (root_item != null)
         {
@@ -171,19 +171,19 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         // root_item is used without a null check here, unlike the coin and message setters, so
         // item rewards require it.
         root_item.SetActive(true);
         txt_Content.gameObject.SetActive(false);
 
-        RectTransform obj = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        RectTransform icon = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
         // Parented after creation, so the 1 scale and zero position below are set again in the
         // avatar's local space.
-        obj.transform.parent = avatar;
-        obj.localScale = new Vector3(1f, 1f, 1f);
-        obj.localPosition = Vector3.zero;
+        icon.transform.parent = avatar;
+        icon.localScale = new Vector3(1f, 1f, 1f);
+        icon.localPosition = Vector3.zero;
         txt_name.text = item.dataItem.nameItem.ToUpper();
         txt_content_item.text = "Congratulation! You have received item [" +item.dataItem.nameItem.ToUpper() + "]";
     }
@@ -192,7 +192,7 @@ public class DailyReward : MonoBehaviour {
     {
         if (SoundManager.Instance != null)
         {
-            SoundManager.Instance.PlaySound(0, 2);
+            SoundManager.Instance.PlaySound(0, SoundManager.REWARD_COIN);
         }
         if (isEffect)
         {
@@ -202,10 +202,10 @@ public class DailyReward : MonoBehaviour {
         root_item.SetActive(true);
         txt_Content.gameObject.SetActive(false);
 
-        RectTransform obj = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
-        obj.transform.parent = avatar;
-        obj.localScale = new Vector3(1f, 1f, 1f);
-        obj.localPosition = Vector3.zero;
+        RectTransform icon = Instantiate(item.prefabs, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        icon.transform.parent = avatar;
+        icon.localScale = new Vector3(1f, 1f, 1f);
+        icon.localPosition = Vector3.zero;
         txt_name.text = item.dataItem.nameItem.ToUpper();
         txt_content_item.text = "Congratulation! You have received item [" + item.dataItem.nameItem.ToUpper() + "]";
         onCompleted = action;
