@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Drives the in-game HUD for both ink and cut levels. It runs the counters, the booster and hint
 /// buttons, the animated hand that traces hints, the win and lose panels, star and coin rewards,
-/// and scene changes. Most methods branch on UtilsGame.type_mode, and a mode other than TYPE_INK or
+/// and scene changes. Most methods branch on UtilsGame.type_mode, and a mode other than TYPE_DRAW or
 /// TYPE_CUT falls through and does nothing.
 /// </summary>
 public class UIManager : MonoBehaviour
