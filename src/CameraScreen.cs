@@ -63,7 +63,7 @@ public class CameraScreen : MonoBehaviour
     void EnableCamera()
     {
         // take device sreen heigh width ratio
-        float screenRatio = Mathf.Round(((float)Screen.height / (float)Screen.width) * 100) / 100;
+        float screenRatio = Mathf.Round(((float)Screen.height / Screen.width) * 100) / 100;
         // Scales half the view width by 0.67 over the ratio; at a ratio of 0.67 it equals half the
         // width.
         tileCam = posChangeBg * (0.67f / screenRatio);

@@ -38,7 +38,7 @@ public class LoseManager : MonoBehaviour
         {
             // Each fixed step removes 0.02, so a timeCountDown of 5 drains the bar in 250 steps.
             time -= 0.02f;
-            imgScale.fillAmount = (float)(time) / timeCountDown;
+            imgScale.fillAmount = time / timeCountDown;
             yield return new WaitForFixedUpdate();
             txtTimeCountDown.text = time > 0 ? Mathf.Round(time) + "" : 0 + "";
         }

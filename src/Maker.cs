@@ -147,7 +147,7 @@ public class Maker : MonoBehaviour {
             {
                 m_rigidbody2D.mass = massScale;
             }
-            centerOfMass /= (float)centerOfMassCount;
+            centerOfMass /= centerOfMassCount;
 
             if (newVerticies.Count > 2 && lineRenderer.startWidth != 0)
             {
