@@ -60,7 +60,6 @@ public class DrawHint : MonoBehaviour
             // With a single point the start and end markers sit at the same spot.
             endLine.transform.position = arrPoints[arrPoints.Length - 1];
         }
-        _ = UtilsGame.type_mode;
     }
     IEnumerator Delay_Draw() 
     {
