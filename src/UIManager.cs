@@ -591,7 +591,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void SetInk_Current(float inkCur)
     {
-        float inkbony = 0;
+        float boosterInk = 0;
         if (boolIncreaseInk == true) //co bonus
         {
             // The booster still covers the usage, so only the reserve bar moves. With a 20-unit
@@ -608,11 +608,11 @@ public class UIManager : MonoBehaviour
                 // The usage has passed the reserve, so the main bar takes the overflow. With a
                 // reserve of 20, inkCur 50 and maxValue 200, the bar becomes 200 - (50 - 20) =
                 // 170, shown as "85%".
-                inkbony = slider_ink_Booster.maxValue;
+                boosterInk = slider_ink_Booster.maxValue;
                 slider_ink_Booster.value = 0;
                 txtPercent_ink_Booster.text = "0%";
 
-                slider_Ink.value = slider_Ink.maxValue - (inkCur - inkbony);
+                slider_Ink.value = slider_Ink.maxValue - (inkCur - boosterInk);
                 // The percent is rounded to a whole number. The main bar is only updated here once
                 // the reserve is exhausted.
                 txtInk.text = "" + Mathf.Round((slider_Ink.value * percentInkCur) / slider_Ink.maxValue) + "%";
@@ -665,7 +665,7 @@ public class UIManager : MonoBehaviour
                     }
 
                     DrawHint drawHint = ObjHint.GetComponent<DrawHint>();
-                    int num = 0;
+                    int midIndex = 0;
                     TextHintInfor textHintInfor = new TextHintInfor();
 
                     if (drawHint != null)
@@ -675,12 +675,12 @@ public class UIManager : MonoBehaviour
                             // The number label is placed at the middle point of the line. Integer
                             // division applies first, so 7 points give index 3 and 8 points give
                             // index 4. Lines with 1 or 2 points use point 0.
-                            num = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
+                            midIndex = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
                         }
 
                         // The label text is the 1-based line number, so the first line is labelled
                         // 1.
-                        textHintInfor = new TextHintInfor(drawHint.arrPoints[num], (i + 1));
+                        textHintInfor = new TextHintInfor(drawHint.arrPoints[midIndex], (i + 1));
                     }
 
 
@@ -729,16 +729,16 @@ public class UIManager : MonoBehaviour
                     if (ObjHint != null)
                     {
                         DrawHint drawHint = ObjHint.GetComponent<DrawHint>();
-                        int num = 0;
+                        int midIndex = 0;
                         TextHintInfor textHintInfor = new TextHintInfor();
 
                         if (drawHint != null)
                         {
                             if (drawHint.arrPoints.Length > 2)
                             {
-                                num = (int)Mathf.Round(drawHint.arrPoints.Length / 2);
+                                midIndex = (int)Mathf.Round(drawHint.arrPoints.Length / 2);
                             }
-                            textHintInfor = new TextHintInfor(drawHint.arrPoints[num], (i + 1));
+                            textHintInfor = new TextHintInfor(drawHint.arrPoints[midIndex], (i + 1));
                         }
 
                         if (GameManager.instance.m_NumberHint_Pool != null)
@@ -1001,7 +1001,7 @@ public class UIManager : MonoBehaviour
 
             // The reserve is percentInk percent of the current bar max. With 10 percent and a max
             // of 200, the reserve is 20 ink units and starts at "100%".
-            float ink_cur = (percentInk / 100) * slider_Ink.maxValue;
+            float boosterInk = (percentInk / 100) * slider_Ink.maxValue;
 
             // Called with 0 so that GameManager refreshes its ink state as the booster takes
             // effect.
@@ -1009,8 +1009,8 @@ public class UIManager : MonoBehaviour
             btnIncreaseInk.interactable = false;
 
             obj_SliderBoosterInk.SetActive(true);
-            slider_ink_Booster.maxValue = ink_cur;
-            slider_ink_Booster.value = ink_cur;
+            slider_ink_Booster.maxValue = boosterInk;
+            slider_ink_Booster.value = boosterInk;
             txtPercent_ink_Booster.text = "100%";
         }
     }
@@ -1243,17 +1243,17 @@ public class UIManager : MonoBehaviour
                 }
 
                 DrawHint drawHint = ObjHint.GetComponent<DrawHint>();
-                int num = 0;
+                int midIndex = 0;
                 TextHintInfor textHintInfor = new TextHintInfor();
 
                 if (drawHint != null)
                 {
                     if (drawHint.arrPoints.Length > 2)
                     {
-                        num = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
+                        midIndex = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
                     }
 
-                    textHintInfor = new TextHintInfor(drawHint.arrPoints[num], (i + 1));
+                    textHintInfor = new TextHintInfor(drawHint.arrPoints[midIndex], (i + 1));
                 }
 
 
@@ -1296,17 +1296,17 @@ public class UIManager : MonoBehaviour
                 }
 
                 DrawHint drawHint = ObjHint.GetComponent<DrawHint>();
-                int num = 0;
+                int midIndex = 0;
                 TextHintInfor textHintInfor = new TextHintInfor();
 
                 if (drawHint != null)
                 {
                     if (drawHint.arrPoints.Length > 2)
                     {
-                        num = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
+                        midIndex = (int) Mathf.Round(drawHint.arrPoints.Length / 2);
                     }
 
-                    textHintInfor = new TextHintInfor(drawHint.arrPoints[num], (i + 1));
+                    textHintInfor = new TextHintInfor(drawHint.arrPoints[midIndex], (i + 1));
                 }
 
 
@@ -1862,9 +1862,9 @@ public class UIManager : MonoBehaviour
             // Coins reward only stars beyond the saved best, at 30 per extra star. With 3 stars
             // and a best of 1, that is (3 - 1) × 30 = 60, and with a CoinBonus of 25 the bonus is
             // round(25 × 60 / 100) = 15. Repeating at or below the best gives 0 or less.
-            int numStarupdate = (numStar - UtilsGame.GetStarForLevel(GameManager.instance.levelCreate_Controller.levelInfor.levelNumber)) * 30;
-            int coinAddBonus = (int)Mathf.Round((CoinBonus() * numStarupdate) / 100f);
-            winner.initCoinWinner(GameManager.instance.levelCreate_Controller.levelInfor.levelNumber, -1, numStar, numStarupdate, coinAddBonus);
+            int numCoin_Star = (numStar - UtilsGame.GetStarForLevel(GameManager.instance.levelCreate_Controller.levelInfor.levelNumber)) * 30;
+            int coinAddBonus = (int)Mathf.Round((CoinBonus() * numCoin_Star) / 100f);
+            winner.initCoinWinner(GameManager.instance.levelCreate_Controller.levelInfor.levelNumber, -1, numStar, numCoin_Star, coinAddBonus);
 
             Set_CanvasGroup_Lose_DisActive();
 
@@ -1929,9 +1929,9 @@ public class UIManager : MonoBehaviour
 
             // Same reward rule as ink levels. With 3 stars, a best of 2 and a CoinBonus of 20 this
             // gives 30 coins and round(0.2 × 30) = 6 bonus.
-            int numCoin_Bonus =
+            int numStarGained =
                 numStarWin - UtilsGame.GetStarForLevel(GameManager.instance.level_Cut.level_Cut_Infor.levelNumber);
-            int numCoin_Star = numCoin_Bonus * 30;
+            int numCoin_Star = numStarGained * 30;
             int coinAddBonus = (int) Mathf.Round((CoinBonus() / 100f) * numCoin_Star);
 
             int numCut = GameManager.instance.numCut_Cur;
@@ -2121,18 +2121,18 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public static string Str_level()
     {
-        int numLengt =
+        int numDigits =
             UserObject.current_level.ToString().Length;
 
-        if (numLengt >= 4)
+        if (numDigits >= 4)
         {
             return "" + UserObject.current_level;
         }
-        else if (numLengt >= 3)
+        else if (numDigits >= 3)
         {
             return "0" + UserObject.current_level;
         }
-        else if (numLengt >= 2)
+        else if (numDigits >= 2)
         {
             return "00" + UserObject.current_level;
         }
