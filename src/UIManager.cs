@@ -760,11 +760,11 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// idPoint indexes the hint line the hand is on and idArr indexes the point within that line.
+    /// lineIndex is the hint line the hand is on and pointIndex the point within that line.
     /// Both are reset at the start of every tracing pass.
     /// </summary>
-    private int idPoint;
-    private int idArr;
+    private int lineIndex;
+    private int pointIndex;
 
     /// <summary>
     /// Cut-mode demo. It hides every hint line and then reveals them one at a time as the hand
@@ -772,7 +772,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private void DrawHint_Tutorial()
     {
-        idPoint = 0;
+        lineIndex = 0;
         if (GameManager.instance.handTutorial == null)
         {
             return;
@@ -791,8 +791,8 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private void DrawHint_Tutorial_Draw()
     {
-        idPoint = 0;
-        idArr = 0;
+        lineIndex = 0;
+        pointIndex = 0;
         if (GameManager.instance.handTutorial == null)
         {
             return;
@@ -812,8 +812,8 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private void DrawHint_Tutorial_Draw_Loop()
     {
-        idPoint = 0;
-        idArr = 0;
+        lineIndex = 0;
+        pointIndex = 0;
         if (GameManager.instance.handTutorial == null)
         {
             return;
@@ -837,12 +837,12 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void Hint_Tutorial_Draw_Loop(GameObject objHand)
     {
-        listObjHints[idPoint].gameObject.SetActive(true);
+        listObjHints[lineIndex].gameObject.SetActive(true);
         objHand.SetActive(false);
-        objHand.transform.position = listObjHints[idPoint].arrPoints[idArr];
+        objHand.transform.position = listObjHints[lineIndex].arrPoints[pointIndex];
         mySequence = DOTween.Sequence();
         mySequence.PrependInterval(0.5f).Append(objHand.gameObject.transform
-            .DOMove(listObjHints[idPoint].arrPoints[idArr], 0.02f).SetEase(Ease.Linear).OnStart(() =>
+            .DOMove(listObjHints[lineIndex].arrPoints[pointIndex], 0.02f).SetEase(Ease.Linear).OnStart(() =>
             {
                 objHand.SetActive(true);
             }).OnComplete(() =>
@@ -857,17 +857,17 @@ public class UIManager : MonoBehaviour
                 {
                     // Each step extends the drawn line by one point. After the last point of the
                     // last line, the next pass is restarted.
-                    idArr++;
-                    if (idArr < listObjHints[idPoint].arrPoints.Length)
+                    pointIndex++;
+                    if (pointIndex < listObjHints[lineIndex].arrPoints.Length)
                     {
-                        listObjHints[idPoint].UpdateLine(listObjHints[idPoint].arrPoints[idArr]);
+                        listObjHints[lineIndex].UpdateLine(listObjHints[lineIndex].arrPoints[pointIndex]);
                         Hint_Tutorial_Draw(objHand);
                     }
                     else
                     {
-                        idPoint++;
-                        idArr = 0;
-                        if (idPoint < listObjHints.Count)
+                        lineIndex++;
+                        pointIndex = 0;
+                        if (lineIndex < listObjHints.Count)
                         {
                             Hint_Tutorial_Draw_Loop(objHand);
                         }
@@ -887,14 +887,14 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void Hint_Tutorial_Draw(GameObject objHand)
     {
-        listObjHints[idPoint].gameObject.SetActive(true);
+        listObjHints[lineIndex].gameObject.SetActive(true);
         // The hand is placed on the target point before the tween starts, so each step snaps to
         // the point rather than gliding to it.
-        objHand.transform.position = listObjHints[idPoint].arrPoints[idArr];
+        objHand.transform.position = listObjHints[lineIndex].arrPoints[pointIndex];
         objHand.SetActive(true);
         mySequence = DOTween.Sequence();
         mySequence.Append(objHand.gameObject.transform
-            .DOMove(listObjHints[idPoint].arrPoints[idArr], 0.02f).SetEase(Ease.Linear).OnComplete(() =>
+            .DOMove(listObjHints[lineIndex].arrPoints[pointIndex], 0.02f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 if (GameManager.instance.stateGame == StateGame.Win || GameManager.instance.stateGame == StateGame.GameOver)
                 {
@@ -902,17 +902,17 @@ public class UIManager : MonoBehaviour
                 }
                 else
                 {
-                    idArr++;
-                    if (idArr < listObjHints[idPoint].arrPoints.Length)
+                    pointIndex++;
+                    if (pointIndex < listObjHints[lineIndex].arrPoints.Length)
                     {
-                        listObjHints[idPoint].UpdateLine(listObjHints[idPoint].arrPoints[idArr]);
+                        listObjHints[lineIndex].UpdateLine(listObjHints[lineIndex].arrPoints[pointIndex]);
                         Hint_Tutorial_Draw(objHand);
                     }
                     else
                     {
-                        idPoint++;
-                        idArr = 0;
-                        if (idPoint < listObjHints.Count)
+                        lineIndex++;
+                        pointIndex = 0;
+                        if (lineIndex < listObjHints.Count)
                         {
                             Hint_Tutorial_Draw_Loop(objHand);
                         }
@@ -932,14 +932,14 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void Hint_Tutorial(GameObject objHand)
     {
-        listObjHints[idPoint].gameObject.SetActive(true);
+        listObjHints[lineIndex].gameObject.SetActive(true);
         objHand.SetActive(false);
-        objHand.transform.position = listObjHints[idPoint].arrPoints[0];
+        objHand.transform.position = listObjHints[lineIndex].arrPoints[0];
         objHand.SetActive(true);
-        int index = listObjHints[idPoint].arrPoints.Length - 1;
+        int index = listObjHints[lineIndex].arrPoints.Length - 1;
         mySequence = DOTween.Sequence();
         mySequence.Append(objHand.gameObject.transform
-            .DOMove(listObjHints[idPoint].arrPoints[index], 1).SetEase(Ease.Linear).OnComplete(() =>
+            .DOMove(listObjHints[lineIndex].arrPoints[index], 1).SetEase(Ease.Linear).OnComplete(() =>
             {
                 if (GameManager.instance.stateGame == StateGame.Win || GameManager.instance.stateGame == StateGame.GameOver)
                 {
@@ -947,8 +947,8 @@ public class UIManager : MonoBehaviour
                 }
                 else
                 {
-                    idPoint++;
-                    if (idPoint < listObjHints.Count)
+                    lineIndex++;
+                    if (lineIndex < listObjHints.Count)
                     {
                         Hint_Tutorial(objHand);
                     }
