@@ -420,7 +420,7 @@ public class GameManager : MonoBehaviour
             event_OnStart?.Invoke();
 
             TimeSpan timeSpan = DateTime.Now - dateTime_Start;
-            double value = timeSpan.TotalSeconds;
+            double seconds = timeSpan.TotalSeconds;
             
             if(UtilsGame.GetOpenLevelToMode_FirstPlay() == 0)
             {
@@ -428,15 +428,15 @@ public class GameManager : MonoBehaviour
                 if (HandleFireBase.THIS != null)
                 {
                     string eventname = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_TIME_FIRST_PLAY_LESS_THAN_10";
-                    if (value > 30)
+                    if (seconds > 30)
                     {
                         eventname = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_TIME_FIRST_PLAY_GREATER_THAN_30";
                     }
-                    else if (value > 20)
+                    else if (seconds > 20)
                     {
                         eventname = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_TIME_FIRST_PLAY_LESS_THAN_30";
                     }
-                    else if (value > 10)
+                    else if (seconds > 10)
                     {
                         eventname = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_TIME_FIRST_PLAY_LESS_THAN_20";
                     }
@@ -444,7 +444,7 @@ public class GameManager : MonoBehaviour
                     {
                         eventname = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_TIME_FIRST_PLAY_LESS_THAN_10";
                     }
-                    HandleFireBase.THIS.LogEventWithFloat(eventname, value + "", 1);
+                    HandleFireBase.THIS.LogEventWithFloat(eventname, seconds + "", 1);
                 }
                
             }
@@ -555,11 +555,11 @@ public class GameManager : MonoBehaviour
                 spriteSlicer2DController.ResetGame();
             }
 
-            int lengh = listLineCut.Count;
-            if (lengh > 0)
+            int lineCount = listLineCut.Count;
+            if (lineCount > 0)
             {
                 // Every tracked cut line goes back to the pool, and the list is emptied.
-                for (int i = 0; i < lengh; i++)
+                for (int i = 0; i < lineCount; i++)
                 {
                     listLineCut[i].ReturnToPool();
                 }
