@@ -9,7 +9,7 @@ public class Maker : MonoBehaviour {
     public Rigidbody2D m_rigidbody2D;
     float colliderAngle = 0;
     public List<Vector2> newVerticies;
-    List<Vector2> newVerticies2 = new List<Vector2>();
+    List<Vector2> colliderPoints = new List<Vector2>();
 
     //Center of mass stuff
     [HideInInspector]
@@ -70,7 +70,7 @@ public class Maker : MonoBehaviour {
             m_polygonCollider2D.points = newVerticies.ToArray();
         }
 
-        newVerticies2.Clear();
+        colliderPoints.Clear();
         newVerticies.Add(point - (Vector2)this.transform.position);
 
         //for sizable linerenderer and collider start width
@@ -86,12 +86,12 @@ public class Maker : MonoBehaviour {
             float sin = Mathf.Sin(colliderAngle);
             float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)Mathf.Max(1, newVerticies.Count - 2));
 
-            newVerticies2.Add(new Vector2(newVerticies[i].x + width / 2 * cos, newVerticies[i].y + width / 2 * sin));
-            newVerticies2.Insert(0, new Vector2(newVerticies[i].x - width / 2 * cos, newVerticies[i].y - width / 2 * sin));
+            colliderPoints.Add(new Vector2(newVerticies[i].x + width / 2 * cos, newVerticies[i].y + width / 2 * sin));
+            colliderPoints.Insert(0, new Vector2(newVerticies[i].x - width / 2 * cos, newVerticies[i].y - width / 2 * sin));
         }
 
         newVerticies.RemoveAt(newVerticies.Count - 1);
-        m_polygonCollider2D.points = newVerticies2.ToArray();
+        m_polygonCollider2D.points = colliderPoints.ToArray();
 
     }
 
@@ -104,7 +104,7 @@ public class Maker : MonoBehaviour {
             return;
         if (clone != null)
         {
-            newVerticies2.Clear();
+            colliderPoints.Clear();
             newVerticies.Add(point - (Vector2)this.transform.position);
 
             for (int i = 0; i < newVerticies.Count - 1; i++)
@@ -122,14 +122,14 @@ public class Maker : MonoBehaviour {
                 float sin = Mathf.Sin(colliderAngle);
                 float width = Mathf.Lerp(lineRenderer.startWidth, lineRenderer.startWidth, i / (float)Mathf.Max(1, newVerticies.Count - 2));
 
-                newVerticies2.Add(new Vector2(newVerticies[i].x + width / 2 * cos,
+                colliderPoints.Add(new Vector2(newVerticies[i].x + width / 2 * cos,
                     newVerticies[i].y + width / 2 * sin));
 
-                newVerticies2.Insert(0, new Vector2(newVerticies[i].x - width / 2 * cos,
+                colliderPoints.Insert(0, new Vector2(newVerticies[i].x - width / 2 * cos,
                     newVerticies[i].y - width / 2 * sin));
             }
 
-            m_polygonCollider2D.points = newVerticies2.ToArray();
+            m_polygonCollider2D.points = colliderPoints.ToArray();
             CalculatesPrevCenterOfMassAndMass(newVerticies.Count - 1);
             this.gameObject.layer = LayerMask.NameToLayer("Drawing");
             lineRenderer.SetVertexCount(newVerticies.Count - 1);
@@ -190,13 +190,13 @@ public class Maker : MonoBehaviour {
 
     }
 
-    void CalculatesPrevCenterOfMassAndMass(float width)
+    void CalculatesPrevCenterOfMassAndMass(float pointCount)
     {
-        for (int i = 0; i <= width - 2; i++)
+        for (int i = 0; i <= pointCount - 2; i++)
         {
-            float touples = Vector2.Distance(newVerticies[i], newVerticies[i + 1]) * massCenterPrecision;
+            float samples = Vector2.Distance(newVerticies[i], newVerticies[i + 1]) * massCenterPrecision;
 
-            for (int j = 0; j <= touples; j++)
+            for (int j = 0; j <= samples; j++)
             {
                 centerOfMass += Vector2.Lerp(newVerticies[i], newVerticies[i + 1], 0.5f);
                 centerOfMassCount++;
@@ -205,7 +205,7 @@ public class Maker : MonoBehaviour {
 
         if ((dynamicMass) && newVerticies.Count > 2)
         {
-            m_rigidbody2D.mass += width;
+            m_rigidbody2D.mass += pointCount;
         }
     }
 
