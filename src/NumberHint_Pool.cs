@@ -48,18 +48,18 @@ public class NumberHint_Pool : ObjectPool<NumberHint_Pool, NumberHint_Object, Te
 
     public static NumberHint_Pool GetObjectPool(GameObject prefab, int intialPoolCount = 10)
     {
-        NumberHint_Pool _ObjectPool = null;
+        NumberHint_Pool pool = null;
 
         // Builds the pool on demand; the initial count only matters for a pool created here, not
         // for one that already exists.
-        if (!s_PoolInstances.TryGetValue(prefab, out _ObjectPool))
+        if (!s_PoolInstances.TryGetValue(prefab, out pool))
         {
-            _ObjectPool = new GameObject(prefab.name + "_Pool").AddComponent<NumberHint_Pool>();
-            _ObjectPool.prefab = prefab;
-            _ObjectPool.initialPoolCount = intialPoolCount;
-            s_PoolInstances[prefab] = _ObjectPool;
+            pool = new GameObject(prefab.name + "_Pool").AddComponent<NumberHint_Pool>();
+            pool.prefab = prefab;
+            pool.initialPoolCount = intialPoolCount;
+            s_PoolInstances[prefab] = pool;
         }
 
-        return _ObjectPool;
+        return pool;
     }
 }
