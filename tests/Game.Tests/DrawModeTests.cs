@@ -48,7 +48,7 @@ namespace Game.Tests
             return Named(pet).GetComponent<CharacterController>().m_skeletonAnimation.AnimationName;
         }
 
-        // Job 16: level load.
+        // Level load.
         [Fact]
         public void LevelLoadShowsTheHintButtonAsTheLevelSaysAndThePetsInTheirChosenSkins()
         {
@@ -64,7 +64,7 @@ namespace Game.Tests
             Assert.Equal(StateGame.Start, GameManager.instance.stateGame);
         }
 
-        // Job 17: drawing.
+        // Drawing.
         [Fact]
         public void DragDrawsALineThatCostsInkAndDropsOnReleaseAndThePenIsOffAfterTheEnd()
         {
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.Equal(4, Lines());
         }
 
-        // Job 19: the pets' contacts.
+        // The pets' contacts.
         [Fact]
         public void InWorldOneTheDogMeetingTheCatWinsAndNothingChangesAfter()
         {
@@ -150,7 +150,7 @@ namespace Game.Tests
             Assert.Equal(StateGame.Win, GameManager.instance.stateGame);
         }
 
-        // Job 20: win.
+        // Win.
         [Fact]
         public void WinShowsTheStarsAfterTheFireworksSavesThemOpensTheNextLevelAndPaysThirtyANewStar()
         {
@@ -235,7 +235,7 @@ namespace Game.Tests
             Assert.Equal(1f, UI.canvasGroup_pnWin.alpha);
         }
 
-        // Jobs 19 and 21: the ground loses; the lose panel.
+        // The ground loses; the lose panel.
         [Fact]
         public void TheGroundLosesWithThePetsCryingAndTheLosePanelCountingDown()
         {
@@ -279,7 +279,7 @@ namespace Game.Tests
             Assert.True(UI.imgLose.gameObject.activeSelf);
         }
 
-        // Job 22: hints, boosters, replay, next level, home and map.
+        // Hints, boosters, replay, next level, home and map.
         [Fact]
         public void TheHintPanelOpensAndClosesWithoutLeavingTheGamePaused()
         {
