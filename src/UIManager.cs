@@ -243,7 +243,7 @@ public class UIManager : MonoBehaviour
 
 
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(1, 14);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.STARTGAME);
 
         // Ink levels start at the full three stars and lose them as ink runs out. Cut levels start
         // at zero and gain them.
@@ -1828,7 +1828,7 @@ public class UIManager : MonoBehaviour
         }
 
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(1, 6);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.LEVEL_COMPLETE);
 
         Time.timeScale = 1;
         if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
@@ -1969,7 +1969,7 @@ public class UIManager : MonoBehaviour
     public void Lose()
     {
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(1, 4);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.GAME_OVER);
 
         Time.timeScale = 1;
         if (UtilsGame.type_mode == UtilsGame.TYPE_MODE.TYPE_DRAW)
