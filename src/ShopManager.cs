@@ -390,12 +390,12 @@ public class ShopManager : MonoBehaviour
     {
         if(shopObject != null)
         {
-            int v= shopObject.itemShop.coinItem;
+            int price= shopObject.itemShop.coinItem;
             if (shopObject.itemShop.saleValue > 0)
             {
-                v = shopObject.itemShop.coinItemNew;
+                price = shopObject.itemShop.coinItemNew;
             }
-            if (UserObject.Coin >= v)
+            if (UserObject.Coin >= price)
             {
                 if (RootManager.Instance != null)
                 {
@@ -403,16 +403,16 @@ public class ShopManager : MonoBehaviour
                     {
                         if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                         {
-                            RootManager.Instance.setSubCoin(2, v);
+                            RootManager.Instance.setSubCoin(2, price);
                         }
                         else if (shopUIManager.typerHome == TYPE_SCREEN.SHOP_FORM_SPIN)
                         {
-                            RootManager.Instance.setSubCoin(1, v);
+                            RootManager.Instance.setSubCoin(1, price);
                         }
                     }
                     else
                     {
-                        RootManager.Instance.setSubCoin(1, v);
+                        RootManager.Instance.setSubCoin(1, price);
                     }
                 }
                 reward.gameObject.SetActive(true);
@@ -465,9 +465,9 @@ public class ShopManager : MonoBehaviour
                 {
                     RootManager.Instance.setCoinUser();
                 }
-                // The mission counter grows by the full price v.
-                int valueMiss = UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision);
-                UtilsGame.setValueMission(UtilsGame.id_spend_coin_mision, valueMiss + v);
+                // The mission counter grows by the full price.
+                int coinsSpent = UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision);
+                UtilsGame.setValueMission(UtilsGame.id_spend_coin_mision, coinsSpent + price);
                 if (homeManager != null)
                 {
                     homeManager.UpdateMission();
@@ -500,12 +500,12 @@ public class ShopManager : MonoBehaviour
                 {
                     HandleFireBase.THIS.LogEventWithFloat("Shop_Skin_" + shopObject.itemShop._chid_Skin, "Click_Buy", 0.0f);
                 }
-                int v = shopObject.itemShop.coinItem;
+                int price = shopObject.itemShop.coinItem;
                 if (shopObject.itemShop.saleValue > 0)
                 {
-                    v = shopObject.itemShop.coinItemNew;
+                    price = shopObject.itemShop.coinItemNew;
                 }
-                if (UserObject.Coin >= v)
+                if (UserObject.Coin >= price)
                 {
                     if (RootManager.Instance != null)
                     {
@@ -513,16 +513,16 @@ public class ShopManager : MonoBehaviour
                         {
                             if (shopUIManager.typerHome != TYPE_SCREEN.SHOP_FORM_SPIN)
                             {
-                                RootManager.Instance.setSubCoin(2, v);
+                                RootManager.Instance.setSubCoin(2, price);
                             }
                             else if (shopUIManager.typerHome == TYPE_SCREEN.SHOP_FORM_SPIN)
                             {
-                                RootManager.Instance.setSubCoin(1, v);
+                                RootManager.Instance.setSubCoin(1, price);
                             }
                         }
                         else
                         {
-                            RootManager.Instance.setSubCoin(1, v);
+                            RootManager.Instance.setSubCoin(1, price);
                         }
                         
                     }
@@ -616,8 +616,8 @@ public class ShopManager : MonoBehaviour
                         // there.
                         RootManager.Instance.RemoveItemData(RootManager.Instance.currentDataSkin, shopObject.itemShop._chid_Skin);
                     }
-                    int valueMiss = UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision);
-                    UtilsGame.setValueMission(UtilsGame.id_spend_coin_mision, valueMiss + v);
+                    int coinsSpent = UtilsGame.getValueMission(UtilsGame.id_spend_coin_mision);
+                    UtilsGame.setValueMission(UtilsGame.id_spend_coin_mision, coinsSpent + price);
                 }
                 else
                 {
