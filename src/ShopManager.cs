@@ -235,8 +235,7 @@ public class ShopManager : MonoBehaviour
             {
                 if (dataInapp[i].itemShop._chid_Skin == 0)
                 {
-                    bool initRemoveAds = UtilsGame.GetRemovesAds();
-                    dataInapp[i].initRemoveAds(initRemoveAds);
+                    dataInapp[i].initRemoveAds(UtilsGame.GetRemovesAds());
                 }
                 else
                 {
