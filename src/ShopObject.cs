@@ -362,7 +362,7 @@ public class ShopObject : MonoBehaviour {
         return "";
     }
     /// <summary>
-    /// Any using_type other than LIMIT is described as unlimited.
+    /// Any using_type other than DAY is described as unlimited.
     /// </summary>
     private string userDay () {
         string s = "Limited: 48h";
