@@ -233,7 +233,7 @@ public class ShopManager : MonoBehaviour
         {
             if (dataInapp[i] != null)
             {
-                if (dataInapp[i].itemShop._chid_Skin == 0)
+                if (dataInapp[i].itemShop._chid_Skin == UserObject.SHOP_VALUE.REMOVE_ADS)
                 {
                     dataInapp[i].initRemoveAds(UtilsGame.GetRemovesAds());
                 }
@@ -313,7 +313,7 @@ public class ShopManager : MonoBehaviour
             {
                 HandleFireBase.THIS.LogEventWithFloat("Shop_Gold_" + shopObject.itemShop._chid_Skin, "Click", 0.0f);
             }
-            if (shopObject.itemShop._chid_Skin == 0)
+            if (shopObject.itemShop._chid_Skin == UserObject.SHOP_VALUE.REMOVE_ADS)
             {
                 UtilsGame.SetRemoveAds(true);
                 initInApp();
