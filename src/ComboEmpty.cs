@@ -22,11 +22,11 @@ public class ComboEmpty : MonoBehaviour {
         {
             Destroy(preview);
         }
-        RectTransform obj = Instantiate(perfab, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
-        preview = obj.gameObject;
-        obj.transform.parent = rootAvatar;
-        obj.localScale = new Vector3(1f, 1f, 1f);
-        obj.localPosition = Vector3.zero;
+        RectTransform previewRect = Instantiate(perfab, Vector3.zero, Quaternion.identity).GetComponent<RectTransform>();
+        preview = previewRect.gameObject;
+        previewRect.transform.parent = rootAvatar;
+        previewRect.localScale = new Vector3(1f, 1f, 1f);
+        previewRect.localPosition = Vector3.zero;
 
         // Scales the preview to the item category: pens at 0.6, pies and knives at 0.75, the other
         // categories at 1.
@@ -34,15 +34,15 @@ public class ComboEmpty : MonoBehaviour {
         {
             case UserObject.ROOT_SHOP_VALUE.CAT:
             case UserObject.ROOT_SHOP_VALUE.DOG:
-                obj.localPosition = new Vector3(0f, 0f, 0f);
-                obj.localScale = new Vector3(1f, 1f, 1f);
+                previewRect.localPosition = new Vector3(0f, 0f, 0f);
+                previewRect.localScale = new Vector3(1f, 1f, 1f);
                 break;
             case UserObject.ROOT_SHOP_VALUE.PEN:
-                obj.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                previewRect.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 break;
             case UserObject.ROOT_SHOP_VALUE.PIE:
             case UserObject.ROOT_SHOP_VALUE.KINIFE:
-                obj.localScale = new Vector3(0.75f, 0.75f, 0.75f);
+                previewRect.localScale = new Vector3(0.75f, 0.75f, 0.75f);
                 break;
             case UserObject.ROOT_SHOP_VALUE.BALL:
                 break;
