@@ -178,9 +178,9 @@ public class ComboManager : MonoBehaviour {
     /// </summary>
     private bool isDayRewardGold()
     {
-        int currentDay = PlayerPrefs.GetInt("day_reward_" + Application.identifier, 1);
+        int savedDay = PlayerPrefs.GetInt("day_reward_" + Application.identifier, 1);
         int dayYear = DateTime.Today.DayOfYear;
-        if (currentDay != dayYear)
+        if (savedDay != dayYear)
         {
             return true;
         }
