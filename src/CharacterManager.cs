@@ -44,7 +44,7 @@ public class CharacterManager : MonoBehaviour
     public void GetSkeletonCharacter(UserObject.ROOT_SHOP_VALUE type_Character , UserObject.SHOP_VALUE type_shop,
         Transform trans_parent, out GameObject objChil)
     {
-        GameObject obj = null;
+        GameObject skin = null;
         // A null item skips everything below, so objChil comes back null and no bonus field is
         // changed.
         DataItemShop item = RootManager.Instance.GetDataItem(type_Character, type_shop);
@@ -57,106 +57,106 @@ public class CharacterManager : MonoBehaviour
                 // Each case overwrites only its own character's bonus, so the other three keep
                 // whatever the last call for them set.
                 case UserObject.SHOP_VALUE.CAT_00:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[0]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[0]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.CAT_01:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[1]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[1]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.CAT_02:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[2]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[2]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.CAT_03:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[3]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[3]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.CAT_04:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[4]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[4]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.CAT_05:
-                    obj = Instantiate(m_CatSkeleton.list_SkeletonObject[5]);
+                    skin = Instantiate(m_CatSkeleton.list_SkeletonObject[5]);
                     bonusCharacter_Cat = item.pencentShop;
                     break;
 
                 case UserObject.SHOP_VALUE.DOG_00:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[0]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[0]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.DOG_01:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[1]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[1]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.DOG_02:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[2]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[2]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.DOG_03:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[3]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[3]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.DOG_04:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[4]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[4]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.DOG_05:
-                    obj = Instantiate(m_DogSkeleton.list_SkeletonObject[5]);
+                    skin = Instantiate(m_DogSkeleton.list_SkeletonObject[5]);
                     bonusCharacter_Dog = item.pencentShop;
                     break;
                   // BIG BALL
                 case UserObject.SHOP_VALUE.BALL_00:
-                    obj = Instantiate(m_BallSkeleton.list_SkeletonObject[0]);
+                    skin = Instantiate(m_BallSkeleton.list_SkeletonObject[0]);
                     bonusCharacter_Ball = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.BALL_01:
-                    obj = Instantiate(m_BallSkeleton.list_SkeletonObject[1]);
+                    skin = Instantiate(m_BallSkeleton.list_SkeletonObject[1]);
                     bonusCharacter_Ball = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.BALL_02:
-                    obj = Instantiate(m_BallSkeleton.list_SkeletonObject[2]);
+                    skin = Instantiate(m_BallSkeleton.list_SkeletonObject[2]);
                     bonusCharacter_Ball = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.BALL_03:
-                    obj = Instantiate(m_BallSkeleton.list_SkeletonObject[3]);
+                    skin = Instantiate(m_BallSkeleton.list_SkeletonObject[3]);
                     bonusCharacter_Ball = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.BALL_04:
-                    obj = Instantiate(m_BallSkeleton.list_SkeletonObject[4]);
+                    skin = Instantiate(m_BallSkeleton.list_SkeletonObject[4]);
                     bonusCharacter_Ball = item.pencentShop;
                     break;
                     // PIE
                 case UserObject.SHOP_VALUE.PIE_00:
-                    obj = Instantiate(m_CakeSkeleton.list_SkeletonObject[0]);
+                    skin = Instantiate(m_CakeSkeleton.list_SkeletonObject[0]);
                     bonusCharacter_Pie = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.PIE_01:
-                    obj = Instantiate(m_CakeSkeleton.list_SkeletonObject[1]);
+                    skin = Instantiate(m_CakeSkeleton.list_SkeletonObject[1]);
                     bonusCharacter_Pie = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.PIE_02:
-                    obj = Instantiate(m_CakeSkeleton.list_SkeletonObject[2]);
+                    skin = Instantiate(m_CakeSkeleton.list_SkeletonObject[2]);
                     bonusCharacter_Pie = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.PIE_03:
-                    obj = Instantiate(m_CakeSkeleton.list_SkeletonObject[3]);
+                    skin = Instantiate(m_CakeSkeleton.list_SkeletonObject[3]);
                     bonusCharacter_Pie = item.pencentShop;
                     break;
                 case UserObject.SHOP_VALUE.PIE_04:
-                    obj = Instantiate(m_CakeSkeleton.list_SkeletonObject[4]);
+                    skin = Instantiate(m_CakeSkeleton.list_SkeletonObject[4]);
                     bonusCharacter_Pie = item.pencentShop;
                     break;
             }
             // Assigning parent keeps world position, so the local position is reset right after to
             // sit the skin on the parent's origin.
-            obj.transform.parent = trans_parent;
-            obj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            skin.transform.parent = trans_parent;
+            skin.transform.localPosition = new Vector3(0f, 0f, 0f);
             // Gives every spawned skin the same fixed name, so code finding it by name under the
             // parent relies on this value.
-            obj.name = "skeletonChild";
+            skin.name = "skeletonChild";
         }
-        objChil = obj;
+        objChil = skin;
 
     }
 }
