@@ -313,7 +313,7 @@ public class ShopManager : MonoBehaviour
             {
                 HandleFireBase.THIS.LogEventWithFloat("Shop_Gold_" + shopObject.itemShop._chid_Skin, "Click", 0.0f);
             }
-            if (shopObject.itemShop._chid_Skin == UserObject.SHOP_VALUE.REMOVE_ADS)
+            if (shopObject.itemShop._chid_Skin == 0)
             {
                 UtilsGame.SetRemoveAds(true);
                 initInApp();
