@@ -1591,12 +1591,12 @@ public class CharacterController : MonoBehaviour
     public void Sound_Cat_2()
     {
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.CAT, 7, true);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.CAT, SoundManager.CAT, true);
     }
     public void Sound_Dog_2()
     {
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.DOG, 13, true);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.DOG, SoundManager.DOG, true);
     }
     /// <summary>
     /// Despite the name, this plays nothing. It only stops the idle sound loop, and the dog version
@@ -1624,7 +1624,7 @@ public class CharacterController : MonoBehaviour
     public void Sound_Star()
     {
         if (SoundManager.Instance != null)
-            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, 5, false);
+            SoundManager.Instance.PlaySound(SoundManager.TYPE_SOUND.EFFECT, SoundManager.STAR, false);
     }
     #region --- Effect --- 
     /// <summary>

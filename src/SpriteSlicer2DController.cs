@@ -211,7 +211,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                                 GameManager.instance.Increase_NumCut(m_listVectorCuts);
                                 if (SoundManager.Instance != null)
                                 {
-                                    SoundManager.Instance.PlaySound(0, 12, false);
+                                    SoundManager.Instance.PlaySound(0, SoundManager.CUT, false);
                                 }
 
                                 if (GameManager.instance.drawHint)
@@ -408,7 +408,7 @@ public class SpriteSlicer2DController : MonoBehaviour
             GameManager.instance.Increase_NumCut(new List<VectorCut> { new VectorCut(firstPoint, lastPoint) });
             if (SoundManager.Instance != null)
             {
-                SoundManager.Instance.PlaySound(0, 12, false);
+                SoundManager.Instance.PlaySound(0, SoundManager.CUT, false);
             }
             if (GameManager.instance.drawHint)
             {
