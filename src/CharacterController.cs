@@ -837,10 +837,10 @@ public class CharacterController : MonoBehaviour
                 {
                     rigid2D.bodyType = RigidbodyType2D.Static;
                     Sound_Dog();
-                    CircleCollider2D collider2D_Cat = gameObject.GetComponent<CircleCollider2D>();
+                    CircleCollider2D collider2D_Dog = gameObject.GetComponent<CircleCollider2D>();
                     CircleCollider2D collider2D_SmallMissboss = collision.gameObject.GetComponent<CircleCollider2D>();
 
-                    Move_Cat_Dog(collider2D_Cat, collider2D_SmallMissboss);
+                    Move_Cat_Dog(collider2D_Dog, collider2D_SmallMissboss);
 
                     CharacterController m_characterControllerSmallMissboss = collision.gameObject.GetComponent<CharacterController>();
                     if (m_characterControllerSmallMissboss != null)
@@ -1027,8 +1027,8 @@ public class CharacterController : MonoBehaviour
                     Sound_Dog();
                     StartRotation_New(collision.gameObject);
                     StartRotation_New(this.gameObject);
-                    Rigidbody2D _rigidd = collision.gameObject.GetComponent<Rigidbody2D>();
-                    if (_rigidd != null) _rigidd.bodyType = RigidbodyType2D.Static;
+                    Rigidbody2D otherPetBody = collision.gameObject.GetComponent<Rigidbody2D>();
+                    if (otherPetBody != null) otherPetBody.bodyType = RigidbodyType2D.Static;
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                 }
             }
@@ -1045,8 +1045,8 @@ public class CharacterController : MonoBehaviour
                     Sound_Dog();
                     StartRotation_New(collision.gameObject);
                     StartRotation_New(this.gameObject);
-                    Rigidbody2D _rigidd = collision.gameObject.GetComponent<Rigidbody2D>();
-                    if (_rigidd != null) _rigidd.bodyType = RigidbodyType2D.Static;
+                    Rigidbody2D otherPetBody = collision.gameObject.GetComponent<Rigidbody2D>();
+                    if (otherPetBody != null) otherPetBody.bodyType = RigidbodyType2D.Static;
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
 
                     // This return skips nothing, because no checks follow it in this handler.
@@ -1286,10 +1286,10 @@ public class CharacterController : MonoBehaviour
                 {
                     rigid2D.bodyType = RigidbodyType2D.Static;
                     Sound_Dog();
-                    CircleCollider2D collider2D_Cat = gameObject.GetComponent<CircleCollider2D>();
+                    CircleCollider2D collider2D_Dog = gameObject.GetComponent<CircleCollider2D>();
                     CircleCollider2D collider2D_SmallMissboss = collision.gameObject.GetComponent<CircleCollider2D>();
 
-                    Move_Cat_Dog(collider2D_Cat, collider2D_SmallMissboss);
+                    Move_Cat_Dog(collider2D_Dog, collider2D_SmallMissboss);
 
                     CharacterController m_characterControllerSmallMissboss = collision.gameObject.GetComponent<CharacterController>();
                     if (m_characterControllerSmallMissboss != null)
@@ -1473,8 +1473,8 @@ public class CharacterController : MonoBehaviour
                     Sound_Dog();
                     StartRotation_New(collision.gameObject);
                     StartRotation_New(this.gameObject);
-                    Rigidbody2D _rigidd = collision.gameObject.GetComponent<Rigidbody2D>();
-                    if (_rigidd != null) _rigidd.bodyType = RigidbodyType2D.Static;
+                    Rigidbody2D otherPetBody = collision.gameObject.GetComponent<Rigidbody2D>();
+                    if (otherPetBody != null) otherPetBody.bodyType = RigidbodyType2D.Static;
 
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                 }
@@ -1492,8 +1492,8 @@ public class CharacterController : MonoBehaviour
                     Sound_Dog();
                     StartRotation_New(collision.gameObject);
                     StartRotation_New(this.gameObject);
-                    Rigidbody2D _rigidd = collision.gameObject.GetComponent<Rigidbody2D>();
-                    if (_rigidd != null) _rigidd.bodyType = RigidbodyType2D.Static;
+                    Rigidbody2D otherPetBody = collision.gameObject.GetComponent<Rigidbody2D>();
+                    if (otherPetBody != null) otherPetBody.bodyType = RigidbodyType2D.Static;
 
                     GameManager.instance.EffectWin(collision.gameObject.transform, false);
                     return;
@@ -1759,18 +1759,18 @@ public class CharacterController : MonoBehaviour
     /// <param name="smallbossgirl">Nhân vật đứng yên</param>
     public void Move_Cat_Dog(CircleCollider2D objMove, CircleCollider2D smallbossgirl)
     {
-        Vector2 _vt = Vector2.zero;
+        Vector2 newPos = Vector2.zero;
 
         // The shared direction flags send a later pet to the side opposite the first one. Once
         // isLeft is set, every later pet goes to the right.
         if (GameManager.instance.directionCharacter.isLeft == true)
         {
-            _vt = new Vector2(smallbossgirl.gameObject.transform.position.x + smallbossgirl.radius + objMove.radius + 0.1f, smallbossgirl.gameObject.transform.position.y);
+            newPos = new Vector2(smallbossgirl.gameObject.transform.position.x + smallbossgirl.radius + objMove.radius + 0.1f, smallbossgirl.gameObject.transform.position.y);
             GameManager.instance.directionCharacter.isRight = true;
         }
         else if (GameManager.instance.directionCharacter.isRight == true)
         {
-            _vt = new Vector2(smallbossgirl.gameObject.transform.position.x - smallbossgirl.radius - objMove.radius - 0.1f, smallbossgirl.gameObject.transform.position.y);
+            newPos = new Vector2(smallbossgirl.gameObject.transform.position.x - smallbossgirl.radius - objMove.radius - 0.1f, smallbossgirl.gameObject.transform.position.y);
             GameManager.instance.directionCharacter.isLeft = true;
         }
         else
@@ -1779,17 +1779,17 @@ public class CharacterController : MonoBehaviour
             // already on.
             if (objMove.gameObject.transform.position.x > smallbossgirl.gameObject.transform.position.x)
             {
-                _vt = new Vector2(smallbossgirl.gameObject.transform.position.x + smallbossgirl.radius + objMove.radius + 0.1f, smallbossgirl.gameObject.transform.position.y);
+                newPos = new Vector2(smallbossgirl.gameObject.transform.position.x + smallbossgirl.radius + objMove.radius + 0.1f, smallbossgirl.gameObject.transform.position.y);
                 GameManager.instance.directionCharacter.isRight = true;
             }
             else
             {
-                _vt = new Vector2(smallbossgirl.gameObject.transform.position.x - smallbossgirl.radius - objMove.radius - 0.1f, smallbossgirl.gameObject.transform.position.y);
+                newPos = new Vector2(smallbossgirl.gameObject.transform.position.x - smallbossgirl.radius - objMove.radius - 0.1f, smallbossgirl.gameObject.transform.position.y);
                 GameManager.instance.directionCharacter.isLeft = true;
             }
         }
 
-        DelayMove(objMove.gameObject, smallbossgirl.gameObject, _vt);
+        DelayMove(objMove.gameObject, smallbossgirl.gameObject, newPos);
     }
     /// <summary>
     /// Switches the mover to the "World3B" clip, slides it in a straight line to newPos over 0.5 s,
