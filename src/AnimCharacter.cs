@@ -32,7 +32,7 @@ public class AnimCharacterData
     /// </summary>
     public void SetAnimWin(WorldMap worldMap)
     {
-        for (int i = animWin_World.Count, n = 0; n < i; n++)
+        for (int count = animWin_World.Count, n = 0; n < count; n++)
         {
             if (worldMap == animWin_World[n].worldMap)
             {

@@ -19,9 +19,9 @@ public class Item_HandPunch_BoxController : MonoBehaviour
             // Launch direction runs from the fist bone's world position to the character,
             // normalized. Speed is then set directly to forcePunch, replacing any current
             // velocity.
-            var vector2 = collision.gameObject.transform.position - item_HandPunch.targetBone.GetWorldPosition(item_HandPunch.skeletonAnimation.transform);
-            vector2.Normalize();
-            rigid.velocity = vector2 * item_HandPunch.forcePunch;
+            var direction = collision.gameObject.transform.position - item_HandPunch.targetBone.GetWorldPosition(item_HandPunch.skeletonAnimation.transform);
+            direction.Normalize();
+            rigid.velocity = direction * item_HandPunch.forcePunch;
         }
     }
 }

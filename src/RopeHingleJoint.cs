@@ -9,7 +9,7 @@ public class RopeHingleJoint : MonoBehaviour
 {
    [HideInInspector] public HingeJoint2D[] arr_hingeJoints;
    public List<HingeJoint2D> list_hingleJoints;
-   int i;
+   int targetCount;
 
    public void GetHingleJoint2D() {
       arr_hingeJoints = GetComponents<HingeJoint2D>();
@@ -27,9 +27,9 @@ public class RopeHingleJoint : MonoBehaviour
 
    public void Create_Target_Rope() {
       // Counter gives each anchor a unique name suffix, starting at 1.
-      i += 1;
+      targetCount += 1;
       var goTarget = new GameObject {
-         name = "target_Rope" + i,
+         name = "target_Rope" + targetCount,
          transform = { position = Vector3.zero },
          tag = "target_Rope"
       };

@@ -11,20 +11,20 @@ public class TransferportManager : MonoBehaviour
     /// <summary>
     /// Each transfer runs on its own, so a character sent while another is pending reappears too.
     /// </summary>
-    public void PullToTransferport(GameObject charater)
+    public void PullToTransferport(GameObject character)
     {
         // After a 0.5 s delay, the character reappears at the exit and scales up over 0.2 s.
-        coroutine = StartCoroutine(TransTimer(charater,0.5f));
+        coroutine = StartCoroutine(TransTimer(character,0.5f));
     }
-    IEnumerator TransTimer(GameObject game, float timer)
+    IEnumerator TransTimer(GameObject character, float delay)
     {
-        yield return new WaitForSeconds(timer);
+        yield return new WaitForSeconds(delay);
         // Scale is reset to zero before activation so the character appears by growing, not with a
         // pop.
-        game.transform.localScale = Vector3.zero;
-        game.SetActive(true);
-        game.transform.position = Item_Out.transform.position;
-        Debug.Log("NAME : " + game.name);
-        game.transform.DOScale(1,0.2f);
+        character.transform.localScale = Vector3.zero;
+        character.SetActive(true);
+        character.transform.position = Item_Out.transform.position;
+        Debug.Log("NAME : " + character.name);
+        character.transform.DOScale(1,0.2f);
     }
 }
