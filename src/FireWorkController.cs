@@ -32,13 +32,13 @@ public class FireWorkController : MonoBehaviour
             StopCoroutine(coroutine);
             coroutine = null;
         }
-        coroutine = StartCoroutine(showNe(action));
+        coroutine = StartCoroutine(StopAfterDelay(action));
     }
     /// <summary>
     /// After 2 seconds the particles pause and the object deactivates, then action runs; action
     /// must not be null.
     /// </summary>
-    IEnumerator showNe(Action action)
+    IEnumerator StopAfterDelay(Action action)
     {
         yield return new WaitForSeconds(2f);
         stopParticle();

@@ -123,7 +123,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                         return;
                     }
                     canDraw = true;
-                    StarPrefab();
+                    StartCutLine();
                 }
             }
         }
@@ -344,7 +344,7 @@ public class SpriteSlicer2DController : MonoBehaviour
         public float m_Time;
     }
 
-    private void StarPrefab()
+    private void StartCutLine()
     {
         isStart = true;
         // The line starts at zero length, with both points on the touch position, until the
