@@ -224,7 +224,7 @@ public class CharacterController : MonoBehaviour
     }
     /// <summary>
     /// Cat sound loop, with the branches mirrored from the dog's: the immediate sound comes when
-    /// randomVaue is at most 50. The gap is 7..15 s plus 0.5 s per repeat.
+    /// randomVaue is above 50. The gap is 7..15 s plus 0.5 s per repeat.
     /// </summary>
     public IEnumerator DelaySound_Cat()
     {
