@@ -123,7 +123,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                         return;
                     }
                     canDraw = true;
-                    StarPrefab();
+                    StartCutLine();
                 }
             }
         }
@@ -211,7 +211,7 @@ public class SpriteSlicer2DController : MonoBehaviour
                                 GameManager.instance.Increase_NumCut(m_listVectorCuts);
                                 if (SoundManager.Instance != null)
                                 {
-                                    SoundManager.Instance.PlaySound(0, 12, false);
+                                    SoundManager.Instance.PlaySound(0, SoundManager.CUT, false);
                                 }
 
                                 if (GameManager.instance.drawHint)
@@ -344,7 +344,7 @@ public class SpriteSlicer2DController : MonoBehaviour
         public float m_Time;
     }
 
-    private void StarPrefab()
+    private void StartCutLine()
     {
         isStart = true;
         // The line starts at zero length, with both points on the touch position, until the
@@ -408,7 +408,7 @@ public class SpriteSlicer2DController : MonoBehaviour
             GameManager.instance.Increase_NumCut(new List<VectorCut> { new VectorCut(firstPoint, lastPoint) });
             if (SoundManager.Instance != null)
             {
-                SoundManager.Instance.PlaySound(0, 12, false);
+                SoundManager.Instance.PlaySound(0, SoundManager.CUT, false);
             }
             if (GameManager.instance.drawHint)
             {
