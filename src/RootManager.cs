@@ -113,12 +113,12 @@ public class RootManager : MonoBehaviour
         // Rebuilt from its parts to drop sub-second precision, matching the whole-second time
         // written on pause and quit.
         DateTime currentMoment = new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,DateTime.Now.Hour,DateTime.Now.Minute,DateTime.Now.Second);
-        double elapsedTicks = (currentMoment- oldTimer).TotalSeconds;
+        double elapsedSeconds = (currentMoment- oldTimer).TotalSeconds;
         // Reads the remaining seconds stored by setTimeGift, 0 when none is stored, so a first
         // launch starts with the gift ready.
         timerCurrent = TimeGift();
         // Example: 900 s left when saved and 600 s away gives 300 s left; 1000 s away gives 0.
-        if (elapsedTicks >= timerCurrent)
+        if (elapsedSeconds >= timerCurrent)
         {
             // A countdown that ended while the game was closed adds its free spin here; the 0 saved
             // below keeps a later start from adding it again.
@@ -130,7 +130,7 @@ public class RootManager : MonoBehaviour
             timerCurrent = 0;
             setTimeGift();
         }else{
-            timerCurrent -= (int)elapsedTicks;
+            timerCurrent -= (int)elapsedSeconds;
         }
         // The moment of this start, so a resume after it takes off only the time away since.
         UtilsGame.SetSpinFree_Time(currentMoment.ToString());
@@ -236,8 +236,8 @@ public class RootManager : MonoBehaviour
         UtilsGame.SetSpinFree_Time(currentDate.ToString());
         if (HandleFireBase.THIS != null && UtilsGame.type_mode != UtilsGame.TYPE_MODE.ALL)
         {
-            string evenNamex = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME";
-            HandleFireBase.THIS.LogEventWithFloat(evenNamex, "CLICK", 1);
+            string eventName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME";
+            HandleFireBase.THIS.LogEventWithFloat(eventName, "CLICK", 1);
         }
 
         // Also logs a zero-star event when a level above 0 is left with no stars earned.
@@ -245,8 +245,8 @@ public class RootManager : MonoBehaviour
         {
             if (HandleFireBase.THIS != null && UtilsGame.type_mode != UtilsGame.TYPE_MODE.ALL)
             {
-                string evenName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME_STAR_0";
-                HandleFireBase.THIS.LogEventWithFloat(evenName, "CLICK", 1);
+                string eventName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME_STAR_0";
+                HandleFireBase.THIS.LogEventWithFloat(eventName, "CLICK", 1);
             }
         }
     }
@@ -261,15 +261,15 @@ public class RootManager : MonoBehaviour
         Debug.Log("OnApplicationQuit_"+currentDate.ToString());
         if (HandleFireBase.THIS != null && UtilsGame.type_mode != UtilsGame.TYPE_MODE.ALL)
         {
-            string evenNamex = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME";
-            HandleFireBase.THIS.LogEventWithFloat(evenNamex, "CLICK", 1);
+            string eventName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME";
+            HandleFireBase.THIS.LogEventWithFloat(eventName, "CLICK", 1);
         }
         if (UtilsGame.GetStarForLevel(UserObject.current_level) == 0 && UserObject.current_level > 0)
         {
             if (HandleFireBase.THIS != null && UtilsGame.type_mode != UtilsGame.TYPE_MODE.ALL)
             {
-                string evenName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME_STAR_0";
-                HandleFireBase.THIS.LogEventWithFloat(evenName, "CLICK", 1);
+                string eventName = "INGAME_" + UtilsGame.type_mode + "_LEVEL_" + UIManager.Str_level() + "_OUT_GAME_STAR_0";
+                HandleFireBase.THIS.LogEventWithFloat(eventName, "CLICK", 1);
             }
         }
     }
@@ -399,9 +399,9 @@ public class RootManager : MonoBehaviour
     {
         // Spawns a flying coin at postion that moves toward the coin icon of the label at index,
         // then updates the labels.
-        var transNew = Instantiate(Instance.prefabCoin2, postion, Quaternion.identity);
-        transNew.transform.position = postion;
-        transNew.GetComponent<MoveManager>().show(textEmpties[index].transCoin);
+        var flyingCoin = Instantiate(Instance.prefabCoin2, postion, Quaternion.identity);
+        flyingCoin.transform.position = postion;
+        flyingCoin.GetComponent<MoveManager>().show(textEmpties[index].transCoin);
         setCoinUser(index, coint);
     }
     
@@ -420,11 +420,11 @@ public class RootManager : MonoBehaviour
         List<ItemSpinEmpty> list = new List<ItemSpinEmpty>();
         if (data != null)
         {
-            foreach (var i in data)
+            foreach (var item in data)
             {
-                if (!UtilsGame.GetBuyItemShop(i.type_shop))
+                if (!UtilsGame.GetBuyItemShop(item.type_shop))
                 {
-                    list.Add(i);
+                    list.Add(item);
                 }
             }
         }
@@ -453,10 +453,10 @@ public class RootManager : MonoBehaviour
         var item = data.Where(x => x.type_shop == type).FirstOrDefault();
         if (item == null)
         {
-            var item2 = dataRoot.Where(x => x.type_shop == type).FirstOrDefault();
-            if (item2 != null)
+            var rootItem = dataRoot.Where(x => x.type_shop == type).FirstOrDefault();
+            if (rootItem != null)
             {
-                data.Add(item2);
+                data.Add(rootItem);
             }
         }
     }
