@@ -129,11 +129,11 @@ public class UIHomeManager : MonoBehaviour
 
         if (UtilsGame.isInstall ())
         {
-            int diff = UtilsGame.GetDateBouns ();
+            int bonusDay = UtilsGame.GetDateBouns ();
             // Bonus is due when the stored bonus day-of-year differs from today's by one or more,
             // so the first launch on a new calendar day qualifies. Because only day-of-year is
             // compared, a gap of exactly one year reads as the same day and grants nothing.
-            if (Mathf.Abs (System.DateTime.Today.DayOfYear - diff) >= 1)
+            if (Mathf.Abs (System.DateTime.Today.DayOfYear - bonusDay) >= 1)
             {
                 // typerHome is still at its default here because the opening slide only sets it to
                 // HOME when its tween completes, so this branch relies on HOME being the enum's
@@ -232,12 +232,12 @@ public class UIHomeManager : MonoBehaviour
             txt_Noti_Shop.text = "1";
         }
 
-        int today_day = UtilsGame.getDayMission ();
+        int missionDay = UtilsGame.getDayMission ();
         int current_day = System.DateTime.Today.DayOfYear;
         // Missions reset once per calendar day, keyed by day-of-year. On a new day the data is
         // cleared and the mission badge is not recomputed here; otherwise the badge is refreshed
         // from the stored progress.
-        if (today_day != current_day)
+        if (missionDay != current_day)
         {
             UtilsGame.ClearData ();
             UtilsGame.setDayMission (current_day);
@@ -327,7 +327,7 @@ public class UIHomeManager : MonoBehaviour
 
             // The Complete handler is attached to this track entry only, so repeated clicks each
             // add a handler to their own new entry, not to the earlier ones.
-            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry obj) {
+            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry entry) {
                 if (tutorialAfterIntro)
                 {
                     tutorialAfterIntro.Tutorial_Step_End ("PlayGame_Mode1");
@@ -336,7 +336,7 @@ public class UIHomeManager : MonoBehaviour
         }
         else
         {
-            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry obj) {
+            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry entry) {
                     // Level 0 together with SCENE_MAP tells the map scene to open on the level
                     // list for the chosen mode. The mode is set after the async load has been
                     // started, which works because the scene switch happens on a later frame.
@@ -365,7 +365,7 @@ public class UIHomeManager : MonoBehaviour
             {
                 tutorialAfterIntro.StopTutorial (1);
             }
-            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry obj) {
+            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry entry) {
                 if (tutorialAfterIntro)
                 {
                     tutorialAfterIntro.Tutorial_Step_End ("PlayGame_Mode2");
@@ -374,7 +374,7 @@ public class UIHomeManager : MonoBehaviour
         }
         else
         {
-            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry obj) {
+            skeletonGraphic.AnimationState.SetAnimation (1, "Start", false).Complete += delegate(Spine.TrackEntry entry) {
                     UserObject.current_level = 0;
                     LoadSceneGame ("ScreenMap");
                     UtilsGame.type_mode = UtilsGame.TYPE_MODE.TYPE_CUT;
@@ -879,13 +879,13 @@ public class UIHomeManager : MonoBehaviour
                     // cannot parse.
                     if (day != null && day.Length > 1)
                     {
-                        DateTime t1 = DateTime.Now;
-                        DateTime t2 = DateTime.Parse (day);
-                        TimeSpan t3 = t1.Subtract(t2);
-                        Debug.Log("DAY: " + t3.Days + "--- " + t3.Hours);
+                        DateTime now = DateTime.Now;
+                        DateTime unlockDate = DateTime.Parse (day);
+                        TimeSpan sinceUnlock = now.Subtract(unlockDate);
+                        Debug.Log("DAY: " + sinceUnlock.Days + "--- " + sinceUnlock.Hours);
                         // A timed item expires once 2 whole days have passed. The check only
                         // runs at home start.
-                        if(Mathf.Abs (t3.Days) >= 2)
+                        if(Mathf.Abs (sinceUnlock.Days) >= 2)
                         {
                             UtilsGame.setRemoveBuyItem (RootManager.Instance.databaseShop.dataItemSkin[i]._chid_Skin.ToString ());
                             // After expiry the category's selection is cleared, then moved to the
@@ -1005,21 +1005,21 @@ public class UIHomeManager : MonoBehaviour
                 amount++;
             }
         }
-        int mission_5 = UtilsGame.getValueMission (UtilsGame.id_lucky_spin_mission);
-        int index_mission_5 = UtilsGame.GetIndexMission (UtilsGame.id_lucky_spin_mission);
-        if (index_mission_5 < UtilsGame.mission_04.Length)
+        int mission_4 = UtilsGame.getValueMission (UtilsGame.id_lucky_spin_mission);
+        int index_mission_4 = UtilsGame.GetIndexMission (UtilsGame.id_lucky_spin_mission);
+        if (index_mission_4 < UtilsGame.mission_04.Length)
         {
-            if (mission_5 >= UtilsGame.mission_04[index_mission_5])
+            if (mission_4 >= UtilsGame.mission_04[index_mission_4])
             {
                 amount++;
             }
         }
 
-        int mission_4 = UtilsGame.getValueMission (UtilsGame.id_collect_mission);
-        int index_mission_4 = UtilsGame.GetIndexMission (UtilsGame.id_collect_mission);
-        if (index_mission_4 < UtilsGame.mission_05.Length)
+        int mission_5 = UtilsGame.getValueMission (UtilsGame.id_collect_mission);
+        int index_mission_5 = UtilsGame.GetIndexMission (UtilsGame.id_collect_mission);
+        if (index_mission_5 < UtilsGame.mission_05.Length)
         {
-            if (mission_4 >= UtilsGame.mission_05[index_mission_4])
+            if (mission_5 >= UtilsGame.mission_05[index_mission_5])
             {
                 amount++;
             }
