@@ -99,7 +99,7 @@ public class UIHomeManager : MonoBehaviour
         }
 
         UtilsGame.type_scene = UtilsGame.TYPE_SCENE.SCENE_HOME;
-        initTyperData ();
+        RemoveExpiredItems ();
         RootManager.Instance.currentDataFree = RootManager.Instance.GetNewData (RootManager.Instance.prefabFree);
         RootManager.Instance.currentDataSkin = RootManager.Instance.GetNewData (RootManager.Instance.prefabSkin);
 
@@ -199,7 +199,7 @@ public class UIHomeManager : MonoBehaviour
             }
         });
 
-        StartCoroutine (showAdsBanner (2f));
+        StartCoroutine (DelayShowLogin (2f));
 
         // All badges are reset first, then re-enabled from the current state below. This ordering
         // keeps stale badges from a previous visit from showing.
@@ -816,10 +816,10 @@ public class UIHomeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name, this coroutine sets up the login button and user name one second after
+    /// Sets up the login button and user name one second after
     /// start. The trailing wait on timer has no effect after that.
     /// </summary>
-    IEnumerator showAdsBanner(float timer)
+    IEnumerator DelayShowLogin(float timer)
     {
         yield return new WaitForSeconds (1f);
         if (!UserObject.isLogin)
@@ -865,7 +865,7 @@ public class UIHomeManager : MonoBehaviour
         yield return new WaitForSeconds (timer);
     }
 
-    private void initTyperData()
+    private void RemoveExpiredItems()
     {
         if (RootManager.Instance != null && RootManager.Instance.databaseShop != null && RootManager.Instance.databaseShop.dataItemSkin != null)
         {
