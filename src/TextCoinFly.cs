@@ -75,8 +75,8 @@ public class TextCoinFly_Pool : ObjectPool<TextCoinFly_Pool, TextCoinFly_Object,
         TextCoinFly_Pool pool = null;
         if (!s_PoolInstances.TryGetValue(prefab, out pool))
         {
-            GameObject onjectPool = new GameObject(prefab.name + "_Pool");
-            pool = onjectPool.AddComponent<TextCoinFly_Pool>();
+            GameObject poolObject = new GameObject(prefab.name + "_Pool");
+            pool = poolObject.AddComponent<TextCoinFly_Pool>();
             pool.prefab = prefab;
             pool.initialPoolCount = intialPoolCount;
             s_PoolInstances[prefab] = pool;

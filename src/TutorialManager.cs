@@ -166,29 +166,29 @@ public class TutorialManager : MonoBehaviour
 
             stateTutorial = StateTutorial.End;
 
-            int cur = UtilsGame.GetTutorialCurrent(typeMode, _typeScene);
+            int next = UtilsGame.GetTutorialCurrent(typeMode, _typeScene);
 
-            // With 3 tutorials and current 2, cur becomes 3, which is not below 3, so the index
+            // With 3 tutorials and current 2, next becomes 3, which is not below 3, so the index
             // stays at 2 and the manager hides itself.
-            cur += 1;
+            next += 1;
 
-            int id = listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].idTut_Cur;
+            int step = listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].idTut_Cur;
 
-            if (cur < listTutorialController.Count)
+            if (next < listTutorialController.Count)
             {
                 // A tutorial is marked done only if its final step has isLastStep set.
-                if (listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].tutorialList[id].isLastStep)
+                if (listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].tutorialList[step].isLastStep)
                 {
                     UtilsGame.SetTutorialManager(typeMode, listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].idTutorial, 1);
                 }
 
-                UtilsGame.SetTutorialCurrent(cur, typeMode, _typeScene);
+                UtilsGame.SetTutorialCurrent(next, typeMode, _typeScene);
             }
             else
             {
                 gameObject.SetActive(false);
 
-                if (listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].tutorialList[id].isLastStep)
+                if (listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].tutorialList[step].isLastStep)
                 {
                     UtilsGame.SetTutorialManager(typeMode, listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].idTutorial, 1);
                 }
@@ -221,11 +221,11 @@ public class TutorialManager : MonoBehaviour
     /// Overlay stays on during the wait; afterwards the shop page scrolls, if the step has one,
     /// before the next step starts.
     /// </summary>
-    IEnumerator DelayWait(float timeW, UtilsGame.TYPE_MODE typeMode, UtilsGame.TYPE_SCENE _typeScene, int idCur)
+    IEnumerator DelayWait(float seconds, UtilsGame.TYPE_MODE typeMode, UtilsGame.TYPE_SCENE _typeScene, int idCur)
     {
         pnTutorial_Parent.SetActive(true);
 
-        yield return new WaitForSeconds(timeW);
+        yield return new WaitForSeconds(seconds);
 
         if (listTutorialController[UtilsGame.GetTutorialCurrent(typeMode, _typeScene)].tutorialList[idCur].hasScroll)
         {
