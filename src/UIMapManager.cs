@@ -25,7 +25,7 @@ public class UIMapManager : MonoBehaviour
         topLevel.anchoredPosition = new Vector2(0f, 300f);
         topLevel.DOAnchorPosY(0, 0.3f);
         txt_Coin[0].txt_coin.text = "" + UserObject.Coin;
-        // Each level awards at most three stars, so with 20 and 10 levels the label reads Star/90.
+        // Each level awards at most three stars, so with 600 levels in each mode the label reads Star/3600.
         txt_Star.text = UserObject.Star + "/" + ((UtilsGame.LV_MODE_CUT_MAX + UtilsGame.LV_MODE_LOVE_MAX) * 3) + "";
         AdsManager.InstanceAds.showBanner();
     }
