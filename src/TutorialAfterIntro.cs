@@ -67,14 +67,14 @@ public class TutorialAfterIntro : MonoBehaviour {
     }
    
     public IEnumerator DelayWait_Mode_After_Intro () {
-        Vector3 vector3Scale = new Vector3 (1.2f, 1.2f, 1.2f);
+        Vector3 pulseScale = new Vector3 (1.2f, 1.2f, 1.2f);
         // Scales are reset after the wait so an earlier interrupted pulse does not leave a button
         // at 1.2.
         yield return new WaitForSeconds (1);
         obj_Mode_Cut.transform.localScale = Vector3.one;
         obj_Mode_Draw.transform.localScale = Vector3.one;
 
-        obj_Mode_Draw.DOScale(vector3Scale, 0.5f).SetEase(Ease.Linear).OnStart(()=>{
+        obj_Mode_Draw.DOScale(pulseScale, 0.5f).SetEase(Ease.Linear).OnStart(()=>{
             tutorialElement_Draw.SetNewParentHighlight (objHand, pnTutorial_Parent);
         })
         .OnComplete(()=>{
@@ -83,7 +83,7 @@ public class TutorialAfterIntro : MonoBehaviour {
                 // Checked after each pulse so StopTutorial during the animation stops the next
                 // highlight.
                 if(!isLoop )return;
-                    obj_Mode_Cut.DOScale(vector3Scale, 0.5f).SetEase(Ease.Linear).OnStart(()=>{
+                    obj_Mode_Cut.DOScale(pulseScale, 0.5f).SetEase(Ease.Linear).OnStart(()=>{
                         tutorialElement_Cut.SetNewParentHighlight (objHand, pnTutorial_Parent);
                     })
                     .OnComplete(()=>{
