@@ -63,7 +63,10 @@ public class TextCoinFly_Pool : ObjectPool<TextCoinFly_Pool, TextCoinFly_Object,
 
     void OnDestroy()
     {
-        s_PoolInstances.Remove(prefab);
+        if (s_PoolInstances.TryGetValue(prefab, out TextCoinFly_Pool pool) && pool == this)
+        {
+            s_PoolInstances.Remove(prefab);
+        }
     }
 
     /// <summary>
